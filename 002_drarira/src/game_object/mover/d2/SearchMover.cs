@@ -1,0 +1,187 @@
+using System;
+using drarira.game_object;
+using drarira.util;
+using Microsoft.Xna.Framework;
+using drarira.shooting_info;
+
+namespace drarira.game_object.mover.d2
+{
+    /// <summary>
+    /// 目標に向かってゆるく移動する
+    /// </summary>
+    public class SearchMover : Mover
+    {
+        /// <summary>
+        /// 自分のインスタンス
+        /// </summary>
+        private static SearchMover handler = new SearchMover();
+
+        /// <summary>
+        /// MoverInfoの生成
+        /// </summary>
+        /// <param name="target">目標GameObjectInfo</param>
+        /// <param name="d">初期角度D</param>
+        /// <param name="changeMaxD">角度の変化値の最大値</param>
+        /// <param name="changeMargin">変化するまでの時間</param>
+        /// <param name="changeCount">変化回数 (-1 = 無限)</param>
+        /// <param name="s">初期速度S</param>
+        /// <param name="a">初期加速S</param>
+        /// <param name="limit">スピードリミット</param>
+        public static MoverInfo create(GameObjectInfo target, float d, float changeMaxD, int changeMargin, int changeCount, float s, float a, float limit)
+        {
+            MoverInfo mi = MoverInfo.create();
+            mi.handler = SearchMover.handler;
+
+            // The unit vector (1, 0) is rotated by d degrees. nd keeps the unit direction, and d
+            // holds the velocity of magnitude s.
+            Matrix m = Matrix.CreateRotationZ(MathHelper.ToRadians(d));
+            Vector3 newD = Vector3.Transform(new Vector3(1f, 0f, 0f), m);
+            newD.Normalize();
+            mi.nd = newD;
+            mi.d = newD * s;
+            mi.goTarget = target;
+            mi.a = a;
+            mi.limit = limit;
+            mi.iVal[0] = changeMargin;
+            mi.iVal[1] = changeCount;
+            mi.fVal[0] = changeMaxD;
+            mi.iVal[2] = 0;
+            mi.iVal[3] = 0;
+            mi.fVal[1] = d;
+
+            return mi;
+        }
+
+        /// <summary>
+        /// MoverInfoの生成
+        /// </summary>
+        /// <param name="target">目標GameObjectInfo</param>
+        /// <param name="d">初期角度D</param>
+        /// <param name="changeMaxD">角度の変化値の最大値</param>
+        /// <param name="changeMargin">変化するまでの時間</param>
+        /// <param name="changeCount">変化回数 (-1 = 無限)</param>
+        /// <param name="s">初期速度S</param>
+        /// <param name="a">初期加速S</param>
+        /// <param name="limit">スピードリミット</param>
+        /// <param name="b1">変化開始時の向きです</param>
+        /// <param name="b2">変化方向の向き</param>
+        public static MoverInfo create(GameObjectInfo target, float d, float changeMaxD, int changeMargin, int changeCount, float s, float a, float limit, bool b1, bool b2)
+        {
+            MoverInfo mi = SearchMover.create(target, d, changeMaxD, changeMargin, changeCount, s, a, limit);
+            mi.bVal[0] = b1;
+            mi.bVal[1] = b2;
+
+            return mi;
+        }
+
+        /// <summary>
+        /// 移動
+        /// </summary>
+        /// <param name="mi">MoverInfo</param>
+        /// <returns>true = 継続 false = 終了</returns>
+        protected override bool moveSub(MoverInfo mi)
+        {
+            if (ShootingInfo.magicStopFlag) { mi.goInfo.pos += mi.d / 10; }
+            else if (ShootingInfo.elementFieldSlowFlag) { mi.goInfo.pos += mi.d / 2; }
+            else { mi.goInfo.pos += mi.d; }
+
+            // When the target dies, the change count is set to 0. This stops all further turning,
+            // including the infinite (-1) mode.
+            if (mi.goTarget.liveFlag == false)
+            {
+                mi.iVal[1] = 0;
+            }
+
+            // A negative count means unlimited turns; otherwise iVal[3] counts the turns done so
+            // far.
+            if (mi.iVal[1] < 0 || mi.iVal[3] < mi.iVal[1])
+            {
+                if (mi.goTarget.liveFlag == true)
+                {
+                    // The post-increment waits changeMargin + 1 frames between turns, counting
+                    // from 0.
+                    if (mi.iVal[2]++ >= mi.iVal[0])
+                    {
+                        // 目標までのアングルを取得
+                        float theta = Util.toDegrees(mi.goInfo.pos.X, mi.goInfo.pos.Y, mi.goTarget.pos.X, mi.goTarget.pos.Y);
+                        float tmp = 0;
+
+                        if (mi.bVal[0])
+                        {
+                            // The difference is normalised into (-180, 180]. A target behind
+                            // (outside ±90) makes a half turn in the direction chosen by b2, which
+                            // the turn limit below then caps.
+                            tmp = theta - mi.fVal[1];
+                            tmp = (tmp < -180) ? 360 + tmp : tmp;
+                            tmp = (tmp > 180) ? Math.Abs(tmp - 360) : tmp;
+
+                            if (!(tmp < 90 && tmp > -90))
+                            {
+                                if (mi.bVal[1])
+                                {
+                                    tmp = -180;
+                                }
+                                else
+                                {
+                                    tmp = 180;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            tmp = theta - mi.fVal[1];
+                            tmp = (tmp < -180) ? 360 + tmp : tmp;
+                        }
+
+                        // リミットがかからない場合の旋回制限適用
+                        if (mi.fVal[0] > 0 && Math.Abs(tmp) > mi.fVal[0])
+                        {
+                            tmp = (tmp > 0) ? mi.fVal[0] : -mi.fVal[0];
+                        }
+
+                        mi.fVal[1] += tmp;
+                        // Only a negative result is wrapped, so the stored angle can exceed 360.
+                        // Only the difference from it is used, so this is tolerated.
+                        mi.fVal[1] = (mi.fVal[1] < 0) ? 360 + mi.fVal[1] : mi.fVal[1];
+                        // Rotating both d and nd keeps the acceleration direction aligned with the
+                        // velocity.
+                        Matrix m = Matrix.CreateRotationZ(MathHelper.ToRadians(tmp));
+                        mi.d = Vector3.Transform(mi.d, m);
+                        mi.nd = Vector3.Transform(mi.nd, m);
+
+                        mi.iVal[3]++;
+                        mi.iVal[2] = 0;
+                    }
+                }
+            }
+
+            if (mi.a != 0)
+            {
+                if (mi.a > 0 && mi.d.Length() < mi.limit)
+                {
+                    mi.d += mi.nd * mi.a;
+                }
+                else if (mi.a < 0 && mi.d.Length() > mi.limit)
+                {
+                    // This subtracts along the unit direction. Shrinking past zero would reverse
+                    // d; the limit check is expected to stop this first.
+                    mi.d -= mi.nd * Math.Abs(mi.a);
+                }
+            }
+
+            mi.goInfo.d = mi.d;
+
+            return true;
+        }
+
+        /// <summary>
+        /// リセット
+        /// </summary>
+        /// <param name="mi">MoverInfo</param>
+        protected override void resetSub(MoverInfo mi)
+        {
+            mi.iVal[2] = 0;
+            mi.iVal[3] = 0;
+        }
+    }
+}
