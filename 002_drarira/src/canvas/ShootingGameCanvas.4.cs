@@ -15,15 +15,12 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
 using drarira.game_object.mover.d2;
-using drarira.game_object.turret;
 
-using ct_cs.data_structure;
-using ct_cs.magic;
 
 namespace drarira.canvas
 {
 	// シューティングゲームキャンバス
-	public class ShootingGameCanvas : GameCanvas
+	public partial class ShootingGameCanvas : GameCanvas
 	{
 		// アクション
 		public override void action()

@@ -1,7 +1,5 @@
-using InGameManagerSpace;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using shootingCoreSpace;
 using System;
 
 namespace drarira.canvas

@@ -7,10 +7,7 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Xml.XPath;
 using Microsoft.Xna.Framework.Content;
-using drarira.resource;
 using drarira.util;
-using drarira.fbi;
-using drarira.esm;
 using drarira.graphics;
 using drarira.image;
 

@@ -1,12 +1,8 @@
 using Microsoft.Xna.Framework;
-using drarira.bullet;
 using drarira.sound;
 using drarira.shooting_info;
 using drarira.manager;
 using drarira.effect;
-using drarira.item;
-using drarira.scene;
-using drarira.menu;
 using drarira.util;
 
 namespace drarira.game_object {

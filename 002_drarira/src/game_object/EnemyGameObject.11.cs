@@ -6,9 +6,7 @@ using drarira.util;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using drarira.shooting_info;
-using drarira.bullet;
 using drarira.effect;
-using drarira.shooting;
 using drarira.sound;
 
 namespace drarira.game_object

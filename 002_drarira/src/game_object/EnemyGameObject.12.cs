@@ -1,13 +1,10 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using drarira.user_data;
 using drarira.manager;
 using drarira.effect;
 using drarira.shooting_info;
 using drarira.game_object.mover;
-using drarira.game_object.generator;
-using drarira.danmaku;
 using drarira.util;
 using drarira.sound;
 

@@ -9,7 +9,7 @@ using drarira.util;
 using Vec3 = Microsoft.Xna.Framework.Vector3;
 
 namespace drarira.game_object {
-    public class EnemyGameObject : GameObject {
+    public partial class EnemyGameObject : GameObject {
         private static bool chanter(GameObjectInfo info) {
             // The opening block runs only while the boss is appearing or talking. A deathCount of
             // -1 skips it and goes straight to the fight.

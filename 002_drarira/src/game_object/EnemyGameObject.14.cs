@@ -5,14 +5,12 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 
 using drarira.game_object.mover;
 using drarira.game_object.mover.d2;
 using drarira.effect;
 using drarira.manager;
 using drarira.util;
-using drarira.m_xna;
 using drarira.sound;
 using drarira.shooting_info;
 

@@ -1,7 +1,5 @@
 using System;
-using drarira.basic;
 using Microsoft.Xna.Framework.Graphics;
-using drarira.draw;
 using Microsoft.Xna.Framework;
 using drarira.effect;
 using drarira.shooting_info;

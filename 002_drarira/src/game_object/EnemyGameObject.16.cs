@@ -3,8 +3,6 @@ using Microsoft.Xna.Framework;
 using drarira.util;
 using drarira.manager;
 using drarira.effect;
-using drarira.collition;
-using drarira.image_info;
 
 namespace drarira.game_object
 {

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using System;
-using System.Windows.Forms;
 using drarira.effect;
 using drarira.game_object.danmaku;
 using drarira.game_object.mover;

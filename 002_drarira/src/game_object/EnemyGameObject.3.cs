@@ -7,19 +7,10 @@ using Microsoft.Xna.Framework.Input;
 using drarira.util;
 using drarira.effect;
 using drarira.manager;
-using drarira.data;
-using drarira.draw.element;
 using drarira.game_object.mover;
 using drarira.game_object.mover.d2;
-using drarira.game_object.mover.d3;
-using drarira.game_object.data;
 using drarira.shooting_info;
-using drarira.game_object.script;
-using drarira.message.document;
-using drarira.game_object.bullet;
-using drarira.message.handler;
 using drarira.sound;
-using drarira.ugi.input;
 
 namespace drarira.game_object
 {

@@ -2,7 +2,6 @@ namespace drarira.game_object
 {
     using drarira.game_object.mover;
     using drarira.game_object.mover.d2;
-    using Microsoft.DirectX.Direct3D;
     using Microsoft.Xna.Framework;
     using System;
     using System.Runtime.CompilerServices;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Microsoft.DirectX.DirectInput;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 
@@ -10,7 +9,6 @@ using drarira.manager;
 using drarira.script;
 using drarira.shooting_info;
 using drarira.sound;
-using drarira.story;
 using drarira.util;
 using drarira.game_object.mover.d2;
 

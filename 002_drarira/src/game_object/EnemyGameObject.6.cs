@@ -1,9 +1,7 @@
 using System;
 using drarira.manager;
 using drarira.game_object.mover;
-using drarira.game_object.mover.d1;
 using drarira.game_object.mover.d2;
-using drarira.game_object.mover.d3;
 using drarira.effect;
 using drarira.script;
 using drarira.shooting_info;
@@ -16,7 +14,7 @@ namespace drarira.game_object
     /// <summary>
     /// 敵機体の処理をまとめたクラス
     /// </summary>
-    public class EnemyGameObject : GameObject
+    public partial class EnemyGameObject : GameObject
     {
 
         #region 1面

@@ -6,10 +6,8 @@ using Microsoft.Xna.Framework.Graphics;
 
 using drarira.game_object;
 using drarira.game_object.mover;
-using drarira.game_object.mover.d3;
 using drarira.game_object.mover.d2;
 using drarira.game_object.danmaku;
-using drarira.gui;
 using drarira.image;
 using drarira.script;
 using drarira.manager;

@@ -17,7 +17,6 @@ namespace drarira.game_object
     public partial class EnemyGameObject : GameObject
     {
         /** 自分を管理するGameObjectHandler */
-        private static EnemyGameObject handler;
 
         /// <summary>
         /// Builds an enemy or effect from a flat parameter list. The id selects the mover:

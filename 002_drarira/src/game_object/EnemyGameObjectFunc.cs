@@ -5,16 +5,11 @@ using drarira.input;
 using drarira.game_object.mover.d2;
 using drarira.script;
 using drarira.effect;
-using drarira.game_object.item;
 using Microsoft.Xna.Framework.Graphics;
 using drarira.game_object.danmaku;
 using drarira.shooting_info;
 using drarira.sound;
-using drarira.wwindow;
-using drarira.data;
-using drarira.wwindow.layout;
 using drarira.image;
-using drarira.state;
 
 namespace drarira.game_object
 {

@@ -1,17 +1,11 @@
 using System;
 using System.Linq;
-using System.Windows.Forms;
 using Microsoft.Xna.Framework;
-using drarira.bullet;
 using drarira.effect;
-using drarira.enemy;
 using drarira.image;
 using drarira.manager;
-using drarira.pattern;
-using drarira.player;
 using drarira.shooting_info;
 using drarira.sound;
-using drarira.system;
 using drarira.util;
 
 namespace drarira.game_object{

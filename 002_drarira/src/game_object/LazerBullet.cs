@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using drarira.input;
 using drarira.game_object.mover;
 using drarira.game_object.mover.d2;
-using drarira.game_object.mover.box;
 using drarira.shooting_info;
 
 namespace drarira.game_object

@@ -5,7 +5,6 @@ using drarira.image;
 using Microsoft.Xna.Framework.Graphics;
 using drarira.input;
 using drarira.game_object.mover;
-using drarira.game_object.mover.box;
 
 
 namespace drarira.game_object

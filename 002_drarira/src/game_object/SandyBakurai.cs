@@ -3,7 +3,6 @@ using drarira.effect;
 using drarira.util;
 using drarira.image;
 using drarira.game_object.mover.d2;
-using drarira.game_object.item;
 using drarira.game_object.mover;
 using drarira.shooting_info;
 using drarira.manager;

@@ -2,12 +2,9 @@ using drarira.game_object.mover;
 using drarira.shooting_info;
 using drarira.effect;
 using drarira.game_object.mover.d2;
-using drarira.collision;
 using drarira.util;
 using drarira.manager;
-using drarira.manager.mode;
 using drarira.sound;
-using drarira.game_object.item;
 using Microsoft.Xna.Framework;
 
 namespace drarira.game_object

@@ -2,7 +2,6 @@
 
 using System;
 using System.IO;
-using System.Windows.Forms;
 using Microsoft.Xna.Framework.Graphics;
 using drarira.input;
 using drarira.util;
@@ -12,7 +11,6 @@ using drarira.image;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework;
 using drarira.canvas;
-using drarira.canvas.element;
 using drarira.game_object;
 using System.Threading;
 using drarira.sound;

@@ -3,7 +3,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -12,12 +11,9 @@ using System.Reflection;
 using System.Xml.Serialization;
 using drarira.game_object;
 using drarira.input;
-using System.Windows.Forms;
 using winJoypad;
-using drarira.device;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Microsoft.DirectX.DirectInput;
 
 namespace drarira.shooting_info
 {

@@ -1,4 +1,3 @@
-using Microsoft.DirectX.DirectInput;
 
 namespace winJoypad
 {
