@@ -138,7 +138,7 @@ namespace ShootingProto
                 // A failure here writes only the stack trace, since no canvas exists yet for the
                 // fuller log in printErrlog.
                 System.IO.File.WriteAllText("Constoractor_err.log", e.StackTrace);
-                System.Windows.Forms.MessageBox.Show("ご迷惑おかけしております。初期化に失敗いたしました。[1]");
+                Console.Error.WriteLine("ご迷惑おかけしております。初期化に失敗いたしました。[1]");
                 Exit();
             }
 
@@ -163,7 +163,7 @@ namespace ShootingProto
             catch (Exception e)
             {
                 System.IO.File.WriteAllText("Initialize_err.log", e.StackTrace);
-                System.Windows.Forms.MessageBox.Show("ご迷惑おかけしております。初期化に失敗いたしました。[2]");
+                Console.Error.WriteLine("ご迷惑おかけしております。初期化に失敗いたしました。[2]");
                 Exit();
             }
         }
@@ -200,7 +200,7 @@ namespace ShootingProto
             catch (Exception e)
             {
                 printErrlog("Update", "game_err.log", e);
-                System.Windows.Forms.MessageBox.Show("ご迷惑おかけしております。エラーが発生いたしました。[1]");
+                Console.Error.WriteLine("ご迷惑おかけしております。エラーが発生いたしました。[1]");
                 Exit();
             }
         }
@@ -216,8 +216,9 @@ namespace ShootingProto
             Util.checkFlag = true;
             try
             {
-                // Real elapsed time is used, so the shown rate reflects the actual frame pace.
-                float elapsed = (float)gameTime.ElapsedRealTime.TotalSeconds;
+                // With the fixed time step, game time elapsed per Draw adds up to real time, so
+                // the shown rate reflects the actual frame pace.
+                float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
                 ++framecount;
                 timeSinceLastUpdate += elapsed;
@@ -240,7 +241,7 @@ namespace ShootingProto
             catch (Exception e)
             {
                 printErrlog("Draw", "game_err.log", e);
-                System.Windows.Forms.MessageBox.Show("ご迷惑おかけしております。エラーが発生いたしました。[2]");
+                Console.Error.WriteLine("ご迷惑おかけしております。エラーが発生いたしました。[2]");
                 Exit();
             }
             Util.checkFlag = false;

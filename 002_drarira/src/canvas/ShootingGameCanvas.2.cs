@@ -730,5 +730,21 @@ namespace drarira.canvas {
             // earlier would run before the images it may look up exist.
             Player.create( true );
         }
+
+        // Frees what init and the stage made, as TitleGameCanvas does, so the next stage's
+        // init registers its images into an empty sub map.
+        public override void destroy() {
+            GameImage.disposeAll();
+            drarira.game_object.mover.MoverInfo.disposeAll();
+            GameObjectManager.disposeAll();
+            GameImageSourceMap.sub.clear();
+            drarira.sound.SoundManager.dispose();
+            GameManager.lowVertexEffectManager.dispose();
+            GameManager.lowBloomVertexEffectManager.dispose();
+            GameManager.outsideEffectManager.dispose();
+            GameManager.backgroundEffectManager.dispose();
+            GameManager.highVertexEffectManager.dispose();
+            GameManager.easyVertexEffectManager.dispose();
+        }
     }
 }

@@ -468,7 +468,7 @@ namespace drarira.canvas
 
 			//ここから話者テキスト表示編
 			if(ShootingInfo.bossTalkingFlag && ShootingInfo.bossTalk && ShootingInfo.bossTalkEndCount < 0 && ShootingInfo.bossTalkStartCount <= 0 && ShootingInfo.bossTalkMsg != null) {
-				GameManager.spriteBatch.Begin();
+				GameManager.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 				float x2 = sp.X + 15;
 				float y2 = sp.Y + 427;

@@ -91,6 +91,16 @@ namespace drarira.canvas
     private bool bulletMeterAretLFlag;
     /* 爆発獲得点用フラグ */
     private bool bulletMeterVector;
+    /* needle wobble direction */
+    private bool bulletMeterYureVector;
+    /* meter green/blue tint (0-255) and last frame's */
+    private float bulletMeterAretGB;
+    private float bulletMeterBeforeAretGB;
+    /* magic gauge colour pulse direction */
+    private bool magicGageColorFlag;
+
+    /* name entry characters: 63 of the 5x13 grid, BS and END take the last two */
+    private static readonly string[] ENTRY_NAME = Array.ConvertAll( "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789.".ToCharArray(), c => c.ToString() );
 
     /* BGM名表示用カウンタ */
     private float demoStringCounter;

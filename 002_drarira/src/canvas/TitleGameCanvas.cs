@@ -1218,9 +1218,9 @@ namespace drarira.canvas
 									this.replayNo = this.replayPage * 10 + this.configSelectIndex;
 									try
 									{
-										if( System.IO.File.Exists( "replay\\replay_" + string.Format( "{0:D2}" , this.replayNo ) ) )
+										if( System.IO.File.Exists( "replay/replay_" + string.Format( "{0:D2}" , this.replayNo ) ) )
 										{
-											System.IO.FileStream stream = new System.IO.FileStream( "replay\\replay_" + string.Format( "{0:D2}" , this.replayNo ) , System.IO.FileMode.Open , System.IO.FileAccess.Read );
+											System.IO.FileStream stream = new System.IO.FileStream( "replay/replay_" + string.Format( "{0:D2}" , this.replayNo ) , System.IO.FileMode.Open , System.IO.FileAccess.Read );
 											System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 											ReplayData rd = (ReplayData)bf.Deserialize( stream );
 											stream.Close();
@@ -1401,9 +1401,9 @@ namespace drarira.canvas
 					this.replayNo = lastDemoStage;
 				    try
 					{
-						if( System.IO.File.Exists( "replay\\demo_" + string.Format( "{0:D2}" , this.replayNo ) ) )
+						if( System.IO.File.Exists( "replay/demo_" + string.Format( "{0:D2}" , this.replayNo ) ) )
 						{
-							System.IO.FileStream stream = new System.IO.FileStream( "replay\\demo_" + string.Format( "{0:D2}" , this.replayNo ) , System.IO.FileMode.Open , System.IO.FileAccess.Read );
+							System.IO.FileStream stream = new System.IO.FileStream( "replay/demo_" + string.Format( "{0:D2}" , this.replayNo ) , System.IO.FileMode.Open , System.IO.FileAccess.Read );
 							System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 							ReplayData rd = (ReplayData)bf.Deserialize( stream );
 							stream.Close();

@@ -29,7 +29,7 @@ namespace drarira.effect
         {
             List<string> nameList = new List<string>();
 
-            string[] fileList = Directory.GetFiles("Content\\effect_img\\");
+            string[] fileList = Directory.GetFiles("Content/effect_img/");
 
             foreach (string f in fileList)
             {
@@ -64,7 +64,7 @@ namespace drarira.effect
         /// Only emitters still in the live list are touched. Deleting does not remove the emitter
         /// here; it leaves once its action() reports it has stopped.
         /// </summary>
-        public static void deleteEffect(GameEffect effect, bool fadeout)
+        public static void deleteEffect(GameEffect effect, bool fadeout = true)
         {
             if (effectList.Contains(effect))
             {
@@ -122,7 +122,7 @@ namespace drarira.effect
         /// Throws KeyNotFoundException if no template was registered under name. An empty template
         /// adds and returns an empty array.
         /// </summary>
-        public static GameEffect[] effect(string name, float x, float y, float z, Vector3 d, Vector3 rotate, GamePosition target)
+        public static GameEffect[] effect(string name, float x, float y, float z, Vector3 d, Vector3 rotate = default, GamePosition target = null)
         {
             EffectSet set = effectSetList[name];
             GameEffect[] effects = set.create(name, x, y, z, d, rotate, target);

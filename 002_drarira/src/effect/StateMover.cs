@@ -58,12 +58,12 @@ namespace drarira.effect {
         }
 
         /** コンストラクタ */
-        public static StateMover create(float val, float s, float a, float max, int div, float divLen) {
+        public static StateMover create(float val, float s, float a, float max, int div, float divLen = 0) {
             return create(val, s, a, max, div, divLen, null);
         }
 
         /** コンストラクタ */
-        public static StateMover create(float val, float s, int div, float divLen) {
+        public static StateMover create(float val, float s, int div, float divLen = 0) {
             // No acceleration, so s stays fixed and the value moves linearly until div stops it.
             return create(val, s, 0, 0, div, divLen, null);
         }

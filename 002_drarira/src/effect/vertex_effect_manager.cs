@@ -42,6 +42,11 @@ namespace drarira.effect {
         private BasicEffect basicEffect;
         /** 頂点情報 */
         private VertexDeclaration vertexDeclaration = null;
+        /** 減算: ReverseSubtract computes dest - src*alpha, which darkens what is already drawn. */
+        private static readonly BlendState subtractBlend = new BlendState {
+            ColorBlendFunction = BlendFunction.ReverseSubtract, AlphaBlendFunction = BlendFunction.ReverseSubtract,
+            ColorSourceBlend = Blend.SourceAlpha, AlphaSourceBlend = Blend.SourceAlpha,
+            ColorDestinationBlend = Blend.One, AlphaDestinationBlend = Blend.One };
         /** グラフィックデバイス */
         private GraphicsDevice graphicsDevice;
         /** スクリーンの横幅 */
@@ -64,9 +69,9 @@ namespace drarira.effect {
                 vertexCache[i] = new VertexPositionColorTexture();
             }
 
-            basicEffect = new BasicEffect(graphicsDevice, null);
+            basicEffect = new BasicEffect(graphicsDevice);
             basicEffect.VertexColorEnabled = true;
-            vertexDeclaration = new VertexDeclaration(graphicsDevice, VertexPositionColorTexture.VertexElements);
+            vertexDeclaration = VertexPositionColorTexture.VertexDeclaration;
         }
 
         /** 解放を行う */
@@ -128,38 +133,19 @@ namespace drarira.effect {
         /** 描画を終了 */
         public void end() {
 
-            graphicsDevice.VertexDeclaration = vertexDeclaration;
-            graphicsDevice.RenderState.ReferenceAlpha = 0;
-            graphicsDevice.RenderState.AlphaBlendEnable = true;
-            graphicsDevice.RenderState.CullMode = CullMode.None;
+            graphicsDevice.RasterizerState = RasterizerState.CullNone;
+            // Depth is disabled in every mode, so ring draw order alone decides overlap.
+            graphicsDevice.DepthStencilState = DepthStencilState.None;
 
             if (drawMode == DrawMode.NORMAL) {
-                // Normal blending is standard alpha blending. Depth is disabled in every mode, so
-                // ring draw order alone decides overlap.
-                graphicsDevice.RenderState.AlphaBlendEnable = true;
-                graphicsDevice.RenderState.BlendFunction = BlendFunction.Add;
-                graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                graphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-                graphicsDevice.RenderState.DepthBufferEnable = false;
-                graphicsDevice.RenderState.DepthBufferWriteEnable = false;
+                // Normal blending is standard alpha blending.
+                graphicsDevice.BlendState = BlendState.NonPremultiplied;
             } else if (drawMode == DrawMode.ADD) {
-                graphicsDevice.RenderState.BlendFunction = BlendFunction.Add;
-                graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                graphicsDevice.RenderState.DestinationBlend = Blend.One;
-                graphicsDevice.RenderState.DepthBufferEnable = false;
-                graphicsDevice.RenderState.DepthBufferWriteEnable = false;
-                graphicsDevice.RenderState.AlphaTestEnable = false;
+                graphicsDevice.BlendState = BlendState.Additive;
             } else if (drawMode == DrawMode.SUBTRACT) {
-                // ReverseSubtract computes dest - src*alpha, which darkens what is already drawn.
-                graphicsDevice.RenderState.BlendFunction = BlendFunction.ReverseSubtract;
-                graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                graphicsDevice.RenderState.DestinationBlend = Blend.One;
-                graphicsDevice.RenderState.DepthBufferEnable = false;
-                graphicsDevice.RenderState.DepthBufferWriteEnable = false;
-                graphicsDevice.RenderState.AlphaTestEnable = false;
+                graphicsDevice.BlendState = subtractBlend;
             }
 
-            basicEffect.Begin();
             Camera camera = getCamera();
             basicEffect.View = camera.view;
             basicEffect.Projection = camera.projection;
@@ -179,23 +165,17 @@ namespace drarira.effect {
                 basicEffect.Texture = texture;
 
                 foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes) {
-                    pass.Begin();
+                    pass.Apply();
                     // Wrap addressing lets the u/v scroll values grow without bound while the
                     // texture still tiles.
-                    basicEffect.Texture.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-                    basicEffect.Texture.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
-                    basicEffect.Texture.GraphicsDevice.SamplerStates[0].MagFilter = TextureFilter.Linear;
-                    basicEffect.Texture.GraphicsDevice.SamplerStates[0].MinFilter = TextureFilter.Linear;
-                    basicEffect.Texture.GraphicsDevice.SamplerStates[0].MipFilter = TextureFilter.Linear;
+                    graphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
                     // All vertices of one image form a single strip, so separate effects sharing
                     // an image are joined by connecting triangles. OldRingEffect starts and ends
                     // rings with repeated vertices for this.
                     graphicsDevice.DrawUserPrimitives<VertexPositionColorTexture>(PrimitiveType.TriangleStrip, vertexCache, data.cacheIndex, data.nowPos - 2);
-                    pass.End();
                 }
             }
-            basicEffect.End();
 
         }
 

@@ -31,7 +31,7 @@ namespace drarira.game_object {
                             ShootingInfo.bossFirstFlag = false;
                             ShootingInfo.bossTalkEnemySubName = "音の守護者";
                             ShootingInfo.bossTalkEnemyName = "シャンテ クロステルマン";
-                            ShootingInfo.bossTalkEnemyNameColor = new Color(255, 255, 255, 255);
+                            ShootingInfo.bossTalkEnemyNameColor = new Microsoft.Xna.Framework.Color(255, 255, 255, 255);
 
                             info.iVal[4] = 0;
                             info.iVal[5] = 0;

@@ -48,7 +48,7 @@ namespace drarira.game_object
 							drarira.shooting_info.ShootingInfo.bossFirstFlag = false;
 							drarira.shooting_info.ShootingInfo.bossTalkEnemySubName = "闇の守護者";
 							drarira.shooting_info.ShootingInfo.bossTalkEnemyName = "ゼーロ ルッキーニ";
-							drarira.shooting_info.ShootingInfo.bossTalkEnemyNameColor = new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 255);
+							drarira.shooting_info.ShootingInfo.bossTalkEnemyNameColor = new Microsoft.Xna.Framework.Color(255, 255, 255, 255);
 							// Resets the sub-step and clears the three effect slots (oVal[0] for
 							// zero_wing2, oVal[1] and oVal[2] for the zero_wing pair) before any
 							// phase fills them.

@@ -205,8 +205,8 @@ namespace drarira.game_object
                 info.iVal[1] = 1000;
                 // The previous mover is disposed before it is replaced, and movingFlag is set so
                 // that the new straight move (direction 270, speed 16) takes over.
-                info.moverInfo.dispose();
-                info.moverInfo = BasicMover.create(270, 1, 0.1f, 16f).setMoverInfo(info);
+                MoverInfo.dispose(info.moverInfo);
+                info.moverInfo = MoverInfo.setMoverInfo(BasicMover.create(270, 1, 0.1f, 16f), info);
                 info.movingFlag = true;
                 return false;
             }

@@ -262,7 +262,7 @@ namespace drarira.game_object
         /// </summary>
         static public GameObjectInfo create(string id, string imageId, float x, float y, int d, int turnD, float curvePow, float a, float aLimit, float speed, int stopTime, int stopingTime, float turnA, float turnALimit, float turnSpeed,
             int bulletTime, string danmakuDiv, string bulletDiv, int bulletColorR, int bulletColorG, int bulletColorB, int bulletWait, int bulletCount, float bulletS, float bulletA,
-            float bulletLimit, int hp, string itemDiv, int score, float elementPow, float[] val, bool effectFlag, GameObjectInfo target, bool scriptEnemyFlag)
+            float bulletLimit, int hp, string itemDiv, int score, float elementPow, float[] val = null, bool effectFlag = false, GameObjectInfo target = null, bool scriptEnemyFlag = false)
         {
             return EnemyGameObject.create(id, imageId, x, y, d, turnD, curvePow, a, aLimit, speed, stopTime, stopingTime, turnA, turnALimit, turnSpeed,
             bulletTime, danmakuDiv, bulletDiv, bulletColorR, bulletColorG, bulletColorB, bulletWait, bulletCount, bulletS, bulletA,

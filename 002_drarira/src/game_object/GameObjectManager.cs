@@ -844,7 +844,7 @@ namespace drarira.game_object {
                 // Script enemies are counted even when suppressed during a mid-boss or its
                 // cooldown.
                 if (!ShootingInfo.middleBossFlag && ShootingInfo.middleBossBusterInterval == 0) {
-                    EnemyGameObject.create(si.id, si.imageId, si.x, si.y, si.d, si.turnD, si.curvePow, si.a, si.aLimit, si.speed, si.stopTime, si.stopingTime, si.turnA, si.turnALimit, si.turnSpeed, si.bulletTime, si.danmakuDiv, si.bulletDiv, si.bulletColorR, si.bulletColorG, si.bulletColorB, si.bulletWait, si.bulletCount, si.bulletS, si.bulletA, si.bulletLimit, si.hp, si.itemDiv, si.score, si.elementPow, si.val);
+                    EnemyGameObject.create(si.id, si.imageId, si.x, si.y, si.d, si.turnD, si.curvePow, si.a, si.aLimit, si.speed, si.stopTime, si.stopingTime, si.turnA, si.turnALimit, si.turnSpeed, si.bulletTime, si.danmakuDiv, si.bulletDiv, si.bulletColorR, si.bulletColorG, si.bulletColorB, si.bulletWait, si.bulletCount, si.bulletS, si.bulletA, si.bulletLimit, si.hp, si.itemDiv, si.score, si.elementPow, si.val, false, null, true);
                 }
             } else if (si.div == "mboss") {
             } else if (si.div == "boss") {

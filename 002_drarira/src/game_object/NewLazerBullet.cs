@@ -18,7 +18,7 @@ namespace drarira.game_object
     {
         private static NewLazerBullet handler = new NewLazerBullet();
 
-        public static GameObjectInfo create(GameObjectInfo info, float x, float y, float d, float s, float scale, int time,GameObjectInfo target,int r,int g,int b)
+        public static GameObjectInfo create(GameObjectInfo info, float x, float y, float d, float s, float scale, int time,GameObjectInfo target,int r = 0,int g = 0,int b = 255)
         {
             info.handler = handler;
 

@@ -38,8 +38,8 @@ namespace drarira.graphics
     = new VertexPositionSizeColor[25][];
     private static Xna_g.Texture2D[] pointSpritespriteTexList
      = new Xna_g.Texture2D[25];
-    private static Xna_g.Color[] pointSpritespriteColorList
-     = new Xna_g.Color[25];
+    private static Xna.Color[] pointSpritespriteColorList
+     = new Xna.Color[25];
     private static int[] listCnt = new int[25];
 
     /// <summary>
@@ -87,9 +87,10 @@ namespace drarira.graphics
       pointSpritesEffect = contentManager.Load<Xna_g.Effect>("PointSprites");
       pointSpritesTexParam = pointSpritesEffect.Parameters["SpriteTexture"];
       pointSpritesColorParam = pointSpritesEffect.Parameters["color"];
-      // Only view and projection go in, so point positions are already in world space.
-      pointSpritesEffect.Parameters["WVPMatrix"].SetValue(Xna.Matrix.Identity * matView * matProj);
-      pointSpritespriteVertexDecl = new Xna_g.VertexDeclaration(gd,
+      // Points are drawn as SpriteBatch quads in pixels, so this is SpriteBatch's own projection.
+      pointSpritesEffect.Parameters["WVPMatrix"].SetValue(
+        Xna.Matrix.CreateOrthographicOffCenter(0, screenWidth, screenHeight, 0, 0, -1));
+      pointSpritespriteVertexDecl = new Xna_g.VertexDeclaration(
         VertexPositionSizeColor.VertexElements);
       for(int cnt = 0; cnt < pointSpritespriteList.Length; ++cnt)
       {
@@ -133,19 +134,15 @@ namespace drarira.graphics
     {
       if(mode == ALPHA)
       {
-        spriteBatch.Begin(Xna_g.SpriteBlendMode.AlphaBlend,
-          Xna_g.SpriteSortMode.Deferred, Xna_g.SaveStateMode.SaveState);
+        spriteBatch.Begin(Xna_g.SpriteSortMode.Deferred, Xna_g.BlendState.NonPremultiplied);
       }
       else if(mode == ADD)
       {
-        spriteBatch.Begin(Xna_g.SpriteBlendMode.Additive,
-          Xna_g.SpriteSortMode.Deferred, Xna_g.SaveStateMode.SaveState);
+        spriteBatch.Begin(Xna_g.SpriteSortMode.Deferred, Xna_g.BlendState.Additive);
       }
       else
       {
-        // Opaque mode does not save device state, unlike the blended modes.
-        spriteBatch.Begin(Xna_g.SpriteBlendMode.None,
-          Xna_g.SpriteSortMode.Deferred, Xna_g.SaveStateMode.None);
+        spriteBatch.Begin(Xna_g.SpriteSortMode.Deferred, Xna_g.BlendState.Opaque);
       }
     }
 
@@ -157,9 +154,8 @@ namespace drarira.graphics
       spriteBatch.End();
 
       //_3D描画の為にいじっておく
-      gd.RenderState.DepthBufferEnable = true;
-      gd.RenderState.AlphaBlendEnable = false;
-      gd.RenderState.AlphaTestEnable = false;
+      gd.DepthStencilState = Xna_g.DepthStencilState.Default;
+      gd.BlendState = Xna_g.BlendState.Opaque;
 
     }
 
@@ -188,7 +184,7 @@ namespace drarira.graphics
       spriteBatch.Draw(tex,
         new Xna.Vector2(x, y),
         new Xna.Rectangle((int)sx, (int)sy, (int)sw, (int)sh),
-        new Xna.Graphics.Color(r, g, b, a),
+        new Xna.Color(r, g, b, a),
         rotZ,
         new Xna.Vector2(sw / 2f, sh / 2f),
         new Xna.Vector2(scaleX, scaleY),
@@ -204,20 +200,6 @@ namespace drarira.graphics
       {
         listCnt[cnt] = 0;
       }
-      gd.RenderState.PointSpriteEnable = true;
-      gd.RenderState.AlphaBlendEnable = true;
-
-      gd.RenderState.SourceBlend = Microsoft.Xna.Framework.Graphics.Blend.SourceAlpha;
-      // Additive blending (SourceAlpha, One), with depth writes turned off, so overlapping points
-      // brighten instead of hiding each other.
-      gd.RenderState.DestinationBlend = Microsoft.Xna.Framework.Graphics.Blend.One;
-
-
-      gd.RenderState.DepthBufferWriteEnable = false;
-
-      gd.VertexDeclaration = pointSpritespriteVertexDecl;
-      pointSpritesEffect.Begin();
-      pointSpritesEffect.CurrentTechnique.Passes[0].Begin();
     }
 
     public static void endPointSprite()
@@ -234,17 +216,25 @@ namespace drarira.graphics
 
         pointSpritesTexParam.SetValue(pointSpritespriteTexList[cnt]);
 
-        gd.DrawUserPrimitives(Xna_g.PrimitiveType.PointList, pointSpritespriteList[cnt], 0, listCnt[cnt]);
+        // XNA 4.0 has no point sprites: each point is a PointSize square centred on its pixel
+        // position (drawPointSprite's conversion undone), added (SourceAlpha, One) without depth,
+        // so overlapping points brighten instead of hiding each other.
+        Xna_g.Texture2D tex = pointSpritespriteTexList[cnt];
+        spriteBatch.Begin(Xna_g.SpriteSortMode.Deferred, Xna_g.BlendState.Additive, null,
+          Xna_g.DepthStencilState.None, null, pointSpritesEffect);
+        for(int i = 0; i < listCnt[cnt]; ++i)
+        {
+          VertexPositionSizeColor p = pointSpritespriteList[cnt][i];
+          spriteBatch.Draw(tex, new Xna.Vector2((p.Position.X - originX) / pixelX, (-p.Position.Y - originY) / pixelY),
+            null, Xna.Color.White, 0, new Xna.Vector2(tex.Width, tex.Height) / 2,
+            new Xna.Vector2(p.PointSize / tex.Width, p.PointSize / tex.Height), Xna_g.SpriteEffects.None, 0);
+        }
+        spriteBatch.End();
       }
 
-      pointSpritesEffect.CurrentTechnique.Passes[0].End();
-      pointSpritesEffect.End();
-      gd.RenderState.PointSpriteEnable = false;
-      gd.RenderState.DepthBufferWriteEnable = true;
-
+      gd.DepthStencilState = Xna_g.DepthStencilState.Default;
       // Blending is set back to ordinary alpha blending.
-      gd.RenderState.SourceBlend = Microsoft.Xna.Framework.Graphics.Blend.SourceAlpha;
-      gd.RenderState.DestinationBlend = Microsoft.Xna.Framework.Graphics.Blend.InverseSourceAlpha;
+      gd.BlendState = Xna_g.BlendState.NonPremultiplied;
 
 
       // Texture references are dropped so a later batch only matches textures set in the same
@@ -274,7 +264,7 @@ namespace drarira.graphics
           pointSpritespriteList[cnt][listCnt[cnt]].Position.Z = z;
           pointSpritespriteList[cnt][listCnt[cnt]].PointSize = size;
 
-          pointSpritespriteColorList[cnt] = new Xna_g.Color(r, g, b, 255);
+          pointSpritespriteColorList[cnt] = new Xna.Color(r, g, b, (byte)255);
 
           pointSpritespriteTexList[cnt] = tex;
           // There is no capacity check; more than 25000 points in one batch overflows the array,
@@ -316,6 +306,22 @@ namespace drarira.graphics
     {
       drawImage(tex, x, y, 0, 0, tex.Width, tex.Height, 255, 255, 255, 255, 0f, 0, 0, 1, 1);
     }
+
+    private static Xna_g.RenderTarget2D copyTarget;
+
+    /// <summary>
+    /// A 4.0 target is its own texture, so one drawn into while read is copied first, as 3.1's
+    /// GetTexture() did. Leaves the copy bound.
+    /// </summary>
+    public static Xna_g.Texture2D copy(Xna_g.RenderTarget2D target)
+    {
+      if(copyTarget == null) copyTarget = new Xna_g.RenderTarget2D(gd, target.Width, target.Height);
+      gd.SetRenderTarget(copyTarget);
+      spriteBatch.Begin(Xna_g.SpriteSortMode.Deferred, Xna_g.BlendState.Opaque, Xna_g.SamplerState.PointClamp, null, null);
+      spriteBatch.Draw(target, Xna.Vector2.Zero, Xna.Color.White);
+      spriteBatch.End();
+      return copyTarget;
+    }
   }
 
   /// <summary>
@@ -325,10 +331,10 @@ namespace drarira.graphics
   {
     public Xna.Vector3 Position;
     public float PointSize;
-    public Xna_g.Color Color;
+    public Xna.Color Color;
 
     public VertexPositionSizeColor(Xna.Vector3 position,
-      float size, Xna_g.Color color)
+      float size, Xna.Color color)
     {
       Position = position;
       PointSize = size;
@@ -342,16 +348,13 @@ namespace drarira.graphics
       new Xna_g.VertexElement[]
       {
         new Xna_g.VertexElement(
-          0, 0, Xna_g.VertexElementFormat.Vector3,
-          Xna_g.VertexElementMethod.Default,
+          0, Xna_g.VertexElementFormat.Vector3,
           Xna_g.VertexElementUsage.Position, 0),
         new Xna_g.VertexElement(
-          0, sizeof(float) * 3, Xna_g.VertexElementFormat.Single,
-          Xna_g.VertexElementMethod.Default,
+          sizeof(float) * 3, Xna_g.VertexElementFormat.Single,
           Xna_g.VertexElementUsage.PointSize, 0),
 	      new Xna_g.VertexElement(
-          0, sizeof(float)*3 + sizeof(float), Xna_g.VertexElementFormat.Color,
-	        Xna_g.VertexElementMethod.Default,
+          sizeof(float)*3 + sizeof(float), Xna_g.VertexElementFormat.Color,
           Xna_g.VertexElementUsage.Color, 0)
       };
 

@@ -307,16 +307,16 @@ namespace drarira.image
         {
           s = GameImageSourceMap.master.get(id, keyFrame);
         }
-        Xna.Graphics.Color color;
+        Xna.Color color;
         float rad = 0;
         // Pure white and opaque uses the preset white color instead of building a new one.
         if(r == 255 && g == 255 && b == 255 && a == 255)
         {
-          color = Xna.Graphics.Color.White;
+          color = Xna.Color.White;
         }
         else
         {
-          color = new Xna.Graphics.Color(r, g, b, a);
+          color = new Xna.Color(r, g, b, a);
         }
         if(d != 0)
         {

@@ -147,7 +147,7 @@ namespace drarira.manager
             // The off-screen target is exactly viewport size. Every paint path draws the canvas
             // into it, and the copy is centred at half width and half height, so it lines up one
             // to one with the screen.
-            offScreen = new RenderTarget2D(graphicsDevice, (int)screenWidth, (int)screenHeight, 1, SurfaceFormat.Color);
+            offScreen = new RenderTarget2D(graphicsDevice, (int)screenWidth, (int)screenHeight, false, SurfaceFormat.Color, DepthFormat.Depth24, 0, RenderTargetUsage.PreserveContents);
             spriteBatch = new SpriteBatch(graphicsDevice);
             offRect = new Rectangle(0, 0, (int)screenWidth, (int)screenHeight);
             GameImageSourceMap.master.add("masterWhite", new GameImageSource(masterContent.Load<Texture2D>("white")));
@@ -533,7 +533,7 @@ namespace drarira.manager
             EffectSet effectSet = null;
             // Every XML under Content\effect, including subfolders, is loaded at start-up. The
             // relative path depends on the working directory being the game folder.
-            foreach (string path in System.IO.Directory.GetFiles(@"Content\effect\", "*.xml", System.IO.SearchOption.AllDirectories)) {
+            foreach (string path in System.IO.Directory.GetFiles(@"Content/effect/", "*.xml", System.IO.SearchOption.AllDirectories)) {
                 effectSet = EffectSet.load(path);
                 foreach (EffectSetData data in effectSet.effectSetDataList) {
                     // Maps the priority number read from XML to a draw layer. Priority 1 and 3
@@ -751,7 +751,7 @@ namespace drarira.manager
             if (changeEffectFlag == CHANGE_EFFECT_OUT) {
                 // canvas is the old scene throughout fade-out, because it is swapped only in the
                 // WAIT branch of action.
-                graphicsDevice.SetRenderTarget(0, offScreen);
+                graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
 
                 Sprite2D.begin(Sprite2D.BlendType.MASK);
@@ -766,9 +766,9 @@ namespace drarira.manager
                 // full screen, so it works as a black overlay whose opacity follows the fade.
                 Sprite2D.drawImage(GameImageSourceMap.master.get("masterWhite").image, screenWidth / 2.0f, screenHeight / 2.0f, 0, 0, screenWidth, screenHeight, 0, 0, 0, sa, 0, 0, 0, 1, 1);
                 Sprite2D.end();
-                graphicsDevice.SetRenderTarget(0, null);
+                graphicsDevice.SetRenderTarget(null);
                 Sprite2D.begin(Sprite2D.BlendType.NORMAL);
-                offTex = offScreen.GetTexture();
+                offTex = offScreen;
                 Sprite2D.drawImage(offTex, GameManager.screenWidth / 2.0f, GameManager.screenHeight / 2.0f);
                 Sprite2D.end();
                 return;
@@ -785,7 +785,7 @@ namespace drarira.manager
                 Sprite2D.end();
                 return;
             } else if (changeEffectFlag == CHANGE_EFFECT_IN) {
-                graphicsDevice.SetRenderTarget(0, offScreen);
+                graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
                 if (effectCnt > 0) {
                     // This check only skips drawing a zero-alpha overlay. It can be false only if
@@ -804,9 +804,9 @@ namespace drarira.manager
                         Sprite2D.end();
                     }
                 }
-                graphicsDevice.SetRenderTarget(0, null);
+                graphicsDevice.SetRenderTarget(null);
                 Sprite2D.begin(Sprite2D.BlendType.NORMAL);
-                offTex = offScreen.GetTexture();
+                offTex = offScreen;
                 Sprite2D.drawImage(offTex, GameManager.screenWidth / 2.0f, GameManager.screenHeight / 2.0f);
                 Sprite2D.end();
                 return;
@@ -816,11 +816,11 @@ namespace drarira.manager
             // light blue before drawing the texture. When the shake shifts the image, that colour
             // shows in the uncovered strip at the edge.
             if (shakeGO.movingFlag) {
-                graphicsDevice.SetRenderTarget(0, offScreen);
+                graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
-                graphicsDevice.SetRenderTarget(0, null);
+                graphicsDevice.SetRenderTarget(null);
                 Sprite2D.begin(Sprite2D.BlendType.NORMAL);
-                offTex = offScreen.GetTexture();
+                offTex = offScreen;
                 // The clear happens after switching back from the render target, so it affects
                 // only the back buffer and not offScreen.
                 graphicsDevice.Clear(new Color(146, 195, 225));
@@ -831,11 +831,11 @@ namespace drarira.manager
                 );
                 Sprite2D.end();
             } else {
-                graphicsDevice.SetRenderTarget(0, offScreen);
+                graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
-                graphicsDevice.SetRenderTarget(0, null);
+                graphicsDevice.SetRenderTarget(null);
                 Sprite2D.begin(Sprite2D.BlendType.NORMAL);
-                offTex = offScreen.GetTexture();
+                offTex = offScreen;
                 graphicsDevice.Clear(new Color(146, 195, 225));
                 Sprite2D.drawImage(
                         offTex,
@@ -1111,7 +1111,7 @@ namespace drarira.manager
         /// already running is replaced, not added to. It moves the picture only in the NONE state,
         /// since next clears it and action advances it only there.
         /// </summary>
-        public static void shake(int count, float lowPow, float maxPow, int time) {
+        public static void shake(int count, float lowPow, float maxPow, int time = 3) {
             ShakeMover.reinit(0, 0, count, lowPow, maxPow, time, shakeGO.moverInfo);
             shakeGO.movingFlag = true;
         }

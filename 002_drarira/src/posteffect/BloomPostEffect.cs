@@ -81,15 +81,15 @@ namespace drarira.posteffect
                 // and widens the blur in screen pixels.
                 width /= 2;
                 height /= 2;
-                renderTarget1 = new RenderTarget2D(gd, width, height, 1, format);
-                renderTarget2 = new RenderTarget2D(gd, width, height, 1, format);
+                renderTarget1 = new RenderTarget2D(gd, width, height, false, format, DepthFormat.None);
+                renderTarget2 = new RenderTarget2D(gd, width, height, false, format, DepthFormat.None);
 
                 // bloomTarget1 receives the scene that should glow, and bloomTarget2 receives the
-                // combined result.
+                // combined result. bloomTarget1 takes the 3D stage, so it has its own depth buffer.
                 bloomTarget1 = new RenderTarget2D(gd, 
-                    (int)screenWidth,(int)screenHeight, 1, SurfaceFormat.Color);
+                    (int)screenWidth,(int)screenHeight, false, SurfaceFormat.Color, DepthFormat.Depth24);
                 bloomTarget2 = new RenderTarget2D(gd,
-                    (int)screenWidth, (int)screenHeight, 1, SurfaceFormat.Color);
+                    (int)screenWidth, (int)screenHeight, false, SurfaceFormat.Color, DepthFormat.None);
             }
         }
 
@@ -99,10 +99,10 @@ namespace drarira.posteffect
             {
                 // bloomTarget2 is cleared first so that bloomTarget1 is left bound. Everything
                 // drawn until draw() goes into bloomTarget1, starting from transparent black.
-                gd.SetRenderTarget(0, bloomTarget2);
+                gd.SetRenderTarget(bloomTarget2);
                 gd.Clear(new Color(0,0,0,0));
 
-                gd.SetRenderTarget(0, bloomTarget1);
+                gd.SetRenderTarget(bloomTarget1);
                 gd.Clear(new Color(0, 0, 0, 0));
 
                 settings = _settings;
@@ -118,35 +118,35 @@ namespace drarira.posteffect
             if (useBloomFlag)
             {
                 // 描画先を設定
-                gd.SetRenderTarget(0, null);
+                gd.SetRenderTarget(null);
 
                 // bloomTarget1 has just been unbound so its texture can be read. The passes are:
                 // bright extract into renderTarget1, horizontal blur into renderTarget2, vertical
                 // blur back into renderTarget1.
                 bloomExtractEffect.Parameters["BloomThreshold"].SetValue(settings.BloomThreshold);
-                DrawFullscreenQuad(bloomTarget1.GetTexture(), renderTarget1, bloomExtractEffect, IntermediateBuffer.PreBloom);
+                DrawFullscreenQuad(bloomTarget1, renderTarget1, bloomExtractEffect, IntermediateBuffer.PreBloom);
                 // Blur steps are one texel of the half-size target.
                 SetBlurEffectParameters(1.0f / renderTarget1.Width, 0);
-                DrawFullscreenQuad(renderTarget1.GetTexture(), renderTarget2, gaussianBlurEffect, IntermediateBuffer.BlurredHorizontally);
+                DrawFullscreenQuad(renderTarget1, renderTarget2, gaussianBlurEffect, IntermediateBuffer.BlurredHorizontally);
                 SetBlurEffectParameters(0, 1.0f / renderTarget1.Height);
-                DrawFullscreenQuad(renderTarget2.GetTexture(), renderTarget1, gaussianBlurEffect, IntermediateBuffer.BlurredBothWays);
-                gd.SetRenderTarget(0, bloomTarget2);
+                DrawFullscreenQuad(renderTarget2, renderTarget1, gaussianBlurEffect, IntermediateBuffer.BlurredBothWays);
+                gd.SetRenderTarget(bloomTarget2);
                 EffectParameterCollection parameters = bloomCombineEffect.Parameters;
                 parameters["BloomIntensity"].SetValue(settings.BloomIntensity);
                 parameters["BaseIntensity"].SetValue(settings.BaseIntensity);
                 parameters["BloomSaturation"].SetValue(settings.BloomSaturation);
                 parameters["BaseSaturation"].SetValue(settings.BaseSaturation);
-                // The combine shader takes the unblurred scene from texture 1 and the blurred
-                // bloom from the quad's texture.
-                gd.Textures[1] = bloomTarget1.GetTexture();
+                // The combine shader takes the unblurred scene from BaseTexture (sampler 1) and the
+                // blurred bloom from the quad's texture.
+                bloomCombineEffect.Parameters["BaseTexture"].SetValue(bloomTarget1);
                 // The viewport is read after bloomTarget2 is bound, so the quad fills that target.
                 Viewport viewport = gd.Viewport;
-                DrawFullscreenQuad(renderTarget1.GetTexture(), viewport.Width, viewport.Height, bloomCombineEffect, IntermediateBuffer.FinalResult);
+                DrawFullscreenQuad(renderTarget1, viewport.Width, viewport.Height, bloomCombineEffect, IntermediateBuffer.FinalResult);
 
                 // Bloom効果ではない最終公開前のテクスチャを取得。
-                Texture2D tex = finalTarget.GetTexture();
+                Texture2D tex = drarira.graphics.Sprite2D.copy(finalTarget);
                 // 最終公開先を設定。
-                gd.SetRenderTarget(0, finalTarget);
+                gd.SetRenderTarget(finalTarget);
                 // 元のテクスチャを書き込む。
                 drarira.graphics.Sprite2D.begin(3);
                 // finalTarget was not bound when its texture was taken above. The original scene
@@ -156,7 +156,7 @@ namespace drarira.posteffect
                 drarira.graphics.Sprite2D.end();
                 // Bloom効果付きのテクスチャを書き込む。
                 drarira.graphics.Sprite2D.begin(1);
-                drarira.graphics.Sprite2D.drawImage(bloomTarget2.GetTexture(), screenWidth / 2, screenHeight / 2);
+                drarira.graphics.Sprite2D.drawImage(bloomTarget2, screenWidth / 2, screenHeight / 2);
                 drarira.graphics.Sprite2D.end();
             }
         }
@@ -164,38 +164,24 @@ namespace drarira.posteffect
         static void DrawFullscreenQuad(Texture2D texture, RenderTarget2D renderTarget, Effect effect, IntermediateBuffer currentBuffer)
         {
             // Unbinding afterwards lets the next pass read this target's texture.
-            gd.SetRenderTarget(0, renderTarget);
+            gd.SetRenderTarget(renderTarget);
 
             DrawFullscreenQuad(texture,renderTarget.Width, renderTarget.Height, effect, currentBuffer);
 
-            gd.SetRenderTarget(0, null);
+            gd.SetRenderTarget(null);
         }
 
         static void DrawFullscreenQuad(Texture2D texture, int width, int height, Effect effect, IntermediateBuffer currentBuffer)
         {
-            // Begin the custom effect, if it is currently selected.
-            spriteBatch.Begin(SpriteBlendMode.None,SpriteSortMode.Deferred,SaveStateMode.None);
-
-            // Stages after showBuffer become plain copies, so an intermediate buffer can be
-            // inspected on screen.
-            if (showBuffer >= currentBuffer)
-            {
-                // Set up the custom effect for each pass.
-                effect.Begin();
-                // With Deferred sorting the sprite is drawn in spriteBatch.End, so the pass stays
-                // open until after that call. Blend mode None overwrites the target.
-                effect.CurrentTechnique.Passes[0].Begin();
-            }
+            // Begin the custom effect, if it is currently selected. Stages after showBuffer become
+            // plain copies, so an intermediate buffer can be inspected on screen. With Deferred
+            // sorting the effect is applied in spriteBatch.End. Opaque overwrites the target.
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null,
+                showBuffer >= currentBuffer ? effect : null);
 
             // Draw the quad.
             spriteBatch.Draw(texture, new Rectangle(0, 0, width, height), Color.White);
             spriteBatch.End();
-
-            if (showBuffer >= currentBuffer)
-            {
-                effect.CurrentTechnique.Passes[0].End();
-                effect.End();
-            }
         }
 
         static void SetBlurEffectParameters(float dx, float dy)

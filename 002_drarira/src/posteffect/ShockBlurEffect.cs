@@ -97,12 +97,10 @@ namespace drarira.posteffect
                 return;
             }
 
-            // 描画先を設定。
-            gd.SetRenderTarget(0, null);
             // 現在の画面をテクスチャ座標に変換。
-            Texture2D tex = target.GetTexture();
+            Texture2D tex = Sprite2D.copy(target);
             // 描画先を設定。
-            gd.SetRenderTarget(0, target);
+            gd.SetRenderTarget(target);
 
             // 放射状ブラーの効果値を設定。
             bluerPowerParameter.SetValue(pow);
@@ -110,21 +108,16 @@ namespace drarira.posteffect
             centerParameter.SetValue(new Vector2(x / screenWidth, y / screenHeight));
 
             // 描画を開始。
-            spriteBatch.Begin(SpriteBlendMode.None,SpriteSortMode.Deferred,SaveStateMode.None);
-            // The target is unbound before GetTexture so it can be read, then bound again as the
-            // output. The centre is passed as 0-to-1 texture coordinates; for example, x = 400 on
-            // an 800-wide screen gives 0.5.
-            effect.Begin();
-            effect.CurrentTechnique.Passes[0].Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque, null, null, null, effect);
+            // A copy of the target is read, and the target is bound again as the output. The
+            // centre is passed as 0-to-1 texture coordinates; for example, x = 400 on an
+            // 800-wide screen gives 0.5.
             
             // 画面サイズと同じ大きさのポリゴン上に先ほど求めたテクスチャをマッピング。
             spriteBatch.Draw(tex, new Rectangle(0, 0, (int)screenWidth, (int)screenHeight), Color.White);
 
             // 描画を終了。
             spriteBatch.End();
-            // Closed only after spriteBatch.End, because Deferred sprites are drawn there.
-            effect.CurrentTechnique.Passes[0].End();
-            effect.End();
         }
 
         #endregion

@@ -84,17 +84,15 @@ namespace drarira.posteffect
             {
                 return;
             }
-            // 描画先を設定。
-            gd.SetRenderTarget(0, null);
             // 現在の画面をテクスチャ座標に変換。
-            Texture2D tex = target.GetTexture();
+            Texture2D tex = Sprite2D.copy(target);
             // 描画先を設定。
-            gd.SetRenderTarget(0, target);
+            gd.SetRenderTarget(target);
 
             // 描画を開始。
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend,SpriteSortMode.Deferred , SaveStateMode.None);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied, null, null, null, refractionEffect);
             // テクスチャを設定。テクスチャ０と混合する。
-            gd.Textures[1] = waveTexture;
+            refractionEffect.Parameters["DisplacementTexture"].SetValue(waveTexture);
             // 波を決定するシードを求める。
             double s = seed * pow;
             // 波の時間差分位置の調整値を求める。
@@ -105,12 +103,9 @@ namespace drarira.posteffect
             // シェーダのDisplacementScroll変数に値を設定。
             refractionEffect.Parameters["DisplacementScroll"].SetValue(new Vector2(dx, dy));
             // Texture 0 holds the screen copy drawn by SpriteBatch, and texture 1 holds the wave
-            // map.
-            refractionEffect.Begin();
-            // The source is the screen inset by 32 pixels on every side and stretched to full
+            // map. The source is the screen inset by 32 pixels on every side and stretched to full
             // size, so an 800 × 600 screen samples 736 × 536. The screen must be larger than 64
             // pixels in both directions.
-            refractionEffect.CurrentTechnique.Passes[0].Begin();
 
             // 少し切り取る。
             Rectangle rect = new Rectangle(32, 32, (int)screenWidth - 64, (int)screenHeight - 64);
@@ -119,9 +114,6 @@ namespace drarira.posteffect
 
             // 描画を終了。
             spriteBatch.End();
-            // Closed only after spriteBatch.End, because Deferred sprites are drawn there.
-            refractionEffect.CurrentTechnique.Passes[0].End();
-            refractionEffect.End();
         }
 
         #endregion

@@ -292,9 +292,9 @@ namespace drarira.shooting_info
 
                 try
                 {
-                    if (File.Exists("replay\\replay_" + string.Format("{0:D2}", i)))
+                    if (File.Exists("replay/replay_" + string.Format("{0:D2}", i)))
                     {
-                        FileStream fs = new FileStream("replay\\replay_" + string.Format("{0:D2}", i), FileMode.Open, FileAccess.Read);
+                        FileStream fs = new FileStream("replay/replay_" + string.Format("{0:D2}", i), FileMode.Open, FileAccess.Read);
 
                         BinaryFormatter bf = new BinaryFormatter();
                         bf.Binder = new SaveDataBinder();
@@ -725,7 +725,7 @@ namespace drarira.shooting_info
 
                 // Two-digit names match the ones initGameData reads, e.g. slot 7 is
                 // replay\replay_07. The slot must be 0 to 99 to fit replayIndexData.
-                FileStream fs = new FileStream("replay\\replay_" + string.Format("{0:D2}", no), FileMode.Create, FileAccess.Write);
+                FileStream fs = new FileStream("replay/replay_" + string.Format("{0:D2}", no), FileMode.Create, FileAccess.Write);
 
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Serialize(fs, replayData);

@@ -53,10 +53,11 @@ namespace drarira.sound
             if (!initFlag)
             {
                 resourceName = "All";
-                audioEngine = new Microsoft.Xna.Framework.Audio.AudioEngine("Content\\Audio\\veldaria.xgs");
-                seWaveBank = new Microsoft.Xna.Framework.Audio.WaveBank(audioEngine, "Content\\Audio\\" + resourceName + "_se.xwb");
-                soundWaveBank = new Microsoft.Xna.Framework.Audio.WaveBank(audioEngine, "Content\\Audio\\" + resourceName + "_sound.xwb", 0, 16);
-                soundBank = new Microsoft.Xna.Framework.Audio.SoundBank(audioEngine, "Content\\Audio\\" + resourceName + ".xsb");
+                audioEngine = new Microsoft.Xna.Framework.Audio.AudioEngine("Content/Audio/veldaria.xgs");
+                seWaveBank = new Microsoft.Xna.Framework.Audio.WaveBank(audioEngine, "Content/Audio/" + resourceName + "_se.xwb");
+                // Opened in memory: DesktopGL does not implement streaming wave banks.
+                soundWaveBank = new Microsoft.Xna.Framework.Audio.WaveBank(audioEngine, "Content/Audio/" + resourceName + "_sound.xwb");
+                soundBank = new Microsoft.Xna.Framework.Audio.SoundBank(audioEngine, "Content/Audio/" + resourceName + ".xsb");
                 initFlag = true;
             }
 
@@ -153,7 +154,7 @@ namespace drarira.sound
         /// If overPlayFlag is false, an effect that is already playing is skipped. Repeats within
         /// the same frame are always dropped.
         /// </summary>
-        public static void playSE(String name, bool overPlayFlag)
+        public static void playSE(String name, bool overPlayFlag = true)
         {
             // すでに再生中の音は、再生しない
             if (!overPlayFlag)
@@ -176,7 +177,7 @@ namespace drarira.sound
         /**
          * 音を鳴らす
          */
-        public static void playSound(String name, int loop, bool fadeout, float vol)
+        public static void playSound(String name, int loop, bool fadeout, float vol = 1.0f)
         {
             // If a track is already playing, the new one waits as next and the current one fades
             // out, even when the current track's fadeout flag is false.

@@ -43,7 +43,7 @@ namespace drarira.stage
 		private Dictionary<string, Model> modelList = new Dictionary<string, Model>();
 
 		//描画用エフェクト
-		private BasicEffect basicEffect;
+		private AlphaTestEffect basicEffect;
 		//3D頂点データ構造
 		private VertexDeclaration vertexDeclaration;
 		//乱数
@@ -1736,11 +1736,11 @@ namespace drarira.stage
 			// receives.
 			if (basicEffect == null)
 			{
-				basicEffect = new BasicEffect(graphicsDevice, null);
+				basicEffect = new AlphaTestEffect(graphicsDevice);
 			}
 			if (vertexDeclaration == null)
 			{
-				vertexDeclaration = new VertexDeclaration(graphicsDevice, VertexPositionColorTexture.VertexElements);
+				vertexDeclaration = VertexPositionColorTexture.VertexDeclaration;
 			}
 
 			//クリア
@@ -1749,18 +1749,13 @@ namespace drarira.stage
 			if (stage == 1)
 			{
 				// Stage 1 draws without blending or alpha test and does not depth-sort its models.
-				graphicsDevice.RenderState.AlphaBlendEnable = false;
-				graphicsDevice.RenderState.AlphaTestEnable = false;
+				graphicsDevice.BlendState = BlendState.Opaque;
+				basicEffect.AlphaFunction = CompareFunction.Always;
 			}
 			else
 			{
-				graphicsDevice.RenderState.AlphaBlendEnable = true;
-				graphicsDevice.RenderState.BlendFunction = BlendFunction.Add;
-				graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-				graphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-				graphicsDevice.RenderState.AlphaTestEnable = true;
-				graphicsDevice.RenderState.ReferenceAlpha = 0;
-				graphicsDevice.RenderState.AlphaFunction = CompareFunction.Greater;
+				graphicsDevice.BlendState = BlendState.NonPremultiplied;
+				basicEffect.AlphaFunction = CompareFunction.Greater;
 
 				//モデルを遠い順に並び替える
 				modelInfoList.Sort(delegate(ModelInfo x, ModelInfo y)
@@ -1771,13 +1766,11 @@ namespace drarira.stage
 					return (int)(y.cameraLen - x.cameraLen);
 				});
 			}
-			graphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
-			graphicsDevice.RenderState.DepthBufferEnable = true;
-			graphicsDevice.RenderState.DepthBufferWriteEnable = true;
+			graphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
+			graphicsDevice.DepthStencilState = DepthStencilState.Default;
 
 			//描画の状態
 			basicEffect.VertexColorEnabled = true;
-			basicEffect.TextureEnabled = true;
 			basicEffect.View = camera.view;
 			basicEffect.Projection = camera.projection;
 
@@ -1787,16 +1780,11 @@ namespace drarira.stage
 			basicEffect.FogStart = 2500;
 			basicEffect.FogEnd = 3200;
 
-			//3D用の頂点データ構造
-			graphicsDevice.VertexDeclaration = vertexDeclaration;
-
-			basicEffect.Begin();
 			// The far backdrop (fieldInfo4, z 12510) is drawn before the floor (fieldInfo1). Both
 			// are drawn before the models, with the depth buffer on.
 			paintField(graphicsDevice, fieldInfo4);
 
 			paintField(graphicsDevice, fieldInfo1);
-			basicEffect.End();
 
 
 
@@ -1808,19 +1796,8 @@ namespace drarira.stage
 				backgroundEffectManager.camera = camera;
 				backgroundEffectManager.end();
 
-				graphicsDevice.RenderState.AlphaBlendEnable = true;
-				graphicsDevice.RenderState.BlendFunction = BlendFunction.Add;
-				graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-				graphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-				graphicsDevice.RenderState.AlphaTestEnable = true;
-				graphicsDevice.RenderState.ReferenceAlpha = 0;
-				graphicsDevice.RenderState.AlphaFunction = CompareFunction.Greater;
-
-				graphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
-				graphicsDevice.RenderState.DepthBufferEnable = true;
-				graphicsDevice.RenderState.DepthBufferWriteEnable = true;
-
-				graphicsDevice.VertexDeclaration = vertexDeclaration;
+				graphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
+				graphicsDevice.DepthStencilState = DepthStencilState.Default;
 
 			}
 			else if (stage == 5)
@@ -1828,22 +1805,13 @@ namespace drarira.stage
 				backgroundEffectManager.camera = camera;
 				backgroundEffectManager.end();
 
-				graphicsDevice.RenderState.AlphaBlendEnable = true;
-				graphicsDevice.RenderState.BlendFunction = BlendFunction.Add;
-				graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-				graphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-				graphicsDevice.RenderState.AlphaTestEnable = true;
-				graphicsDevice.RenderState.ReferenceAlpha = 0;
-				graphicsDevice.RenderState.AlphaFunction = CompareFunction.Greater;
-
-				graphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
-				graphicsDevice.RenderState.DepthBufferEnable = true;
-				graphicsDevice.RenderState.DepthBufferWriteEnable = true;
-
-				graphicsDevice.VertexDeclaration = vertexDeclaration;
+				graphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
+				graphicsDevice.DepthStencilState = DepthStencilState.Default;
 
 			}
 
+			// Models keep the content's premultiplied textures and BasicEffect's premultiplied Alpha.
+			if (stage != 1) graphicsDevice.BlendState = BlendState.AlphaBlend;
 			foreach (ModelInfo data in modelInfoList)
 			{
 				Model model = modelList[data.modelName];
@@ -1880,20 +1848,11 @@ namespace drarira.stage
 
 			//背景エフェクト
 
-			graphicsDevice.RenderState.AlphaBlendEnable = true;
-			graphicsDevice.RenderState.BlendFunction = BlendFunction.Add;
-			graphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-			graphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-			graphicsDevice.RenderState.AlphaTestEnable = true;
-			graphicsDevice.RenderState.ReferenceAlpha = 0;
-			graphicsDevice.RenderState.AlphaFunction = CompareFunction.Greater;
-					
-			graphicsDevice.VertexDeclaration = vertexDeclaration;
+			graphicsDevice.BlendState = BlendState.NonPremultiplied;
+			basicEffect.AlphaFunction = CompareFunction.Greater;
 
-			basicEffect.Begin();
 			paintField(graphicsDevice, fieldInfo2);
 			paintField(graphicsDevice, fieldInfo5);
-			basicEffect.End();
 
 			//ホワイトアウト
 			if (whiteAlphaCounter >= 0)
@@ -1954,15 +1913,11 @@ namespace drarira.stage
 			basicEffect.Texture = info.tex;
 			// Wrap addressing is needed because u and v run past 1 (uLen up to 100) and keep
 			// growing as the scroll values move.
-			basicEffect.Texture.GraphicsDevice.SamplerStates[0].AddressU = TextureAddressMode.Wrap;
-			basicEffect.Texture.GraphicsDevice.SamplerStates[0].AddressV = TextureAddressMode.Wrap;
-			basicEffect.Texture.GraphicsDevice.SamplerStates[0].MagFilter = TextureFilter.Linear;
-			basicEffect.Texture.GraphicsDevice.SamplerStates[0].MinFilter = TextureFilter.Linear;
-			basicEffect.Texture.GraphicsDevice.SamplerStates[0].MipFilter = TextureFilter.Linear;
+			graphicsDevice.SamplerStates[0] = SamplerState.LinearWrap;
 
 			foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes)
 			{
-				pass.Begin();
+				pass.Apply();
 
 				float cellWidth = width / info.divX;
 				float cellHeight = height / info.divY;
@@ -2047,8 +2002,6 @@ namespace drarira.stage
 				// A triangle strip of n vertices holds n-2 triangles. With a 32x32 grid, count
 				// ends at 2176 and 2174 triangles are drawn, the joining ones included.
 				graphicsDevice.DrawUserPrimitives<VertexPositionColorTexture>(PrimitiveType.TriangleStrip, vertices, 0, count - 2);
-
-				pass.End();
 			}
 		}
 

@@ -30,8 +30,8 @@ namespace winJoypad
         /// </value>
         public JoystickPositionCalibration PositionX
         {
-            // The JoystickAxies value is used as an index, so it must be below NumAxies.
-            get { return Positions[(int)JoystickAxies.X]; }
+            // The JoystickAxis value is used as an index, so it must be below NumAxies.
+            get { return Positions[(int)JoystickAxis.X]; }
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace winJoypad
         /// </value>
         public JoystickPositionCalibration PositionY
         {
-            get { return Positions[(int)JoystickAxies.Y]; }
+            get { return Positions[(int)JoystickAxis.Y]; }
         }
 
         /// <summary>
@@ -53,7 +53,7 @@ namespace winJoypad
         /// </value>
         public JoystickPositionCalibration PositionZ
         {
-            get { return Positions[(int)JoystickAxies.Z]; }
+            get { return Positions[(int)JoystickAxis.Z]; }
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace winJoypad
         /// </value>
         public JoystickPositionCalibration PositionR
         {
-            get { return Positions[(int)JoystickAxies.R]; }
+            get { return Positions[(int)JoystickAxis.R]; }
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace winJoypad
         /// </value>
         public JoystickPositionCalibration PositionU
         {
-            get { return Positions[(int)JoystickAxies.U]; }
+            get { return Positions[(int)JoystickAxis.U]; }
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace winJoypad
         /// </value>
         public JoystickPositionCalibration PositionV
         {
-            get { return Positions[(int)JoystickAxies.V]; }
+            get { return Positions[(int)JoystickAxis.V]; }
         }
 
         #endregion
@@ -101,7 +101,7 @@ namespace winJoypad
         /// ジョイスティックデバイスオブジェクトの軸の数を示します。
         /// </summary>
         /// <note type="note">
-        /// 各軸の番号は<see cref="JoystickAxies"/>を参照してください。
+        /// 各軸の番号は<see cref="JoystickAxis"/>を参照してください。
         /// </note>
         public const int NumAxies = 6;
 

@@ -93,7 +93,7 @@ namespace drarira.game_object.mover.d2
         /// <param name="stopDiv">停止条件</param>
         /// <param name="stopLimit">停止条件の閾値</param>
         /// <returns>MoverInfo</returns>
-        public static MoverInfo create(float x, float y, float dd, float ds, float da, float dLimit, float rs, float ra, float rLimit, int stopDiv, float stopLimit)
+        public static MoverInfo create(float x, float y, float dd, float ds, float da, float dLimit, float rs, float ra = 0, float rLimit = 0, int stopDiv = 0, float stopLimit = 0)
         {
             // Omitting the scale arguments passes 1 for both axes, so the orbit stays circular
             // instead of elliptical.
