@@ -369,9 +369,9 @@ namespace drarira.canvas
 											new Microsoft.Xna.Framework.Vector3( 0 , 0 , 0 ) ,
 										};
 			}
-			if( ShootingInfo.gameMode == MainGameCanvas.REPLAY_MODE )
+			if( ShootingInfo.gameMode == ShootingInfo.MODE_REPLAY )
 			{
-				ShootingInfo.gameMode = MainGameCanvas.NORMAL_MODE;
+				ShootingInfo.gameMode = ShootingInfo.MODE_NORMAL;
 
 				if( !GameManager.demoMode )
 				{
@@ -404,9 +404,9 @@ namespace drarira.canvas
 					this.stageSelectIndex = ShootingInfo.replayStageIndex;
 				}
 			}
-			else if( ShootingInfo.gameMode == MainGameCanvas.PRACTICE_MODE )
+			else if( ShootingInfo.gameMode == ShootingInfo.MODE_PRACTICE )
 			{
-				ShootingInfo.gameMode = MainGameCanvas.NORMAL_MODE;
+				ShootingInfo.gameMode = ShootingInfo.MODE_NORMAL;
 
 				this.animationCnt = 331;
 				this.tamaMode = true;
@@ -749,12 +749,12 @@ namespace drarira.canvas
 									}
 									if( this.practiceStartFlag )
 									{
-										ShootingInfo.initStageData( playerType , ShootingInfo.PRACTICE_MODE , this.practiceStage , this.practiceElementPow );
+										ShootingInfo.initStageData( playerType , ShootingInfo.MODE_PRACTICE , this.practiceStage , this.practiceElementPow );
 										GameManager.next( new ShootingGameCanvas() , "" );
 									}
 									else
 									{
-										ShootingInfo.initStageData( playerType , ShootingInfo.NORMAL_MODE , 0 , 0 );
+										ShootingInfo.initStageData( playerType , ShootingInfo.MODE_NORMAL , 0 , 0 );
 										GameManager.next( new ShootingGameCanvas() , "" );
 									}
 								}
@@ -1308,7 +1308,7 @@ namespace drarira.canvas
 									ShootingInfo.replaySelectIndex = this.configSelectIndex;
 									ShootingInfo.replayPage = this.replayPage;
 									ShootingInfo.replayStageIndex = this.stageSelectIndex;
-									ShootingInfo.initStageData( ShootingInfo.replayData.playerType , ShootingInfo.REPLAY_MODE , this.stageSelectIndex + 1 , 0 );
+									ShootingInfo.initStageData( ShootingInfo.replayData.playerType , ShootingInfo.MODE_REPLAY , this.stageSelectIndex + 1 , 0 );
 									GameManager.next( new ShootingGameCanvas() , "" );
 								}
 								else
@@ -1413,7 +1413,7 @@ namespace drarira.canvas
 					catch( Exception )
 					{
 					}
-				    ShootingInfo.initStageData( ShootingInfo.replayData.playerType , ShootingInfo.REPLAY_MODE , lastDemoStage + 1 , 0 );
+				    ShootingInfo.initStageData( ShootingInfo.replayData.playerType , ShootingInfo.MODE_REPLAY , lastDemoStage + 1 , 0 );
 					GameManager.next( new ShootingGameCanvas() , "" );
 				}
 			}
@@ -1626,19 +1626,19 @@ namespace drarira.canvas
 						}
 					}
 					GameManager.drawString( "Start" ,
-						GameManager.screenWidth / 2 , 340 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 					GameManager.drawString( "Practice" ,
-						GameManager.screenWidth / 2 , 340 + 37 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 + 37 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 					GameManager.drawString( "Replay" ,
-						GameManager.screenWidth / 2 , 340 + 37 * 2 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 + 37 * 2 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 					GameManager.drawString( "Ranking" ,
-						GameManager.screenWidth / 2 , 340 + 37 * 3 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 + 37 * 3 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 					GameManager.drawString( "Manual" ,
-						GameManager.screenWidth / 2 , 340 + 37 * 4 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 + 37 * 4 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 					GameManager.drawString( "Config" ,
-						GameManager.screenWidth / 2 , 340 + 37 * 5 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 + 37 * 5 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 					GameManager.drawString( "Exit" ,
-						GameManager.screenWidth / 2 , 340 + 37 * 6 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						GameManager.screenWidth / 2 , 340 + 37 * 6 , 255 , 255 , 255 , this.menuAlpha , 1.5F , GameManager.CENTER );
 				}
 			}
 			else
@@ -1681,21 +1681,21 @@ namespace drarira.canvas
 									255 , 0 , 0 , 150 );
 				// menu
 				GameManager.drawString( "Start" ,
-					GameManager.screenWidth / 2 , 340 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Practice" ,
-					GameManager.screenWidth / 2 , 340 + 37 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 + 37 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Replay" ,
-					GameManager.screenWidth / 2 , 340 + 37 * 2 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 + 37 * 2 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Ranking" ,
-					GameManager.screenWidth / 2 , 340 + 37 * 3 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 + 37 * 3 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Manual" ,
-					GameManager.screenWidth / 2 , 340 + 37 * 4 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 + 37 * 4 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Config" ,
-					GameManager.screenWidth / 2 , 340 + 37 * 5 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 + 37 * 5 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Exit" ,
-					GameManager.screenWidth / 2 , 340 + 37 * 6 , 255 , 255 , 255 , 255 , 1.5F , GameManager.TEXT_ALIGIN_CENTER );
+					GameManager.screenWidth / 2 , 340 + 37 * 6 , 255 , 255 , 255 , 255 , 1.5F , GameManager.CENTER );
 				GameManager.drawString( "Ver.1.0.4" ,
-					790 , 590 , 255 , 255 , 255 , 255 , 1F , GameManager.TEXT_ALIGIN_RIGHT );
+					790 , 590 , 255 , 255 , 255 , 255 , 1F , GameManager.RIGHT );
 
 				// subMenu
 				if( this.mode == CONFIG )
@@ -1724,7 +1724,7 @@ namespace drarira.canvas
 
 						GameManager.drawString( "Screen Mode" ,
 							50 , 50 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						byte r , g , b;
 						if( ShootingInfo.saveInfo.windowMode )
 						{
@@ -1736,7 +1736,7 @@ namespace drarira.canvas
 						}
 						GameManager.drawString( "Window" ,
 							380 , 50 , r , g , b , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						if( !ShootingInfo.saveInfo.windowMode )
 						{
 							r = g = b = 255;
@@ -1747,10 +1747,10 @@ namespace drarira.canvas
 						}
 						GameManager.drawString( "FullScreen" ,
 							530 , 50 , r , g , b , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Boss Talk" ,
 							50 , 90 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						if( ShootingInfo.saveInfo.bossTalk )
 						{
 							r = g = b = 255;
@@ -1761,7 +1761,7 @@ namespace drarira.canvas
 						}
 						GameManager.drawString( "On" ,
 							380 , 90 , r , g , b , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						if( !ShootingInfo.saveInfo.bossTalk )
 						{
 							r = g = b = 255;
@@ -1772,46 +1772,46 @@ namespace drarira.canvas
 						}
 						GameManager.drawString( "Off" ,
 							530 , 90 , r , g , b , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Key Config" ,
 							50 , 130 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Shot1" ,
 							380 , 130 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Button_" + ( ShootingInfo.saveInfo.keyConfigB1 + 1 ) ,
 							530 , 130 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Shot2" ,
 							380 , 130 + 40 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Button_" + ( ShootingInfo.saveInfo.keyConfigB2 + 1 ) ,
 							530 , 130 + 40 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Magic" ,
 							380 , 130 + 40 * 2 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Button_" + ( ShootingInfo.saveInfo.keyConfigB3 + 1 ) ,
 							530 , 130 + 40 * 2 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Bomb" ,
 							380 , 130 + 40 * 3 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Button_" + ( ShootingInfo.saveInfo.keyConfigB4 + 1 ) ,
 							530 , 130 + 40 * 3 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Pause" ,
 							380 , 130 + 40 * 4 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Button_" + ( ShootingInfo.saveInfo.keyConfigB5 + 1 ) ,
 							530 , 130 + 40 * 4 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Setting Reset" ,
 							50 , 130 + 40 * 5 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Exit" ,
 							50 , 130 + 40 * 6 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						if( this.configSelectIndex == 0 )
 						{
 							Sprite2D.drawImage( GameImageSourceMap.sub.get( "configMsg1" ).image ,
@@ -1859,13 +1859,13 @@ namespace drarira.canvas
 
 						GameManager.drawString( "TYPE A" ,
 							50 , 50 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "TYPE B" ,
 							50 , 90 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( "Back" ,
 							50 , 130 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 
 						const float DEST = 450;
 						float x = DEST + ( 100 - (float)this.playerSelectPos ) * 2.5F;
@@ -1909,28 +1909,28 @@ namespace drarira.canvas
 					{
 						GameManager.drawString( "RANKING" ,
 							400 , 50 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_CENTER );
+							1.5F , GameManager.CENTER );
 						GameManager.drawString( "Rank   Name       Score        Element    Stage" ,
 							400 , 100 , 255 , 255 , 255 , 255 ,
-							1F , GameManager.TEXT_ALIGIN_CENTER );
+							1F , GameManager.CENTER );
 						for( int i = 0 ; i < ShootingInfo.saveInfo.hiScoreName.Length ; i++ )
 						{
 							if( ShootingInfo.saveInfo.hiStage[ i ] == 6 )
 							{
 								GameManager.drawString( " " + string.Format( "{0:D2}" , i + 1 ) + "  " + ShootingInfo.saveInfo.hiScoreName[ i ] + " " + string.Format( "{0:D13}" , ShootingInfo.saveInfo.hiScore[ i ] ) + " " + string.Format( "{0:D13}" , ShootingInfo.saveInfo.hiElementPow[ i ] ) + "  ALL " ,
 									400 , 130 + 40 * i , 255 , 255 , 255 , 255 ,
-									1F , GameManager.TEXT_ALIGIN_CENTER );
+									1F , GameManager.CENTER );
 							}
 							else
 							{
 								GameManager.drawString( " " + string.Format( "{0:D2}" , i + 1 ) + "  " + ShootingInfo.saveInfo.hiScoreName[ i ] + " " + string.Format( "{0:D13}" , ShootingInfo.saveInfo.hiScore[ i ] ) + " " + string.Format( "{0:D13}" , ShootingInfo.saveInfo.hiElementPow[ i ] ) + "   " + ShootingInfo.saveInfo.hiStage[ i ] + "  " ,
 									400 , 130 + 40 * i , 255 , 255 , 255 , 255 ,
-									1F , GameManager.TEXT_ALIGIN_CENTER );
+									1F , GameManager.CENTER );
 							}
 						}
 						GameManager.drawString( "PUSH BUTTON to TITLE" ,
 							400 , 560 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_CENTER );
+							1.5F , GameManager.CENTER );
 					}
 				}
 				else if( this.mode == PRACTICE )
@@ -1958,13 +1958,13 @@ namespace drarira.canvas
 					}
 					GameManager.drawString( "Select Practice Stage" ,
 						400 , 50 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						1.5F , GameManager.CENTER );
 					GameManager.drawString( "Element" ,
 						470 , 120 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						1.5F , GameManager.CENTER );
 					GameManager.drawString( "Level" ,
 						470 + 255 , 120 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						1.5F , GameManager.CENTER );
 					for( int i = 0 ; i < 5 ; i++ )
 					{
 				        byte color;
@@ -1978,10 +1978,10 @@ namespace drarira.canvas
 						}
 						GameManager.drawString( "Stage " + ( i + 1 ) ,
 							50 , 170 + 50 * i , color , color , color , this.alpha ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						GameManager.drawString( string.Format( "{0:D13}" , ( i == 0 ) ? 0 : ShootingInfo.practiceElementPow[ i - 1 ] ) ,
 							350 , 170 + 50 * i , color , color , color , this.alpha ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 					    int stage = 1;
 						if( i != 0 )
 						{
@@ -1995,7 +1995,7 @@ namespace drarira.canvas
 						}
 						GameManager.drawString( string.Format( "{0:D1}" , stage ) ,
 							470 + 250 , 170 + 50 * i , color , color , color , this.alpha ,
-							1.5F , GameManager.TEXT_ALIGIN_LEFT );
+							1.5F , GameManager.LEFT );
 						if( i != 0 )
 						{
 							if( ShootingInfo.practiceElementPow[ i - 1 ] == 0 )
@@ -2008,7 +2008,7 @@ namespace drarira.canvas
 							}
 							GameManager.drawString( "<" ,
 								300 , 170 + 50 * i , color , color , color , this.alpha ,
-								1.5F , GameManager.TEXT_ALIGIN_LEFT );
+								1.5F , GameManager.LEFT );
 							if( ShootingInfo.practiceElementPow[ i - 1 ] == ShootingInfo.saveInfo.maxClearElementPow[ i - 1 ] )
 							{
 								color = 80;
@@ -2019,22 +2019,22 @@ namespace drarira.canvas
 							}
 							GameManager.drawString( ">" ,
 								300 + 330 , 170 + 50 * i , color , color , color , this.alpha ,
-								1.5F , GameManager.TEXT_ALIGIN_LEFT );
+								1.5F , GameManager.LEFT );
 						}
 						else
 						{
 							color = 80;
 							GameManager.drawString( "<" ,
 								300 , 170 + 50 * i , color , color , color , this.alpha ,
-								1.5F , GameManager.TEXT_ALIGIN_LEFT );
+								1.5F , GameManager.LEFT );
 							GameManager.drawString( ">" ,
 								300 + 330 , 170 + 50 * i , color , color , color , this.alpha ,
-								1.5F , GameManager.TEXT_ALIGIN_LEFT );
+								1.5F , GameManager.LEFT );
 						}
 					}
 					GameManager.drawString( "Back" ,
 						50 , 420 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_LEFT );
+						1.5F , GameManager.LEFT );
 				}
 				else if( this.mode == REPLAY )
 				{
@@ -2062,10 +2062,10 @@ namespace drarira.canvas
 					}
 					GameManager.drawString( "Select Replay" ,
 						400 , 50 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						1.5F , GameManager.CENTER );
 					GameManager.drawString( "No         Name            Timestamp      Type Stage" ,
 						400 , 100 , 255 , 255 , 255 , this.alpha ,
-						1F , GameManager.TEXT_ALIGIN_CENTER );
+						1F , GameManager.CENTER );
 					for( int i = 0 ; i < 10 ; i++ )
 					{
 						int replayIndex = i + replayPage * 10;
@@ -2083,21 +2083,21 @@ namespace drarira.canvas
 							}
 							GameManager.drawString( string.Format( "{0:D2}" , replayIndex ) + "   " + ShootingInfo.replayIndexData[ replayIndex ].name + " " + ShootingInfo.replayIndexData[ replayIndex ].timestamp + "   " + p + "   " + s ,
 								400 , 130 + 40 * i , 255 , 255 , 255 , this.alpha ,
-								1F , GameManager.TEXT_ALIGIN_CENTER );
+								1F , GameManager.CENTER );
 						}
 						else
 						{
 							GameManager.drawString( string.Format( "{0:D2}" , replayIndex ) + "   NO DATA          ----/--/-- --:--:--           " ,
 								400 , 130 + 40 * i , 255 , 255 , 255 , this.alpha ,
-								1F , GameManager.TEXT_ALIGIN_CENTER );
+								1F , GameManager.CENTER );
 						}
 					}
 					GameManager.drawString( "BACK                                                " ,
 						400 , 130 + 40 * 10 , 255 , 255 , 255 , this.alpha ,
-						1F , GameManager.TEXT_ALIGIN_CENTER );
+						1F , GameManager.CENTER );
 					GameManager.drawString( "                                        < Page " + string.Format( "{0:D2}" , replayPage + 1 ) + " >" ,
 						400 , 130 + 40 * 11 , 255 , 255 , 255 , this.alpha ,
-						1F , GameManager.TEXT_ALIGIN_CENTER );
+						1F , GameManager.CENTER );
 				}
 				else if( mode == REPLAY_STAGE )
 				{
@@ -2108,10 +2108,10 @@ namespace drarira.canvas
 
 					GameManager.drawString( "Select Replay Stage" ,
 						400 , 220 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_CENTER );
+						1.5F , GameManager.CENTER );
 					GameManager.drawString( "No         Name            Timestamp      Type Stage" ,
 						400 , 260 , 255 , 255 , 255 , this.alpha ,
-						1F , GameManager.TEXT_ALIGIN_CENTER );
+						1F , GameManager.CENTER );
 					String p = ( ShootingInfo.replayData.playerType == ShootingInfo.TYPE_A ) ? "A" : ( ShootingInfo.replayData.playerType == ShootingInfo.TYPE_B ) ? "B" : "C";
 					String s;
 					if( ShootingInfo.replayData.placticeFlag )
@@ -2124,7 +2124,7 @@ namespace drarira.canvas
 					}
 					GameManager.drawString( string.Format( "{0:D2}" , this.replayNo ) + "   " + ShootingInfo.replayData.name + " " + ShootingInfo.replayData.timestamp + "   " + p + "   " + s ,
 						400 , 290 , 255 , 255 , 255 , this.alpha ,
-						1F , GameManager.TEXT_ALIGIN_CENTER );
+						1F , GameManager.CENTER );
 					Sprite2D.drawImage( GameImageSourceMap.master.get( "masterWhite" ).image ,
 						GameManager.screenWidth / 2 , 340 + 40 * this.stageSelectIndex ,
 						0 , 0 , GameManager.screenWidth , 40 - 2 ,
@@ -2138,18 +2138,18 @@ namespace drarira.canvas
 							{
 								GameManager.drawString( "Stage " + ( i + 1 ) ,
 									100 , 340 + 40 * i , 255 , 255 , 255 , this.alpha ,
-									1.5F , GameManager.TEXT_ALIGIN_LEFT );
+									1.5F , GameManager.LEFT );
 							}
 							else
 							{
 								GameManager.drawString( "Stage " + ( i + 1 ) ,
 									100 , 340 + 40 * i , 80 , 80 , 80 , this.alpha ,
-									1.5F , GameManager.TEXT_ALIGIN_LEFT );
+									1.5F , GameManager.LEFT );
 							}
 					}
 					GameManager.drawString( "Back" ,
 						100 , 570 - 30 , 255 , 255 , 255 , this.alpha ,
-						1.5F , GameManager.TEXT_ALIGIN_LEFT );
+						1.5F , GameManager.LEFT );
 				}
 				else if( this.mode == MANUAL )
 				{
@@ -2215,13 +2215,13 @@ namespace drarira.canvas
 
 						GameManager.drawString( "PUSH BUTTON to TITLE" ,
 							400 , 590 - 20 , 255 , 255 , 255 , 255 ,
-							1.5F , GameManager.TEXT_ALIGIN_CENTER );
+							1.5F , GameManager.CENTER );
 						GameManager.drawString( "< Page Back" ,
 							10 , 20 , 255 , 255 , 255 , 255 ,
-							1F , GameManager.TEXT_ALIGIN_LEFT );
+							1F , GameManager.LEFT );
 						GameManager.drawString( "Page Next >" ,
 							800 - 10 , 20 , 255 , 255 , 255 , 255 ,
-							1F , GameManager.TEXT_ALIGIN_RIGHT );
+							1F , GameManager.RIGHT );
 					}
 				}
 			}

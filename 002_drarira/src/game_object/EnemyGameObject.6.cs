@@ -237,7 +237,7 @@ namespace drarira.game_object
                     SoundManager.playSE("bullet2");
                 }
                 // Aim is taken again for each shot, so the stream follows the player.
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 3.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb2_blue");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 3.5f, BasicMover.STOP_DIV_NONE, 0), "vb2_blue");
 
             }
             return false;
@@ -284,14 +284,14 @@ namespace drarira.game_object
                 float ox = 35 * (float)Math.Cos(MathHelper.ToRadians(dir)) + info.pos.X;
                 float oy = 35 * (float)Math.Sin(MathHelper.ToRadians(dir)) + info.pos.Y;
 
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), ox, oy, BasicMover.create(dir - (-3), 2.5f, MoverInfo.MoverType.BASICMOVER, 0), "mb2_purple");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), ox, oy, BasicMover.create(dir - (-3), 2.5f, BasicMover.STOP_DIV_NONE, 0), "mb2_purple");
 
                 dir = (float)info.dVal[0] + 90 - 5;
 
                 ox = 35 * (float)Math.Cos(MathHelper.ToRadians(dir)) + info.pos.X;
                 oy = 35 * (float)Math.Sin(MathHelper.ToRadians(dir)) + info.pos.Y;
 
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), ox, oy, BasicMover.create(dir + (-3), 2.5f, MoverInfo.MoverType.BASICMOVER, 0), "mb2_purple");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), ox, oy, BasicMover.create(dir + (-3), 2.5f, BasicMover.STOP_DIV_NONE, 0), "mb2_purple");
             }
             if (info.count == 45 && info.iVal[10] == 0)
             {
@@ -307,9 +307,9 @@ namespace drarira.game_object
             if (info.count >= 45 && info.count <= 64 && info.count % 2 == 0 && info.iVal[10] == 0)
             {
 
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1], 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_red");
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1] + 5, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_red");
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1] - 5, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_red");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1], 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_red");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1] + 5, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_red");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1] - 5, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_red");
 
             }
 
@@ -403,34 +403,34 @@ namespace drarira.game_object
                 }
                 if (info.count >= 1 && info.count <= 13 && info.count % 2 == 0)
                 {
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1], 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1], 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1], 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1], 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                 }
                 if (info.count >= 7 && info.count <= 19 && info.count % 2 == 0)
                 {
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] + 15, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] + 15, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] - 15, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] - 15, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] + 15, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] + 15, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] - 15, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] - 15, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                 }
                 if (info.count >= 13 && info.count <= 25 && info.count % 2 == 0)
                 {
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] + 30, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] + 30, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] - 30, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] - 30, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] + 30, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] + 30, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] - 30, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] - 30, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                 }
                 if (info.count >= 19 && info.count <= 31 && info.count % 2 == 0)
                 {
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] + 8, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] + 8, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] - 8, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] - 8, 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] + 8, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] + 8, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1] - 8, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1] - 8, 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                 }
                 if (info.count >= 25 && info.count <= 37 && info.count % 2 == 0)
                 {
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1], 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1], 5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(info.fVal[1], 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(info.fVal[1], 5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                 }
                 if (info.count == 60)
                 {
@@ -466,7 +466,7 @@ namespace drarira.game_object
                             {
                                 // Each direction is a clump of 5 bullets at -4, -2, 0, 2 and 4
                                 // degrees.
-                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(tmp - 4 + (i * 2), 2.5f, MoverInfo.MoverType.BASICMOVER, 0), "mb1_red");
+                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(tmp - 4 + (i * 2), 2.5f, BasicMover.STOP_DIV_NONE, 0), "mb1_red");
 
                             }
                         }
@@ -483,7 +483,7 @@ namespace drarira.game_object
 
                             for (int i = 0; i < 5; i++)
                             {
-                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(tmp - 4 + (i * 2), 2.5f, MoverInfo.MoverType.BASICMOVER, 0), "mb1_red");
+                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(tmp - 4 + (i * 2), 2.5f, BasicMover.STOP_DIV_NONE, 0), "mb1_red");
 
                             }
                         }
@@ -504,8 +504,8 @@ namespace drarira.game_object
 
                         for (int j = 0; j < bulCount; j++)
                         {
-                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                         }
                     }
                     else
@@ -513,8 +513,8 @@ namespace drarira.game_object
                         float ss = info.fVal[1] - sr / 2 + (sr / (bulCount - 1)) / 2;
                         for (int j = 0; j < bulCount - 1; j++)
                         {
-                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
-                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_blue");
+                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
+                            BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create(ss + (sr / (bulCount - 1)) * j, 3.5f, BasicMover.STOP_DIV_NONE, 0), "vb1_blue");
                         }
 
                     }
@@ -604,7 +604,7 @@ namespace drarira.game_object
                     && info.pos.Y - blank > 0 && info.pos.Y + blank < GameManager.height)
                 {
                     SoundManager.playSE("bullet2");
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 1.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_purple");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 1.5f, BasicMover.STOP_DIV_NONE, 0), "vb1_purple");
                 }
             }
 
@@ -685,7 +685,7 @@ namespace drarira.game_object
                 if (info.iVal[5] >= 1 && info.iVal[5] <= 15 && info.iVal[5] % 3 == 0 && info.iVal[6] == 1)
                 {
 
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1], 5.5f, MoverInfo.MoverType.BASICMOVER, 0), "vb1_red");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(info.fVal[1], 5.5f, BasicMover.STOP_DIV_NONE, 0), "vb1_red");
 
                 }
                 if (info.iVal[5] == 60 && info.iVal[10] < 2)
@@ -742,7 +742,7 @@ namespace drarira.game_object
                 {
                     SoundManager.playSE("bullet2");
                 }
-                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 3f, MoverInfo.MoverType.BASICMOVER, 0), "vb2_red");
+                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 3f, BasicMover.STOP_DIV_NONE, 0), "vb2_red");
 
             }
             return false;

@@ -272,7 +272,7 @@ namespace drarira.game_object {
                     int[] bd = { 1, 1, 1, 1 };
                     if (ShootingInfo.isShieldiaFlag) {
                         foreach (GameObjectInfo info in enemyList) {
-                            if (info.bounding.div != BoundingDiv.NONE) {
+                            if (info.bounding.div != Bounding.NONE) {
                                 // While the shield is up, enemies with a negative fVal[8] take no
                                 // bomb damage and count as shielded hits instead.
                                 if (info.fVal[8] < 0) {
@@ -289,7 +289,7 @@ namespace drarira.game_object {
                         }
                     } else {
                         foreach (GameObjectInfo info in enemyList) {
-                            if (info.bounding.div != BoundingDiv.NONE) {
+                            if (info.bounding.div != Bounding.NONE) {
                                 if (ShootingInfo.sandyBossFlag) {
                                     // Damage grows as the boss loses stocks. Example: bossHpStock
                                     // 3 gives (int)(2*1.5)+0 = 3 per frame; at 5 stocks it gives

@@ -113,30 +113,30 @@ namespace drarira.game_object
             {
             if (inputInfo.b2Press)
             {
-                if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK)
+                if (ShootingInfo.playerType == ShootingInfo.TYPE_A)
                 {
                     info.s = 2;
                 }
-                else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.WIZARD)
+                else if (ShootingInfo.playerType == ShootingInfo.TYPE_B)
                 {
                     info.s = 1.5f;
                 }
-                else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+                else if (ShootingInfo.playerType == ShootingInfo.TYPE_C)
                 {
                     info.s = 2.5f;
                 }
             }
             else
             {
-                if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK)
+                if (ShootingInfo.playerType == ShootingInfo.TYPE_A)
                 {
                     info.s = 6.5f;
                 }
-                else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.WIZARD)
+                else if (ShootingInfo.playerType == ShootingInfo.TYPE_B)
                 {
                     info.s = 5;
                 }
-                else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+                else if (ShootingInfo.playerType == ShootingInfo.TYPE_C)
                 {
                     info.s = 8;
                 }
@@ -220,7 +220,7 @@ namespace drarira.game_object
                     info.iVal[7] = 1;
                     // For example, at level 3 the single tap shot does 15 damage.
                     int damage = ShootingInfo.level * 5;
-                    if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK)
+                    if (ShootingInfo.playerType == ShootingInfo.TYPE_A)
                     {
                         BasicBullet.create(GameObjectManager.createPlayerBInfo(), info.pos.X, info.pos.Y - 15, mover.d2.BasicMover.create(270, 30), damage, 1, "playerBullet", 255, 255, 255);
                     }
@@ -238,7 +238,7 @@ namespace drarira.game_object
                     if (info.iVal[0]-- <= 0)
                     {
                         SoundManager.playSE("player_bullet", true);
-                        if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK)
+                        if (ShootingInfo.playerType == ShootingInfo.TYPE_A)
                         {
                             if (ShootingInfo.level == 1)
                             {
@@ -270,7 +270,7 @@ namespace drarira.game_object
                                 BasicBullet.create(GameObjectManager.createPlayerBInfo(), info.pos.X, info.pos.Y - 15, mover.d2.BasicMover.create(270, 30), 3, 999999, "playerBullet3", 255, 255, 255);
                             }
                         }
-                        else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.WIZARD)
+                        else if (ShootingInfo.playerType == ShootingInfo.TYPE_B)
                         {
                             float add = 0;
 
@@ -418,7 +418,7 @@ namespace drarira.game_object
                                 info.fVal[7] = 0;
                             }
                         }
-                        else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+                        else if (ShootingInfo.playerType == ShootingInfo.TYPE_C)
                         {
                             if (ShootingInfo.level == 1)
                             {
@@ -461,7 +461,7 @@ namespace drarira.game_object
                 // from 0 in its current sign, so it acts as both a cooldown and a side marker. At
                 // level 1 a punch needs 30 frames; at higher levels it needs 15. It starts at
                 // 9999, so the first punch is a right one.
-                if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+                if (ShootingInfo.playerType == ShootingInfo.TYPE_C)
                 {
                     if (ShootingInfo.level == 1)
                     {
@@ -537,7 +537,7 @@ namespace drarira.game_object
                     {
                         info.iVal[7] = 1;
                         int damage = ShootingInfo.level * 5;
-                        if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK)
+                        if (ShootingInfo.playerType == ShootingInfo.TYPE_A)
                         {
                             BasicBullet.create(GameObjectManager.createPlayerBInfo(), info.pos.X, info.pos.Y - 15, mover.d2.BasicMover.create(270, 30), damage, 1, "playerBullet", 255, 255, 255);
                         }
@@ -553,7 +553,7 @@ namespace drarira.game_object
                         if (info.iVal[0]-- <= 0)
                         {
                             SoundManager.playSE("player_bullet", true);
-                            if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK)
+                            if (ShootingInfo.playerType == ShootingInfo.TYPE_A)
                             {
                                 if (ShootingInfo.level == 1)
                                 {
@@ -589,7 +589,7 @@ namespace drarira.game_object
                                     BasicBullet.create(GameObjectManager.createPlayerBInfo(), info.pos.X + 80, info.pos.Y + 5, mover.d2.BasicMover.create(270, 30), 1, 999999, "playerBullet3", 255, 255, 255); 
                                 }
                             }
-                            else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.WIZARD)
+                            else if (ShootingInfo.playerType == ShootingInfo.TYPE_B)
                             {
                                 if (ShootingInfo.level == 1)
                                 {
@@ -669,7 +669,7 @@ namespace drarira.game_object
 
             // This advances the punch timer: it grows upward when non-negative and downward when
             // negative.
-            if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+            if (ShootingInfo.playerType == ShootingInfo.TYPE_C)
             {
                 if (info.iVal[8] >= 0)
                 {
@@ -779,7 +779,7 @@ namespace drarira.game_object
 
             if (inputInfo.b3Type)
             {
-                if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK || ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+                if (ShootingInfo.playerType == ShootingInfo.TYPE_A || ShootingInfo.playerType == ShootingInfo.TYPE_C)
                 {
                     // A magic stop needs a full gauge and requires that the previous stop,
                     // including its end frame, is over. magicStopCount is -1 when idle.
@@ -791,7 +791,7 @@ namespace drarira.game_object
                         SoundManager.playSE("player_magic_voice_a", false);
                     }
                 }
-                else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.WIZARD)
+                else if (ShootingInfo.playerType == ShootingInfo.TYPE_B)
                 {
                     if (ShootingInfo.magic == 100)
                     {
@@ -805,7 +805,7 @@ namespace drarira.game_object
             // The value before this frame's recharge is kept, so the charge effect fires only on
             // the frame the gauge first reaches 100.
             float nMagic = ShootingInfo.magic;
-            if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.TANK || ShootingInfo.playerType == (int)ShootingInfo.PlayerType.BRAWLER)
+            if (ShootingInfo.playerType == ShootingInfo.TYPE_A || ShootingInfo.playerType == ShootingInfo.TYPE_C)
             {
                 ShootingInfo.magic += 0.05f;
                 if (ShootingInfo.magic > 100)
@@ -813,7 +813,7 @@ namespace drarira.game_object
                     ShootingInfo.magic = 100;
                 }
             }
-            else if (ShootingInfo.playerType == (int)ShootingInfo.PlayerType.WIZARD)
+            else if (ShootingInfo.playerType == ShootingInfo.TYPE_B)
             {
                 ShootingInfo.magic += 0.01f;
                 if (ShootingInfo.magic > 100)

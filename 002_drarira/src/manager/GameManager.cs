@@ -754,7 +754,7 @@ namespace drarira.manager
                 graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
 
-                Sprite2D.begin(Sprite2D.BlendType.MASK);
+                Sprite2D.begin(Sprite2D.ALPHA);
                 byte sa = 255;
                 if (255 / effectTime * effectCnt < 255) {
                     // The cast to byte is only reached while the product is below 255, so it
@@ -767,7 +767,7 @@ namespace drarira.manager
                 Sprite2D.drawImage(GameImageSourceMap.master.get("masterWhite").image, screenWidth / 2.0f, screenHeight / 2.0f, 0, 0, screenWidth, screenHeight, 0, 0, 0, sa, 0, 0, 0, 1, 1);
                 Sprite2D.end();
                 graphicsDevice.SetRenderTarget(null);
-                Sprite2D.begin(Sprite2D.BlendType.NORMAL);
+                Sprite2D.begin(Sprite2D.NONE);
                 offTex = offScreen;
                 Sprite2D.drawImage(offTex, GameManager.screenWidth / 2.0f, GameManager.screenHeight / 2.0f);
                 Sprite2D.end();
@@ -780,7 +780,7 @@ namespace drarira.manager
                 EffectManager.paint();
                 GameManager.lowVertexEffectManager.end();
 
-                Sprite2D.begin(Sprite2D.BlendType.MASK);
+                Sprite2D.begin(Sprite2D.ALPHA);
                 GameManager.drawString(@"Now Loading", 500, 525, 255, 255, 255, 255, 2, LEFT);
                 Sprite2D.end();
                 return;
@@ -791,7 +791,7 @@ namespace drarira.manager
                     // This check only skips drawing a zero-alpha overlay. It can be false only if
                     // 255 / effectTime is 0, which happens when effectTime exceeds 255.
                     if (255 / effectTime * effectCnt > 0) {
-                        Sprite2D.begin(Sprite2D.BlendType.MASK);
+                        Sprite2D.begin(Sprite2D.ALPHA);
                         byte sa = 255;
                         // In fade-in, effectCnt counts down from the value the fade-out left, 22,
                         // so the first frame gives 12 * 22 = 264. That fails this test, and sa
@@ -805,7 +805,7 @@ namespace drarira.manager
                     }
                 }
                 graphicsDevice.SetRenderTarget(null);
-                Sprite2D.begin(Sprite2D.BlendType.NORMAL);
+                Sprite2D.begin(Sprite2D.NONE);
                 offTex = offScreen;
                 Sprite2D.drawImage(offTex, GameManager.screenWidth / 2.0f, GameManager.screenHeight / 2.0f);
                 Sprite2D.end();
@@ -819,7 +819,7 @@ namespace drarira.manager
                 graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
                 graphicsDevice.SetRenderTarget(null);
-                Sprite2D.begin(Sprite2D.BlendType.NORMAL);
+                Sprite2D.begin(Sprite2D.NONE);
                 offTex = offScreen;
                 // The clear happens after switching back from the render target, so it affects
                 // only the back buffer and not offScreen.
@@ -834,7 +834,7 @@ namespace drarira.manager
                 graphicsDevice.SetRenderTarget(offScreen);
                 canvas.paint();
                 graphicsDevice.SetRenderTarget(null);
-                Sprite2D.begin(Sprite2D.BlendType.NORMAL);
+                Sprite2D.begin(Sprite2D.NONE);
                 offTex = offScreen;
                 graphicsDevice.Clear(new Color(146, 195, 225));
                 Sprite2D.drawImage(

@@ -14,4 +14,17 @@ namespace drarira.util
         /// </summary>
         Vector2 getPos();
     }
+
+    /// <summary>
+    /// A GamePosition at whatever pos its user last set.
+    /// </summary>
+    public class EasyGamePosition : GamePosition
+    {
+        public Vector2 pos;
+
+        public Vector2 getPos()
+        {
+            return pos;
+        }
+    }
 }
