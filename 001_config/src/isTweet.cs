@@ -434,7 +434,9 @@ namespace config
                 this.auth = new Auth(TWETTER_CONSUMER_KEY, TWETTER_CONSUMER_SECRET);
 
                 this.auth.GetRequestToken();
-                System.Diagnostics.Process.Start(auth.GetAuthorizeUrl());
+                // Mono's Process.Start(url) opens nothing on Linux; xdg-open does (and honours $BROWSER).
+                if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + auth.GetAuthorizeUrl() + "\"");
+                else System.Diagnostics.Process.Start(auth.GetAuthorizeUrl());
 
                 this.twtterAuthButton.Enabled = true;
                 this.twtterPasscode.Enabled = true;

@@ -585,6 +585,9 @@ namespace drarira.canvas {
                 GameImageSourceMap.sub.add( "bossSoldia", new GameImageSource( content.Load<Texture2D>( "soldia6" ) ) );
                 GameImageSourceMap.sub.add( "soldiaStand", new GameImageSource( content.Load<Texture2D>( "soldia_stand" ) ) );
                 GameImageSourceMap.sub.add( "soldia_option", new GameImageSource( content.Load<Texture2D>( "soldia_option" ) ) );
+                GameImageSourceMap.sub.add( "soldia_knife", new GameImageSource( content.Load<Texture2D>( "soldia_knife" ) ) );
+                GameImageSourceMap.sub.add( "train_daisya1", new GameImageSource( content.Load<Texture2D>( "train_daisya1" ) ) );
+                GameImageSourceMap.sub.add( "train_daisya2", new GameImageSource( content.Load<Texture2D>( "train_daisya2" ) ) );
 
                 GameImageSourceMap.sub.add( "stage2Title", new GameImageSource( content.Load<Texture2D>( "stage2_title" ) ) );
 
@@ -681,6 +684,7 @@ namespace drarira.canvas {
                 GameImageSourceMap.sub.add( "bossSoldia", new GameImageSource( content.Load<Texture2D>( "soldia5" ) ) );
                 GameImageSourceMap.sub.add( "bossSoldia", new GameImageSource( content.Load<Texture2D>( "soldia6" ) ) );
                 GameImageSourceMap.sub.add( "soldia_option", new GameImageSource( content.Load<Texture2D>( "soldia_option" ) ) );
+                GameImageSourceMap.sub.add( "soldia_knife", new GameImageSource( content.Load<Texture2D>( "soldia_knife" ) ) );
                 GameImageSourceMap.sub.add( "soldiaStand", new GameImageSource( content.Load<Texture2D>( "soldia_stand" ) ) );
 
 

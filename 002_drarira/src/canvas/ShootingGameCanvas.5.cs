@@ -827,6 +827,13 @@ namespace drarira.canvas
 			//画面外エフェクト描画
 			GameManager.outsideEffectManager.end();
 
+			paintMenu();
+		}
+
+		/// <summary>
+		/// The pause and game-over menus, drawn over the field; the ending draws them over its own screen.
+		/// </summary>
+		protected void paintMenu() {
 			//
 			//メニューの描画
 			//

@@ -21,14 +21,14 @@ namespace drarira.canvas
     /// Alpha values are bytes, so they stay within 0 to 255 and wrap rather than clamp if stepped
     /// past either end.
     /// </summary>
-    private byte pauseAlpha;
+    protected byte pauseAlpha;
 
     /* ポーズパネル */
-    private byte pauseAlpha2;
+    protected byte pauseAlpha2;
     /* ポーズパネル ゲームを終了しますか？ */
     private byte pauseYesNoAlpha;
     /* ポーズパネル メニュー位置 */
-    private int menuSelectIndex;
+    protected int menuSelectIndex;
     /// <summary>
     /// Cursor for the yes/no confirmation, kept apart from menuSelectIndex so the pause menu
     /// position survives the prompt.
@@ -42,20 +42,20 @@ namespace drarira.canvas
     private bool menuYesNoChangeFlag;
 
     /* 終了かどうか */
-    private bool pauseFlag;
-    private bool resumeFlag;
+    protected bool pauseFlag;
+    protected bool resumeFlag;
 
     /* ゲームオーバーモード */
-    private int gameOverMode;
+    protected int gameOverMode;
     /// <summary>
     /// Name entry state that goes with the HISCORE game-over mode.
     /// </summary>
-    private string entryName;
-    private int entryIndex;
-    private int entrySelectIndex;
+    protected string entryName;
+    protected int entryIndex;
+    protected int entrySelectIndex;
 
     /* リプレイ保存データ */
-    private int replayPage;
+    protected int replayPage;
     /// <summary>
     /// Replay save state that goes with the REPLAY and REPLAY_ENTRY game-over modes.
     /// </summary>
@@ -69,11 +69,11 @@ namespace drarira.canvas
     private int playerLiveCount;
 
     /* ゲームオーバー操作不可期間 */
-    private int gameOverCount;
+    protected int gameOverCount;
     /// <summary>
     /// Counted separately from gameOverCount.
     /// </summary>
-    private int gameOverDemoCount;
+    protected int gameOverDemoCount;
 
     /* マジックメータの色設定に使用 */
     private int magicGageColor;

@@ -7,6 +7,7 @@ using drarira.image;
 using Microsoft.Xna.Framework.Graphics;
 using drarira.input;
 using drarira.game_object.mover;
+using drarira.game_object.mover.d2;
 using drarira.shooting_info;
 
 namespace drarira.game_object

@@ -17,6 +17,11 @@ namespace drarira.game_object
 	/// </summary>
 	public partial class EnemyGameObject : GameObject
 	{
+		// iVal/fVal slots of soldiaFinal's damage bookkeeping, which is only ever zeroed. Slots the
+		// soldia boss does not read: iVal 0-2 (3 is the bullet timer), 4 and 5, fVal past 1.
+		enum EnemyGameObjectInfoI { DAMAGE_POW = 0, SE_PLAY_COUNT = 1, REMEMBER_DAMAGE_POW_COUNT = 2, REMEMBER_DAMAGE_END_COUNT = 4, REVIVAL_WAIT_COUNTER = 5 }
+		enum EnemyGameObjectInfoF { REMEMBER_DAMAGE_POW = 2 }
+
 		//ソルジア終了
 		private static bool soldiaFinal(GameObjectInfo info)
 		{

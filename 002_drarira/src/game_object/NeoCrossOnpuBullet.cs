@@ -4,6 +4,7 @@ using drarira.game_object.mover.d2;
 using drarira.effect;
 using drarira.manager;
 using drarira.sound;
+using drarira.image;
 namespace drarira.game_object
 {
     /// <summary>

@@ -5,6 +5,7 @@ using drarira.game_object.mover.d2;
 using drarira.util;
 using drarira.manager;
 using drarira.sound;
+using drarira.image;
 using Microsoft.Xna.Framework;
 
 namespace drarira.game_object
