@@ -1,33 +1,42 @@
+using System;
 using System.Reflection;
 using drarira.canvas;
-using drarira.effect;
 using drarira.game_object;
 using drarira.image;
+using drarira.manager;
 using drarira.script;
 using drarira.shooting_info;
 using Xunit;
 
-// The game's managers are static and single-threaded: test classes must not run at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace ShootingProto.Tests
 {
-    public class GameGapsTests
+    // Each test plays from stage 1 of a new run and goes back to the title after.
+    [Collection("game")]
+    public class GameGapsTests : IDisposable
     {
-        public GameGapsTests()
+        readonly GameHarness h;
+
+        public GameGapsTests(GameHarness h)
         {
-            // What a stage's init would have made: the images and effects an enemy's death uses.
-            foreach (string id in new[] { "zakoFire", "element_particle", "elementStone", "white_ball" })
-                GameImageSourceMap.sub.add(id, new GameImageSource(null, 0, 0, 8, 8));
-            foreach (string n in new[] { "zako_death", "element_crystal", "element_crystal_easy" })
-                EffectManager.regist(new EffectSet { name = n });
-            ShootingInfo.saveInfo = new ShootingSaveInfo();
+            this.h = h;
+            h.WaitCanvas<TitleGameCanvas>();
+            h.Run(() => ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0));
+            Next<ShootingGameCanvas>(new ShootingGameCanvas());
+        }
+
+        public void Dispose() => Next<TitleGameCanvas>(new TitleGameCanvas());
+
+        void Next<T>(GameCanvas c) where T : GameCanvas
+        {
+            h.Run(() => GameManager.next(c, ""));
+            h.WaitCanvas<T>();
         }
 
         // A straight enemy heading down at speed 1, in the 30-argument form the train uses.
         static GameObjectInfo Create30() => EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
             100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1);
 
+        // The same enemy placed by the stage script.
         static GameObjectInfo Script()
         {
             ScriptInfo si = new ScriptInfo { div = "enemy", id = "straight", imageId = "zakoFire", x = 100, y = 100, d = 90, speed = 1, stopTime = -1, bulletTime = 100, danmakuDiv = "", bulletDiv = "", hp = 10, itemDiv = "" };
@@ -38,38 +47,46 @@ namespace ShootingProto.Tests
         [Fact]
         public void EveryCreateFormGivesAWorkingHandler()
         {
-            GameObjectInfo[] made = {
-                Create30(),
-                EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
-                    100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1, new float[] { 0 }),
-                EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
-                    100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1, null, false, null, false),
-                Script(),
-            };
-            foreach (GameObjectInfo info in made)
+            h.Run(() =>
             {
-                info.handler.action(info);
-                Assert.Equal(101, info.pos.Y, 3);
-            }
+                GameObjectInfo[] made = {
+                    Create30(),
+                    EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
+                        100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1, new float[] { 0 }),
+                    EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
+                        100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1, null, false, null, false),
+                    Script(),
+                };
+                foreach (GameObjectInfo info in made)
+                {
+                    info.handler.action(info);
+                    Assert.Equal(101, info.pos.Y, 3);
+                }
+            });
         }
 
         [Fact]
         public void OnlyScriptEnemiesCountTowardTheKillRate()
         {
-            ShootingInfo.enemyBusterCount = 0;
-            foreach (GameObjectInfo info in new[] { Script(), Create30() })
+            h.Run(() =>
             {
-                info.hp = 0;
-                info.handler.death(info);
-            }
-            Assert.Equal(1, ShootingInfo.enemyBusterCount);
+                int before = ShootingInfo.enemyBusterCount;
+                foreach (GameObjectInfo info in new[] { Script(), Create30() })
+                {
+                    info.hp = 0;
+                    info.handler.death(info);
+                }
+                Assert.Equal(before + 1, ShootingInfo.enemyBusterCount);
+            });
         }
 
         [Fact]
         public void DestroyLeavesNoImagesForTheNextStage()
         {
-            new ShootingGameCanvas().destroy();
-            Assert.Null(GameImageSourceMap.sub.get("zakoFire"));
+            Assert.NotNull(GameImageSourceMap.sub.get("stage1Title"));
+            Next<ShootingGameCanvas>(new ShootingGameCanvas());
+            Assert.Equal(2, ShootingInfo.stage);
+            Assert.Null(GameImageSourceMap.sub.get("stage1Title"));
         }
     }
 }

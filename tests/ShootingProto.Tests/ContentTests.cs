@@ -1,0 +1,44 @@
+using System.Linq;
+using drarira.canvas;
+using drarira.game_object;
+using drarira.image;
+using drarira.manager;
+using drarira.shooting_info;
+using Xunit;
+
+namespace ShootingProto.Tests
+{
+    [Collection("game")]
+    public class ContentTests
+    {
+        readonly GameHarness h;
+        public ContentTests(GameHarness h) { this.h = h; }
+
+        // The master content loads at start; each stage loads its script, talks and textures
+        // through canvasContent, and the font draws every talk line and boss name.
+        [Fact]
+        public void MasterAndEveryStageContentLoad()
+        {
+            h.WaitCanvas<TitleGameCanvas>();
+            Assert.NotNull(GameImageSourceMap.master.get("combo_gage"));
+            string[] boss = { "shieldia", "soldia", "chanter", "sandy", "zero" };
+            for (int s = 1; s <= 5; s++)
+            {
+                h.Run(() =>
+                {
+                    ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0);
+                    ShootingInfo.stage = s - 1;
+                    GameManager.next(new ShootingGameCanvas(), "");
+                });
+                h.WaitCanvas<ShootingGameCanvas>();
+                Assert.Equal(s, ShootingInfo.stage);
+                Assert.Contains(GameObjectManager.script.list, i => i.div == "boss" && i.id == boss[s - 1] && GameImageSourceMap.sub.get(i.imageId) != null);
+                Assert.Contains(GameObjectManager.script.list, i => i.div == "sound" && i.id == "stage" + s);
+                foreach (string l in ShootingInfo.bossTalkScripts1.Concat(ShootingInfo.bossTalkScripts2).Where(l => l.StartsWith("m\t")))
+                    GameManager.mcNormalFont.MeasureString(l.Substring(2));
+                Assert.Equal("end", ShootingInfo.bossTalkScripts2.Last());
+            }
+            GameManager.mcNormalFont.MeasureString("音剣闇雷盾の守護者 シャンテ クロステルマン ソルディア シルディア ハルトマン ゼーロ ルッキーニ サンディー イェーガー");
+        }
+    }
+}

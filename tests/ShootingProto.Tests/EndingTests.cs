@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using drarira.canvas;
+using drarira.manager;
+using drarira.shooting_info;
+using Xunit;
+
+namespace ShootingProto.Tests
+{
+    [Collection("game")]
+    public class EndingTests
+    {
+        readonly GameHarness h;
+        public EndingTests(GameHarness h) { this.h = h; }
+
+        /// <summary>Stage 5 is cleared in normal play: the ending starts as ShootingGameCanvas does it.</summary>
+        void StartEnding(long score)
+        {
+            h.Until(() => GameManager.changeEffectFlag == GameManager.CHANGE_EFFECT_NONE);
+            h.Run(() =>
+            {
+                ShootingInfo.gameMode = ShootingInfo.MODE_NORMAL;
+                ShootingInfo.stage = 5;
+                ShootingInfo.score = score;
+                GameManager.next(new EndingGameCanvas(), "");
+            });
+            h.WaitCanvas<EndingGameCanvas>();
+        }
+
+        [Fact]
+        public void AFullClearRanksAsStage6AndReturnsToTheTitle()
+        {
+            StartEnding(123456789012L);
+            Assert.Equal(6, ShootingInfo.stage);
+            h.Tap(p => p.b1 = true);   // leave the ending screen: the replay slot list opens
+            h.Step(40);
+            h.Tap(p => p.b2 = true);   // no replay: the score ranks, so the name entry opens
+            h.Step(40);
+            h.Tap(p => p.b5 = true);   // register the name
+            Assert.Equal(123456789012L, ShootingInfo.saveInfo.hiScore[0]);
+            Assert.Equal(6, ShootingInfo.saveInfo.hiStage[0]);
+            Assert.True(File.Exists("conf.dat"));
+            h.WaitCanvas<TitleGameCanvas>(1200);
+        }
+
+        [Fact]
+        public void TheClearResultIsPostedOnlyWhenTweetingIsOn()
+        {
+            string statuses = Path.GetFullPath("statuses.txt");
+            File.Delete(statuses);
+            using (new MicroblogStub.Server(18741, statuses))
+            {
+                Environment.SetEnvironmentVariable("TWETTER_API_BASE", "http://127.0.0.1:18741");
+                GameManager.twetterAccessToken = MicroblogStub.Server.Token;
+                GameManager.twetterAccessTokenSecret = MicroblogStub.Server.TokenSecret;
+                try
+                {
+                    GameManager.useTweet = false;
+                    StartEnding(1000);
+                    h.Tap(p => p.b1 = true);
+                    Assert.False(File.Exists(statuses));
+
+                    GameManager.useTweet = true;
+                    StartEnding(2000);
+                    h.Tap(p => p.b1 = true);
+                    Assert.Contains("SCORE : 2000", File.ReadAllText(statuses));
+                }
+                finally
+                {
+                    GameManager.useTweet = false;
+                    Environment.SetEnvironmentVariable("TWETTER_API_BASE", null);
+                    h.Run(() => GameManager.next(new TitleGameCanvas(), ""));
+                }
+            }
+        }
+    }
+}
