@@ -1,5 +1,7 @@
 using System.Linq;
+using Microsoft.Xna.Framework;
 using drarira.canvas;
+using drarira.effect;
 using drarira.game_object;
 using drarira.image;
 using drarira.manager;
@@ -38,7 +40,16 @@ namespace ShootingProto.Tests
                     GameManager.mcNormalFont.MeasureString(l.Substring(2));
                 Assert.Equal("end", ShootingInfo.bossTalkScripts2.Last());
             }
+            // One set of each effect data type fires, steps and draws through its effect class.
+            h.Run(() =>
+            {
+                foreach (var (set, type) in new[] { ("zako_death", typeof(ParticleEffect)), ("now_loading", typeof(RingEffect)), ("boss_death", typeof(RayEffect)), ("boss_field", typeof(BallEffect)), ("rakurai", typeof(ThunderEffect)) })
+                    Assert.IsType(type, EffectManager.effect(set, 240, 300, 0, Vector3.Zero).Single());
+            });
+            h.Step(100);
             GameManager.mcNormalFont.MeasureString("音剣闇雷盾の守護者 シャンテ クロステルマン ソルディア シルディア ハルトマン ゼーロ ルッキーニ サンディー イェーガー");
+            h.Run(() => GameManager.next(new TitleGameCanvas(), ""));
+            h.WaitCanvas<TitleGameCanvas>();
         }
     }
 }

@@ -111,6 +111,7 @@ namespace ShootingProto.Tests
         public TitleGameCanvas Title()
         {
             pad.release();
+            WaitCanvas<GameCanvas>();
             Run(() => GameManager.next(new TitleGameCanvas(), ""));
             TitleGameCanvas t = WaitCanvas<TitleGameCanvas>();
             Tap(p => p.b1 = true);

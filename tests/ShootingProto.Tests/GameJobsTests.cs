@@ -1,4 +1,6 @@
+using System.IO;
 using drarira.canvas;
+using drarira.game_object;
 using drarira.manager;
 using drarira.shooting_info;
 using Xunit;
@@ -11,12 +13,233 @@ namespace ShootingProto.Tests
         readonly GameHarness h;
         public GameJobsTests(GameHarness h) { this.h = h; }
 
+        void Tap(char k) => h.Tap(p => { if (k == 'u') p.u = true; if (k == 'd') p.d = true; if (k == 'l') p.l = true; if (k == 'r') p.r = true; if (k == '1') p.b1 = true; if (k == '2') p.b2 = true; if (k == '5') p.b5 = true; });
+        void Keys(string ks, int wait = 0) { foreach (char k in ks) Tap(k); h.Step(wait); }
+        static int Mode(object c) => (int)GameHarness.F(c, "mode");
+
+        // From the title: Start (or the row given), then the player type row.
+        ShootingGameCanvas Play(string title = "1", string type = "1")
+        {
+            h.Title();
+            Keys(title, 13);
+            Keys(type);
+            return h.WaitCanvas<ShootingGameCanvas>();
+        }
+
+        // Lives at 0 and the player hit: the run counts down to its game-over menu.
+        void Die(ShootingGameCanvas c)
+        {
+            h.Run(() => { ShootingInfo.player = 0; GameObjectManager.player.iVal[5] = 0; GameObjectManager.player.hp = 0; });
+            h.Until(() => (int)GameHarness.F(c, "gameOverCount") == 1 && (byte)GameHarness.F(c, "pauseAlpha2") == 255, 400);
+        }
+
         [Fact]
         public void StartLoadsAndShowsTheTitle()
         {
             h.WaitCanvas<TitleGameCanvas>();
             Assert.False(GameManager.useBloomFlag);
             Assert.True(ShootingInfo.saveInfo.windowMode);
+            TitleGameCanvas t = h.Title();
+            Assert.Equal(311, GameHarness.F(t, "animationCnt")); // btn1 skipped the intro
+        }
+
+        [Fact]
+        public void TitleMenuGoesBackFromTheTypeAndStartsTypeB()
+        {
+            TitleGameCanvas t = h.Title();
+            Keys("1", 13);
+            Assert.Equal(1, Mode(t)); // START
+            Keys("2", 13);
+            Assert.Equal(0, Mode(t)); // back to the menu
+            Keys("1", 13);
+            Keys("d1");
+            h.WaitCanvas<ShootingGameCanvas>();
+            Assert.Equal(ShootingInfo.TYPE_B, ShootingInfo.playerType);
+            Assert.Equal(ShootingInfo.MODE_NORMAL, ShootingInfo.gameMode);
+        }
+
+        [Fact]
+        public void NormalRunPlaysStageOneToItsClearAndStartsStageTwo()
+        {
+            Play();
+            Assert.Equal(1, ShootingInfo.stage);
+            h.pad.b1 = true;
+            h.Until(() => GameObjectManager.enemyList.Count > 0, 1500); // the script sends enemies
+            h.Step(100);
+            h.pad.release();
+            Assert.True(ShootingInfo.score > 0);
+            File.Delete("conf.dat");
+            h.Run(() => ShootingInfo.clearCount = 270); // as the boss's death sets 650
+            h.Until(() => ShootingInfo.stage == 2, 600);
+            h.WaitCanvas<ShootingGameCanvas>();
+            Assert.Equal(1, ShootingInfo.saveInfo.maxClearStage);
+            Assert.True(File.Exists("conf.dat"));
+        }
+
+        [Fact]
+        public void PauseResumesAndGoesToTheTitleAfterItsConfirmation()
+        {
+            ShootingGameCanvas c = Play();
+            Keys("5", 35);
+            Assert.True((bool)GameHarness.F(c, "pauseFlag"));
+            Keys("5");
+            h.Until(() => !(bool)GameHarness.F(c, "pauseFlag"), 60); // resumed
+            Keys("5", 35);
+            Keys("d1", 30);
+            Keys("1", 30); // the confirmation defaults to No
+            Assert.Same(c, GameManager.canvas);
+            Keys("1", 30);
+            Keys("u1");
+            h.WaitCanvas<TitleGameCanvas>();
+        }
+
+        [Fact]
+        public void GameOverSavesAReplayContinuesAndEntersTheHiScore()
+        {
+            ShootingGameCanvas c = Play();
+            h.Step(120);
+            Die(c);
+            Keys("d1d1"); // Save Replay, slot 1
+            Keys("1r15"); // name "AB", saved with btn5
+            Assert.True(File.Exists("replay/replay_01"));
+            Assert.StartsWith("AB", ShootingInfo.replayIndexData[1].name);
+            Keys("u1"); // Continue
+            Assert.Equal(2, ShootingInfo.nowContinueCount);
+            Assert.Equal(2, ShootingInfo.player);
+            h.Step(80);
+            h.Run(() => ShootingInfo.score = 9999999999L);
+            Die(c);
+            File.Delete("conf.dat");
+            Keys("d1"); // the cursor skips the greyed Save Replay to Game Over
+            Assert.Equal(3, GameHarness.F(c, "gameOverMode"));
+            Keys("1d5"); // name "AN"
+            Assert.Equal("AN      ", ShootingInfo.saveInfo.hiScoreName[0]);
+            Assert.True(File.Exists("conf.dat"));
+            Keys("1");
+            h.WaitCanvas<TitleGameCanvas>();
+        }
+
+        [Fact]
+        public void PracticeStartsAClearedStageWithTheChosenElement()
+        {
+            h.Run(() => { ShootingInfo.saveInfo.maxClearStage = 1; ShootingInfo.saveInfo.maxClearElementPow[0] = 5; });
+            h.Title();
+            Keys("d1", 13);
+            Keys("dd1"); // stage 3 is locked
+            Assert.Equal(2, Mode(GameManager.canvas));
+            Keys("ul");
+            Assert.Equal(4, ShootingInfo.practiceElementPow[0]);
+            Keys("1", 13);
+            Keys("1");
+            h.WaitCanvas<ShootingGameCanvas>();
+            Assert.Equal(ShootingInfo.MODE_PRACTICE, ShootingInfo.gameMode);
+            Assert.Equal(2, ShootingInfo.stage);
+            Assert.Equal(4, ShootingInfo.elementPow);
+        }
+
+        [Fact]
+        public void ReplayOfASavedRunPlaysFasterAndEndsAtTheTitleStagePicker()
+        {
+            Play();
+            h.pad.b1 = h.pad.r = true;
+            h.Step(150);
+            h.pad.release();
+            h.Run(() => { ShootingInfo.replayData.name = "R"; ShootingInfo.replayData.reachStage = 1; ShootingInfo.saveReplayData(3); });
+            TitleGameCanvas t = h.Title();
+            Keys("dd1", 13);
+            Keys("ddd1", 20);
+            Assert.Equal(4, Mode(t)); // REPLAY_STAGE
+            Keys("1");
+            h.WaitCanvas<ShootingGameCanvas>();
+            Assert.Equal(ShootingInfo.MODE_REPLAY, ShootingInfo.gameMode);
+            Keys("r", 30);
+            Assert.Equal(2, ShootingInfo.replayPlaySpeed);
+            Assert.InRange(ShootingInfo.replayIndex, 60, 150);
+            h.Run(() => ShootingInfo.clearCount = 2);
+            t = h.WaitCanvas<TitleGameCanvas>();
+            Assert.Equal(4, Mode(t));
+        }
+
+        [Fact]
+        public void AttractDemoPlaysTheShippedDemosAndAButtonEndsIt()
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                TitleGameCanvas t = h.Title();
+                h.Run(() => { GameManager.demoStage = i; ShootingInfo.replayData = new ReplayData(); GameHarness.F(t, "waitCnt", 2300); });
+                h.WaitCanvas<ShootingGameCanvas>();
+                Assert.True(GameManager.demoMode);
+                Assert.Equal(i + 1, ShootingInfo.stage);
+                Assert.True(ShootingInfo.replayData.inputLog[i].Count > 0);
+                h.Step(30);
+                Assert.True(ShootingInfo.replayIndex > 0);
+                Keys("1");
+                h.WaitCanvas<TitleGameCanvas>();
+            }
+        }
+
+        [Fact]
+        public void RankingManualAndConfigGoBackAndConfigSavesConfDat()
+        {
+            TitleGameCanvas t = h.Title();
+            Keys("ddd1", 13);
+            Assert.Equal(5, Mode(t));
+            Keys("1", 13);
+            Assert.Equal(0, Mode(t));
+            Keys("d1", 35); // Manual
+            Keys("r", 25);
+            Assert.Equal(1, GameHarness.F(t, "manualNowIndex"));
+            Keys("1", 13);
+            Keys("d1", 13); // Config
+            bool talk = ShootingInfo.saveInfo.bossTalk;
+            Keys("dr");
+            Assert.NotEqual(talk, ShootingInfo.saveInfo.bossTalk);
+            File.Delete("conf.dat");
+            Keys("uu1", 13); // Exit saves
+            Assert.True(File.Exists("conf.dat"));
+            Assert.Equal(0, Mode(t));
+            Keys("u1", 13);
+            Keys("dr");
+            Keys("uu1", 13);
+        }
+
+        [Fact]
+        public void CrashInPlayWritesTheErrorLogAndErrReplay()
+        {
+            Play();
+            File.Delete("game_err.log");
+            File.Delete("err_replay");
+            h.Run(() => { ShootingInfo.enemyCount = 0; ShootingInfo.clearCount = 261; }); // kill rate divides by zero
+            h.Step(2);
+            Assert.Contains("DivideByZero", File.ReadAllText("game_err.log"));
+            Assert.True(File.Exists("err_replay"));
+        }
+
+        [Fact]
+        public void BloomShockBlurAndBackgroundRunInPlay()
+        {
+            Play();
+            h.Run(() =>
+            {
+                GameManager.useBloomFlag = GameManager.useBackGround = true;
+                drarira.posteffect.BloomPostEffect.init(GameManager.graphicsDevice, GameManager.masterContent, 800, 600, true);
+                ShootingInfo.shockBlurCtrl = 1;
+            });
+            try
+            {
+                h.Step(30);
+                Assert.Equal(2, ShootingInfo.shockBlurCtrl);
+                Assert.True((int)GameHarness.F(GameObjectManager.stageManager, "nowPos") > 0);
+            }
+            finally
+            {
+                h.Run(() =>
+                {
+                    GameManager.useBloomFlag = GameManager.useBackGround = false;
+                    drarira.posteffect.BloomPostEffect.init(GameManager.graphicsDevice, GameManager.masterContent, 800, 600, false);
+                });
+            }
+            Assert.Same(typeof(ShootingGameCanvas), GameManager.canvas.GetType());
         }
     }
 }
