@@ -21,7 +21,7 @@ namespace ShootingProto.Tests
         [Fact]
         public void MasterAndEveryStageContentLoad()
         {
-            h.WaitCanvas<TitleGameCanvas>();
+            h.Title();
             Assert.NotNull(GameImageSourceMap.master.get("combo_gage"));
             string[] boss = { "shieldia", "soldia", "chanter", "sandy", "zero" };
             for (int s = 1; s <= 5; s++)

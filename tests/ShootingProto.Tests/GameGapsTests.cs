@@ -19,7 +19,7 @@ namespace ShootingProto.Tests
         public GameGapsTests(GameHarness h)
         {
             this.h = h;
-            h.WaitCanvas<TitleGameCanvas>();
+            h.Title();
             h.Run(() => ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0));
             Next<ShootingGameCanvas>(new ShootingGameCanvas());
         }

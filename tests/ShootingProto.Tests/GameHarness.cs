@@ -112,7 +112,7 @@ namespace ShootingProto.Tests
         {
             pad.release();
             WaitCanvas<GameCanvas>();
-            Run(() => GameManager.next(new TitleGameCanvas(), ""));
+            Run(() => { drarira.shooting_info.ShootingInfo.gameMode = 0; GameManager.next(new TitleGameCanvas(), ""); }); // opens at the menu
             TitleGameCanvas t = WaitCanvas<TitleGameCanvas>();
             Tap(p => p.b1 = true);
             return t;

@@ -36,7 +36,6 @@ namespace ShootingProto.Tests
         [Fact]
         public void StartLoadsAndShowsTheTitle()
         {
-            h.WaitCanvas<TitleGameCanvas>();
             Assert.False(GameManager.useBloomFlag);
             Assert.True(ShootingInfo.saveInfo.windowMode);
             TitleGameCanvas t = h.Title();
@@ -99,20 +98,21 @@ namespace ShootingProto.Tests
             ShootingGameCanvas c = Play();
             h.Step(120);
             Die(c);
-            Keys("d1d1"); // Save Replay, slot 1
-            Keys("1r15"); // name "AB", saved with btn5
+            Keys("d1", 20); // Save Replay
+            Keys("d1", 20); // slot 1
+            Keys("1r15", 20); // name "AB", saved with btn5
             Assert.True(File.Exists("replay/replay_01"));
             Assert.StartsWith("AB", ShootingInfo.replayIndexData[1].name);
             Keys("u1"); // Continue
             Assert.Equal(2, ShootingInfo.nowContinueCount);
             Assert.Equal(2, ShootingInfo.player);
-            h.Step(80);
+            h.Step(150); // the player comes back
             h.Run(() => ShootingInfo.score = 9999999999L);
             Die(c);
             File.Delete("conf.dat");
-            Keys("d1"); // the cursor skips the greyed Save Replay to Game Over
+            Keys("d1", 20); // the cursor skips the greyed Save Replay to Game Over
             Assert.Equal(3, GameHarness.F(c, "gameOverMode"));
-            Keys("1d5"); // name "AN"
+            Keys("1d15"); // name "AN"
             Assert.Equal("AN      ", ShootingInfo.saveInfo.hiScoreName[0]);
             Assert.True(File.Exists("conf.dat"));
             Keys("1");
@@ -157,7 +157,7 @@ namespace ShootingProto.Tests
             Assert.InRange(ShootingInfo.replayIndex, 60, 150);
             h.Run(() => ShootingInfo.clearCount = 2);
             t = h.WaitCanvas<TitleGameCanvas>();
-            Assert.Equal(4, Mode(t));
+            Assert.Equal(4, Mode(t)); // at 2x the clear ends the replay once
         }
 
         [Fact]
@@ -209,9 +209,11 @@ namespace ShootingProto.Tests
             Play();
             File.Delete("game_err.log");
             File.Delete("err_replay");
-            h.Run(() => { ShootingInfo.enemyCount = 0; ShootingInfo.clearCount = 261; }); // kill rate divides by zero
-            h.Step(2);
-            Assert.Contains("DivideByZero", File.ReadAllText("game_err.log"));
+            var log = ShootingInfo.replayData.inputLog[0];
+            h.Run(() => ShootingInfo.replayData.inputLog[0] = null); // recording this frame fails in Update
+            h.Step(1);
+            h.Run(() => ShootingInfo.replayData.inputLog[0] = log);
+            Assert.Contains("ShootingInfo.input()", File.ReadAllText("game_err.log"));
             Assert.True(File.Exists("err_replay"));
         }
 
@@ -229,7 +231,7 @@ namespace ShootingProto.Tests
             {
                 h.Step(30);
                 Assert.Equal(2, ShootingInfo.shockBlurCtrl);
-                Assert.True((int)GameHarness.F(GameObjectManager.stageManager, "nowPos") > 0);
+                Assert.True((int)GameHarness.F(GameObjectManager.stageManager, "modelCounter") >= 30); // the stage 1 background spawns its models
             }
             finally
             {

@@ -1053,8 +1053,8 @@ namespace drarira.canvas
 					drarira.input.InputInfo saveInputInfo = null;
 					
 					// Replay playback runs the whole simulation speedMax times per drawn frame, so
-					// at speed 3 three logged frames are consumed per call.
-					for ( int index = 0; index < speedMax; index++ )
+					// at speed 3 three logged frames are consumed per call, until a scene change starts.
+					for ( int index = 0; index < speedMax && GameManager.changeEffectFlag != GameManager.CHANGE_EFFECT_OUT; index++ )
 					{
 						// リプレイモード
 						if ( ShootingInfo.gameMode == 1 )
