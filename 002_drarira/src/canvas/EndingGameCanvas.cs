@@ -80,22 +80,7 @@ namespace drarira.canvas
 			// Back from the replay slot list (saved or not): the ranking name entry when the score
 			// ranks, else the end of the game, as the menu's "Game Over" item does.
 			if ( this.gameOverMode == 0 && this.resumeFlag == false )
-			{
-				if ( ShootingInfo.getHiscoreRanking() != -1 )
-				{
-					this.gameOverMode = 3;
-					this.entryName = "        ";
-					this.entryIndex = 0;
-					this.entrySelectIndex = 0;
-					this.pauseAlpha2 = 0;
-				}
-				else
-				{
-					SoundManager.playSound( "gameOver", 1, true, 1.0f );
-					this.gameOverDemoCount = 800;
-					this.resumeFlag = true;
-				}
-			}
+				gameOver();
 
 			base.action();
 		}

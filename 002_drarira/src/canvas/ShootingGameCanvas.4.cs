@@ -387,25 +387,7 @@ namespace drarira.canvas
 											// サウンド
 											SoundManager.playSE( "cursorSelectExe", true );
 											
-											// ハイスコア処理を行っておく
-											if ( ShootingInfo.getHiscoreRanking() != -1 )
-											{
-												// ゲームオーバーランキング登録モードにする
-												this.gameOverMode = 3;
-												// Name entry starts from an empty 8-character buffer
-												// with the cursor at the first character.
-												this.entryName = "        ";
-												this.entryIndex = 0;
-												this.entrySelectIndex = 0;
-												this.pauseAlpha2 = 0;
-											}
-											else
-											{
-												SoundManager.playSound( "gameOver", 1, true, 1.0f );
-												this.gameOverDemoCount = 800;
-												
-												this.resumeFlag = true;
-											}
+											this.gameOver();
 										}
 									}
 								}
@@ -1386,6 +1368,33 @@ namespace drarira.canvas
 							InputManager.inputInfo = saveInputInfo;
 					}
 				}
+			}
+		}
+
+		/// <summary>
+		/// The menu's "Game Over": the ranking name entry when the score ranks, else the
+		/// game-over screen; the ending uses it too.
+		/// </summary>
+		protected void gameOver()
+		{
+			// ハイスコア処理を行っておく
+			if ( ShootingInfo.getHiscoreRanking() != -1 )
+			{
+				// ゲームオーバーランキング登録モードにする
+				this.gameOverMode = 3;
+				// Name entry starts from an empty 8-character buffer
+				// with the cursor at the first character.
+				this.entryName = "        ";
+				this.entryIndex = 0;
+				this.entrySelectIndex = 0;
+				this.pauseAlpha2 = 0;
+			}
+			else
+			{
+				SoundManager.playSound( "gameOver", 1, true, 1.0f );
+				this.gameOverDemoCount = 800;
+				
+				this.resumeFlag = true;
 			}
 		}
 	}
