@@ -87,9 +87,8 @@ namespace drarira.graphics
       pointSpritesEffect = contentManager.Load<Xna_g.Effect>("PointSprites");
       pointSpritesTexParam = pointSpritesEffect.Parameters["SpriteTexture"];
       pointSpritesColorParam = pointSpritesEffect.Parameters["color"];
-      // Points are drawn as SpriteBatch quads in pixels, so this is SpriteBatch's own projection.
-      pointSpritesEffect.Parameters["WVPMatrix"].SetValue(
-        Xna.Matrix.CreateOrthographicOffCenter(0, screenWidth, screenHeight, 0, 0, -1));
+      // Only view and projection go in, so point positions are already in world space.
+      pointSpritesEffect.Parameters["WVPMatrix"].SetValue(Xna.Matrix.Identity * matView * matProj);
       pointSpritespriteVertexDecl = new Xna_g.VertexDeclaration(
         VertexPositionSizeColor.VertexElements);
       for(int cnt = 0; cnt < pointSpritespriteList.Length; ++cnt)
