@@ -58,6 +58,18 @@ namespace ShootingProto.Tests
         }
 
         [Fact]
+        public void PlayerTypeScreenShowsItsRedBarOverTheDarkenedTitle()
+        {
+            TitleGameCanvas t = h.Title();
+            Keys("1");
+            h.Until(() => (int)GameHarness.F(t, "changeEffect") >= 180, 30);
+            Microsoft.Xna.Framework.Color[] p = new Microsoft.Xna.Framework.Color[800 * 600];
+            h.Run(() => { GameManager.paint(); h.game.GraphicsDevice.GetBackBufferData(p); });
+            Assert.True(p[50 * 800 + 700].R > p[50 * 800 + 700].G + 50); // the bar on TYPE A's row
+            Assert.NotEqual(p[50 * 800 + 700], p[300 * 800 + 700]);
+        }
+
+        [Fact]
         public void NormalRunPlaysStageOneToItsClearAndStartsStageTwo()
         {
             Play();

@@ -296,6 +296,13 @@ namespace drarira.graphics
     }
 
     public static void drawImage(Xna_g.Texture2D tex,
+      float x, float y, float sx, float sy, float sw, float sh,
+      byte r, byte g, byte b, byte a)
+    {
+      drawImage(tex, x, y, sx, sy, sw, sh, r, g, b, a, 0, 0, 0, 1, 1);
+    }
+
+    public static void drawImage(Xna_g.Texture2D tex,
       float x, float y, byte a, float rotZ, float scaleX, float scaleY)
     {
       drawImage(tex, x, y, 0, 0, tex.Width, tex.Height, 255, 255, 255, a, 0, 0, rotZ, scaleX, scaleY);
