@@ -1,9 +1,10 @@
 // Stand-in for the microblog API server, which can't be had here. It serves the OAuth 1.0a PIN flow and
 // status update that twetter.Auth uses, on http://127.0.0.1:<port>/ (point Auth at it with TWETTER_API_BASE).
 // Every signed request's HMAC-SHA1 signature is checked (consumer secret YOUR_CONSUMER_SECRET); a bad one gets 401.
-// The passcode is printed here and shown by the authorize page; the access token is always stub-token/stub-secret
-// (screen name stub_user). Posted statuses are appended, one a line, to <statusfile>.
-// Run: dotnet run --project stubs/MicroblogStub -f net10.0 -- <port> <statusfile>. Tests host Server in process.
+// The passcode is printed here and shown by the authorize page; each access-token exchange with the right passcode
+// issues a new random access token and secret for <screenname>, and only those may post (others get 401).
+// Posted statuses are appended, one a line, to <statusfile>.
+// Run: dotnet run --project stubs/MicroblogStub -f net10.0 -- <port> <statusfile> <screenname>. Tests host Server in process.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,19 +19,20 @@ namespace MicroblogStub
 {
     public class Server : IDisposable
     {
-        public const string Token = "stub-token", TokenSecret = "stub-secret", ScreenName = "stub_user";
         readonly HttpListener listener = new HttpListener();
-        readonly string statusFile;
+        readonly string statusFile, screenName;
         readonly Dictionary<string, string[]> requests = new Dictionary<string, string[]>(); // token -> secret, passcode
+        readonly Dictionary<string, string> tokens = new Dictionary<string, string>(); // access token -> secret
 
         static void Main(string[] a)
         {
-            using (new Server(int.Parse(a[0]), a[1])) Thread.Sleep(Timeout.Infinite);
+            using (new Server(int.Parse(a[0]), a[1], a[2])) Thread.Sleep(Timeout.Infinite);
         }
 
-        public Server(int port, string statusFile)
+        public Server(int port, string statusFile, string screenName)
         {
             this.statusFile = statusFile;
+            this.screenName = screenName;
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             new Thread(Loop) { IsBackground = true }.Start();
@@ -63,7 +65,7 @@ namespace MicroblogStub
                 .ToDictionary(m => m.Groups[1].Value, m => Uri.UnescapeDataString(m.Groups[2].Value));
             string token;
             oauth.TryGetValue("oauth_token", out token);
-            var secret = token == null ? "" : token == Token ? TokenSecret : requests[token][0];
+            var secret = token == null ? "" : tokens.ContainsKey(token) ? tokens[token] : requests[token][0];
 
             var ps = oauth.Where(p => p.Key != "oauth_signature" && p.Key != "realm").Concat(body)
                 .Concat(q.QueryString.AllKeys.Select(k => new KeyValuePair<string, string>(k, q.QueryString[k])))
@@ -82,9 +84,13 @@ namespace MicroblogStub
                 Console.WriteLine("passcode: " + pin);
                 return "oauth_token=" + t + "&oauth_token_secret=" + requests[t][0] + "&oauth_callback_confirmed=true";
             }
-            if (path == "/oauth/access_token" && token != Token && requests[token][1] == oauth["oauth_verifier"] && requests.Remove(token))
-                return "oauth_token=" + Token + "&oauth_token_secret=" + TokenSecret + "&user_id=1&screen_name=" + ScreenName;
-            if (path == "/1.1/statuses/update.json" && token == Token)
+            if (path == "/oauth/access_token" && requests[token][1] == oauth["oauth_verifier"] && requests.Remove(token))
+            {
+                var t = Guid.NewGuid().ToString("N");
+                tokens[t] = Guid.NewGuid().ToString("N");
+                return "oauth_token=" + t + "&oauth_token_secret=" + tokens[t] + "&user_id=1&screen_name=" + Enc(screenName);
+            }
+            if (path == "/1.1/statuses/update.json" && tokens.ContainsKey(token))
             {
                 File.AppendAllText(statusFile, body.Single(p => p.Key == "status").Value + "\n");
                 return "{}";

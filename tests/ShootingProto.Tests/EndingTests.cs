@@ -44,15 +44,18 @@ namespace ShootingProto.Tests
         }
 
         [Fact]
-        public void TheClearResultIsPostedOnlyWhenTweetingIsOn()
+        public async System.Threading.Tasks.Task TheClearResultIsPostedOnlyWhenTweetingIsOn()
         {
             string statuses = Path.GetFullPath("statuses.txt");
             File.Delete(statuses);
-            using (new MicroblogStub.Server(18741, statuses))
+            using (new MicroblogStub.Server(18741, statuses, "stub_user"))
             {
                 Environment.SetEnvironmentVariable("TWETTER_API_BASE", "http://127.0.0.1:18741");
-                GameManager.twetterAccessToken = MicroblogStub.Server.Token;
-                GameManager.twetterAccessTokenSecret = MicroblogStub.Server.TokenSecret;
+                var auth = new twetter.Auth("YOUR_CONSUMER_KEY", "YOUR_CONSUMER_SECRET");   // authorise as the settings tool does
+                auth.GetRequestToken();
+                auth.GetAccessToken((await new System.Net.Http.HttpClient().GetStringAsync(auth.GetAuthorizeUrl())).Split(' ')[1].Trim());
+                GameManager.twetterAccessToken = auth.AccessToken;
+                GameManager.twetterAccessTokenSecret = auth.AccessTokenSecret;
                 try
                 {
                     GameManager.useTweet = false;

@@ -131,7 +131,7 @@ namespace config.Tests
             Environment.SetEnvironmentVariable("TWETTER_API_BASE", "http://127.0.0.1:" + port);
             File.WriteAllText("browser.sh", "echo \"$1\" > " + dir + "/url.txt");
             Environment.SetEnvironmentVariable("BROWSER", "sh " + dir + "/browser.sh");
-            return new MicroblogStub.Server(port, "statuses.txt");
+            return new MicroblogStub.Server(port, "statuses.txt", "stub_user");
         }
 
         // Presses "Passcodeを取得" and reads the passcode from the page the browser was sent to.
@@ -140,24 +140,35 @@ namespace config.Tests
             Click("twtterGetPasscodeButton");
             for (var i = 0; i < 100 && !File.Exists("url.txt"); i++) Thread.Sleep(100);
             Thread.Sleep(100);
-            return new WebClient().DownloadString(File.ReadAllText("url.txt").Trim()).Split(' ')[1].Trim();
+            var url = File.ReadAllText("url.txt").Trim();
+            File.Delete("url.txt");
+            return new WebClient().DownloadString(url).Split(' ')[1].Trim();
         }
 
+        // Config's made-up token can't post; each authorisation saves a new token that can.
         [Fact]
-        public void AuthorisesAndSavesToken()
+        public void AuthorisesSavesTokenAndTestPosts()
         {
             using (Stub())
             {
-                Open();
-                C<TextBox>("twtterPasscode").Text = Passcode();
-                Click("twtterAuthButton");
-                Assert.Equal("認証あり", C<Label>("twetterAuthInfo").Text);
-                Assert.Equal("stub_user", C<Label>("screenNameText").Text);
-                Click("button1");
-                var l = Saved();
-                Assert.True(Flag(l, "use_tweet", "1"));
-                Assert.Equal("stub-token", Value(l, "twetter_access_token="));
-                Assert.Equal("stub-secret", Value(l, "twetter_access_token_secret"));
+                Open(Config);
+                Click("twetterTestPostButton");
+                Assert.False(File.Exists("statuses.txt"));
+                var tokens = new string[2];
+                for (var i = 0; i < 2; i++)
+                {
+                    C<TextBox>("twtterPasscode").Text = Passcode();
+                    Click("twtterAuthButton");
+                    Assert.Equal("認証あり", C<Label>("twetterAuthInfo").Text);
+                    Assert.Equal("stub_user", C<Label>("screenNameText").Text);
+                    Click("button1");
+                    tokens[i] = Value(Saved(), "twetter_access_token=");
+                    Open();
+                    Click("twetterTestPostButton");
+                }
+                Assert.True(Flag(Saved(), "use_tweet", "1"));
+                Assert.NotEqual(tokens[0], tokens[1]);
+                Assert.Equal(2, File.ReadAllLines("statuses.txt").Count(s => s == "コンフィグツールからのテスト投稿です #STG_kimihika2"));
             }
         }
 
@@ -171,17 +182,6 @@ namespace config.Tests
                 Click("twtterAuthButton");
                 Assert.Equal("認証なし", C<Label>("twetterAuthInfo").Text);
                 Assert.False(C<CheckBox>("useTweet").Checked);
-            }
-        }
-
-        [Fact]
-        public void TestPostReachesServer()
-        {
-            using (Stub())
-            {
-                Open(Config);
-                Click("twetterTestPostButton");
-                Assert.Equal("コンフィグツールからのテスト投稿です #STG_kimihika2\n", File.ReadAllText("statuses.txt"));
             }
         }
     }
