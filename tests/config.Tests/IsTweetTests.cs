@@ -19,6 +19,7 @@ namespace config.Tests
             + "use_tweet=1\r\ntwetter_access_token=stub-token\r\ntwetter_access_token_secret=stub-secret\r\ntwetter_screen_name=テスト太郎\r\n";
         static readonly Encoding Sjis = Encoding.GetEncoding("Shift_JIS");
         readonly string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()), home = Environment.CurrentDirectory;
+        readonly string apiBase = Environment.GetEnvironmentVariable("TWETTER_API_BASE"), browser = Environment.GetEnvironmentVariable("BROWSER");
         isTweet form;
 
         public IsTweetTests()
@@ -31,6 +32,8 @@ namespace config.Tests
         {
             form.Dispose();
             Environment.CurrentDirectory = home;
+            Environment.SetEnvironmentVariable("TWETTER_API_BASE", apiBase);
+            Environment.SetEnvironmentVariable("BROWSER", browser);
             Directory.Delete(dir, true);
         }
 
