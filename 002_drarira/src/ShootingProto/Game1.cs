@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
@@ -128,7 +129,10 @@ namespace ShootingProto
                 ShootingInfo.initGameData();
                 // The window mode comes from the save data rather than config.txt, so initGameData
                 // has to run before windowMode is read.
-                graphics.IsFullScreen = !ShootingInfo.saveInfo.windowMode;
+                // Full screen switches the display to 800x600. A display with no such mode (Xvfb
+                // has only its screen size) would show the picture cut, so the game stays in a window.
+                graphics.IsFullScreen = !ShootingInfo.saveInfo.windowMode &&
+                    GraphicsAdapter.DefaultAdapter.SupportedDisplayModes[SurfaceFormat.Color].Any(m => m.Width == 800 && m.Height == 600);
 
                 Content.RootDirectory = "Content";
 
