@@ -16,8 +16,6 @@ namespace drarira.game_object
      */
     public partial class EnemyGameObject : GameObject
     {
-        /** 自分を管理するGameObjectHandler */
-
         /// <summary>
         /// Builds an enemy or effect from a flat parameter list. The id selects the mover:
         /// "straight", "curve", "straight_turn", "rotate", "wall", "search", or any id starting

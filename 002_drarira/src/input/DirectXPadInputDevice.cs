@@ -13,14 +13,20 @@ namespace drarira.input
         private int[] button = { 0, 1, 2, 3, 4 };
         private JoystickState state;
 
-        public void config(int b1, int b2, int b3, int b4, int b5) { button = new int[] { b1, b2, b3, b4, b5 }; }
+        public void config(int b1, int b2, int b3, int b4, int b5)
+        {
+            button = new int[] { b1, b2, b3, b4, b5 };
+        }
 
         /// <summary>The lowest button held now, or -1.</summary>
         public int getPushButton()
         {
             for (int i = 0; i < state.Buttons.Length; i++)
             {
-                if (state.Buttons[i] == ButtonState.Pressed) return i;
+                if (state.Buttons[i] == ButtonState.Pressed)
+                {
+                    return i;
+                }
             }
             return -1;
         }
@@ -56,9 +62,14 @@ namespace drarira.input
             buff.b5 |= pressed(s, button[4]);
         }
 
-        private static bool pressed(JoystickState s, int i) { return i < s.Buttons.Length && s.Buttons[i] == ButtonState.Pressed; }
+        private static bool pressed(JoystickState s, int i)
+        {
+            return i < s.Buttons.Length && s.Buttons[i] == ButtonState.Pressed;
+        }
     }
 
     /// <summary>The same pad: no winmm here, both pad choices read MonoGame's Joystick.</summary>
-    public class WinPadInputDevice : DirectXPadInputDevice { }
+    public class WinPadInputDevice : DirectXPadInputDevice
+    {
+    }
 }

@@ -10,10 +10,16 @@ namespace drarira.input
         public static InputInfoBuffer buff = new InputInfoBuffer();
         private static List<InputDevice> devices = new List<InputDevice>();
 
-        public static void regist(InputDevice d) { devices.Add(d); }
+        public static void regist(InputDevice d)
+        {
+            devices.Add(d);
+        }
 
         /// <summary>The held counter: one more while pressed, 0 when released.</summary>
-        public static int getInputInfo(bool pressed, int prev) { return pressed ? prev + 1 : 0; }
+        public static int getInputInfo(bool pressed, int prev)
+        {
+            return pressed ? prev + 1 : 0;
+        }
 
         /// <summary>Each frame: gathers every device into a fresh buff, then counts inputInfo on.</summary>
         public static void input()

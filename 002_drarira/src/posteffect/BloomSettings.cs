@@ -13,8 +13,12 @@ namespace drarira.posteffect
 
         BloomSettings(float threshold, float blur, float bloom, float bas, float bloomSat, float baseSat)
         {
-            BloomThreshold = threshold; BlurAmount = blur; BloomIntensity = bloom;
-            BaseIntensity = bas; BloomSaturation = bloomSat; BaseSaturation = baseSat;
+            BloomThreshold = threshold;
+            BlurAmount = blur;
+            BloomIntensity = bloom;
+            BaseIntensity = bas;
+            BloomSaturation = bloomSat;
+            BaseSaturation = baseSat;
         }
 
         public static void init()

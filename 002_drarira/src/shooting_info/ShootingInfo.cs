@@ -724,7 +724,7 @@ namespace drarira.shooting_info
                 }
 
                 // Two-digit names match the ones initGameData reads, e.g. slot 7 is
-                // replay\replay_07. The slot must be 0 to 99 to fit replayIndexData.
+                // replay/replay_07. The slot must be 0 to 99 to fit replayIndexData.
                 FileStream fs = new FileStream("replay/replay_" + string.Format("{0:D2}", no), FileMode.Create, FileAccess.Write);
 
                 BinaryFormatter bf = new BinaryFormatter();

@@ -1791,8 +1791,8 @@ namespace drarira.stage
 			if (stage == 4)
 			{
 				// The background effects are drawn here, between the planes and the models. The
-				// render states are set again afterwards so the models draw with the blend, cull
-				// and depth settings above.
+				// cull and depth states are set again afterwards so the models draw with the
+				// settings above; their blend is set before the model loop.
 				backgroundEffectManager.camera = camera;
 				backgroundEffectManager.end();
 
