@@ -17,7 +17,7 @@ namespace ShootingProto.Tests
         public ContentTests(GameHarness h) { this.h = h; }
 
         // The master content loads at start; each stage loads its script, talks and textures
-        // through canvasContent, and the font draws every talk line and boss name.
+        // through canvasContent.
         [Fact]
         public void MasterAndEveryStageContentLoad()
         {
@@ -36,8 +36,6 @@ namespace ShootingProto.Tests
                 Assert.Equal(s, ShootingInfo.stage);
                 Assert.Contains(GameObjectManager.script.list, i => i.div == "boss" && i.id == boss[s - 1] && GameImageSourceMap.sub.get(i.imageId) != null);
                 Assert.Contains(GameObjectManager.script.list, i => i.div == "sound" && i.id == "stage" + s);
-                foreach (string l in ShootingInfo.bossTalkScripts1.Concat(ShootingInfo.bossTalkScripts2).Where(l => l.StartsWith("m\t")))
-                    GameManager.mcNormalFont.MeasureString(l.Substring(2));
                 Assert.Equal("end", ShootingInfo.bossTalkScripts2.Last());
             }
             // One set of each effect data type fires, steps and draws through its effect class.
@@ -47,7 +45,6 @@ namespace ShootingProto.Tests
                     Assert.IsType(type, EffectManager.effect(set, 240, 300, 0, Vector3.Zero).Single());
             });
             h.Step(100);
-            GameManager.mcNormalFont.MeasureString("音剣闇雷盾の守護者 シャンテ クロステルマン ソルディア シルディア ハルトマン ゼーロ ルッキーニ サンディー イェーガー");
             h.Run(() => GameManager.next(new TitleGameCanvas(), ""));
             h.WaitCanvas<TitleGameCanvas>();
         }

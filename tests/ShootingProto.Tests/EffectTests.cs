@@ -83,7 +83,7 @@ namespace ShootingProto.Tests
         });
 
         [Fact]
-        public void PointSpritesAreTintedByTheirColour() => Run(() =>
+        public void PointSpritesAreQuadsOfTheirSizeTintedByTheirColour() => Run(() =>
         {
             Texture2D white = new Texture2D(gd, 1, 1);
             white.SetData(new[] { Color.White });
@@ -91,7 +91,8 @@ namespace ShootingProto.Tests
             Sprite2D.beginPointSprite();
             Sprite2D.drawPointSprite(white, 100, 100, 0, 8, 255, 128, 0);
             Sprite2D.endPointSprite();
-            Assert.Equal(new Color(255, 128, 0), At(100, 100));
+            Assert.Equal(new Color(255, 128, 0), At(103, 96));
+            Assert.Equal(Color.Black, At(105, 100));
         });
     }
 }

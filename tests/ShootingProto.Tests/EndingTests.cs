@@ -13,17 +13,18 @@ namespace ShootingProto.Tests
         readonly GameHarness h;
         public EndingTests(GameHarness h) { this.h = h; }
 
-        /// <summary>Stage 5 is cleared in normal play: the ending starts as ShootingGameCanvas does it.</summary>
+        /// <summary>Stage 5 of a normal run, its boss beaten: ShootingGameCanvas's clear countdown starts the ending.</summary>
         void StartEnding(long score)
         {
-            h.Until(() => GameManager.changeEffectFlag == GameManager.CHANGE_EFFECT_NONE);
+            h.Title();
             h.Run(() =>
             {
-                ShootingInfo.gameMode = ShootingInfo.MODE_NORMAL;
-                ShootingInfo.stage = 5;
-                ShootingInfo.score = score;
-                GameManager.next(new EndingGameCanvas(), "");
+                ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0);
+                ShootingInfo.stage = 4;
+                GameManager.next(new ShootingGameCanvas(), "");
             });
+            h.WaitCanvas<ShootingGameCanvas>();
+            h.Run(() => { ShootingInfo.score = score; ShootingInfo.enemyCount = 1; ShootingInfo.clearCount = 2; }); // as the boss's death sets 650, past its bonuses
             h.WaitCanvas<EndingGameCanvas>();
         }
 

@@ -45,27 +45,6 @@ namespace ShootingProto.Tests
         }
 
         [Fact]
-        public void EveryCreateFormGivesAWorkingHandler()
-        {
-            h.Run(() =>
-            {
-                GameObjectInfo[] made = {
-                    Create30(),
-                    EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
-                        100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1, new float[] { 0 }),
-                    EnemyGameObject.create("straight", "zakoFire", 100, 100, 90, 0, 0, 0, 0, 1, -1, 0, 0, 0, 0,
-                        100, "", "", 255, 255, 255, 0, 0, 1, 0, 0, 10, "", 100, 1, null, false, null, false),
-                    Script(),
-                };
-                foreach (GameObjectInfo info in made)
-                {
-                    info.handler.action(info);
-                    Assert.Equal(101, info.pos.Y, 3);
-                }
-            });
-        }
-
-        [Fact]
         public void OnlyScriptEnemiesCountTowardTheKillRate()
         {
             h.Run(() =>

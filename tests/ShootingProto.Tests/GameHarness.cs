@@ -10,6 +10,8 @@ using drarira.manager;
 using ShootingProto;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ShootingProto.Tests
 {
     /// <summary>A pad fed by the tests, registered with InputManager beside the keyboard.</summary>

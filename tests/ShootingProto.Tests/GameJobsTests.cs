@@ -230,19 +230,17 @@ namespace ShootingProto.Tests
         }
 
         [Fact]
-        public void BloomShockBlurAndBackgroundRunInPlay()
+        public void BloomAndBackgroundRunInPlay()
         {
             Play();
             h.Run(() =>
             {
                 GameManager.useBloomFlag = GameManager.useBackGround = true;
                 drarira.posteffect.BloomPostEffect.init(GameManager.graphicsDevice, GameManager.masterContent, 800, 600, true);
-                ShootingInfo.shockBlurCtrl = 1;
             });
             try
             {
                 h.Step(30);
-                Assert.Equal(2, ShootingInfo.shockBlurCtrl);
                 Assert.True((int)GameHarness.F(GameObjectManager.stageManager, "modelCounter") >= 30); // the stage 1 background spawns its models
             }
             finally

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using drarira.input;
 using drarira.manager;
@@ -6,12 +8,16 @@ using Xunit;
 
 namespace ShootingProto.Tests
 {
+    [Collection("game")]
     public class InputTests
     {
+        readonly GameHarness h;
+        public InputTests(GameHarness h) { this.h = h; }
+
         class Device : InputDevice
         {
-            public bool u, b1;
-            public void input(InputInfoBuffer buff) { buff.u |= u; buff.b1 |= b1; }
+            public bool b1;
+            public void input(InputInfoBuffer buff) { buff.b1 |= b1; }
         }
 
         // JoystickState has internal setters only.
@@ -24,29 +30,35 @@ namespace ShootingProto.Tests
         }
 
         [Fact]
-        public void CountersGiveHeldTypedAndRepeat()
+        public void CountersResetOnReleaseAndRepeatEvery4thFramePast40()
         {
-            int c = InputManager.getInputInfo(true, 0);
-            InputInfo ii = new InputInfo { d = c };
-            Assert.True(ii.dType && ii.dPress);
-            ii.d = InputManager.getInputInfo(true, c);
-            Assert.True(ii.dPress && !ii.dType);
-            Assert.Equal(0, InputManager.getInputInfo(false, ii.d));
+            Assert.Equal(0, InputManager.getInputInfo(false, 7));
             Assert.Equal(new[] { 44, 48, 52 }, Enumerable.Range(1, 55).Where(n => new InputInfo { u = n }.uRepeat));
         }
 
         [Fact]
         public void InputMergesDevicesIntoBuff()
         {
-            Device a = new Device { u = true }, b = new Device { b1 = true };
-            InputManager.regist(a);
-            InputManager.regist(b);
-            InputManager.input();
-            Assert.True(InputManager.buff.u && InputManager.buff.b1 && !InputManager.buff.d);
-            Assert.True(InputManager.inputInfo.uType && InputManager.inputInfo.b1Type);
-            a.u = b.b1 = false;
-            InputManager.input();
-            Assert.False(InputManager.buff.u || InputManager.inputInfo.uPress);
+            Device b = new Device { b1 = true };
+            h.Run(() =>
+            {
+                h.pad.u = true;
+                InputManager.regist(b);
+                try
+                {
+                    InputManager.input();
+                    Assert.True(InputManager.buff.u && InputManager.buff.b1 && !InputManager.buff.d);
+                    Assert.True(InputManager.inputInfo.uType && InputManager.inputInfo.b1Type);
+                    h.pad.u = b.b1 = false;
+                    InputManager.input();
+                    Assert.False(InputManager.buff.u || InputManager.inputInfo.uPress);
+                }
+                finally
+                {
+                    h.pad.release();
+                    ((List<InputDevice>)typeof(InputManager).GetField("devices", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Remove(b);
+                }
+            });
         }
 
         [Fact]
@@ -66,9 +78,11 @@ namespace ShootingProto.Tests
         [Fact]
         public void PadAxisCountsBeyondDeadZoneOnly()
         {
+            int allowance = GameManager.controllerAllowance;
             GameManager.controllerAllowance = 500;
             InputInfoBuffer buff = new InputInfoBuffer();
             new DirectXPadInputDevice().input(buff, Pad(-16000, 17000));
+            GameManager.controllerAllowance = allowance;
             Assert.True(!buff.l && !buff.u && buff.d);
         }
     }

@@ -6,12 +6,23 @@ using Xunit;
 
 namespace ShootingProto.Tests
 {
+    [Collection("game")]
     public class SoundTests
     {
+        readonly GameHarness h;
+        public SoundTests(GameHarness h) { this.h = h; }
+
         static T Field<T>(string name) => (T)typeof(SoundManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 
         [Fact]
         public void PlaysEffectsAndMusicThenFadesIntoTheNextTrack()
+        {
+            h.Title();
+            h.Run(Play);
+            h.Title(); // the title's own bank and music again
+        }
+
+        static void Play()
         {
             SoundManager.init("Title");
             SoundManager.playSound("title", 0, true, 1f);

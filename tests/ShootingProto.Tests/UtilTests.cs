@@ -1,10 +1,12 @@
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using drarira.util;
 using Xunit;
 
 namespace ShootingProto.Tests
 {
+    [Collection("game")]
     public class UtilTests
     {
         [Fact]
@@ -20,13 +22,17 @@ namespace ShootingProto.Tests
         [Fact]
         public void RandIntIncludesBothBoundsAndResetRepeats()
         {
+            FieldInfo rand = typeof(Util).GetField("rand", BindingFlags.NonPublic | BindingFlags.Static);
+            object game = rand.GetValue(null); // the game's generator, put back after
             Util.randReset();
             int[] a = Enumerable.Range(0, 200).Select(i => Util.randInt(3)).ToArray();
             int[] b = Enumerable.Range(0, 200).Select(i => Util.randInt(2, 4)).ToArray();
+            Util.randReset();
+            int[] c = Enumerable.Range(0, 200).Select(i => Util.randInt(3)).ToArray();
+            rand.SetValue(null, game);
             Assert.Equal(new[] { 0, 1, 2, 3 }, a.Distinct().OrderBy(i => i));
             Assert.Equal(new[] { 2, 3, 4 }, b.Distinct().OrderBy(i => i));
-            Util.randReset();
-            Assert.Equal(a, Enumerable.Range(0, 200).Select(i => Util.randInt(3)));
+            Assert.Equal(a, c);
         }
     }
 }

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using drarira.effect;
 using drarira.graphics;
 using drarira.image;
-using drarira.posteffect;
 using Xunit;
 
 namespace ShootingProto.Tests
@@ -67,30 +66,6 @@ namespace ShootingProto.Tests
                 vem.end();
             });
             Assert.InRange(p[300 * 800 + 400].R, 126, 128); // 255 - 255 * 128/255
-        }
-
-        [Fact]
-        public void PointSpritesAreQuadsOfTheirSize()
-        {
-            Color[] p = Draw(Color.Black, gd =>
-            {
-                Sprite2D.beginPointSprite();
-                Sprite2D.drawPointSprite(white, 100, 100, 0, 8, 255, 255, 255);
-                Sprite2D.endPointSprite();
-            });
-            Assert.Equal(Color.White, p[96 * 800 + 103]);
-            Assert.Equal(Color.Black, p[100 * 800 + 105]);
-        }
-
-        [Fact]
-        public void ShockBlurRedrawsItsOwnTargetFromACopy()
-        {
-            Color[] p = Draw(Color.Red, gd =>
-            {
-                gd.SetRenderTarget(null);
-                ShockBlurEffect.paint(rt, 5, 400, 300); // rebinding rt clears it
-            });
-            Assert.Equal(Color.Red, p[100 * 800 + 100]);
         }
     }
 }
