@@ -14,12 +14,6 @@ namespace ShootingProto.Tests
         readonly GameHarness h;
         public InputTests(GameHarness h) { this.h = h; }
 
-        class Device : InputDevice
-        {
-            public bool b1;
-            public void input(InputInfoBuffer buff) { buff.b1 |= b1; }
-        }
-
         // JoystickState has internal setters only.
         static JoystickState Pad(int x, int y, params ButtonState[] buttons)
         {
@@ -39,7 +33,7 @@ namespace ShootingProto.Tests
         [Fact]
         public void InputMergesDevicesIntoBuff()
         {
-            Device b = new Device { b1 = true };
+            TestPad b = new TestPad { b1 = true };
             h.Run(() =>
             {
                 h.pad.u = true;
