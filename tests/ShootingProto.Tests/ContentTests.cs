@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using drarira.canvas;
@@ -5,6 +6,7 @@ using drarira.effect;
 using drarira.game_object;
 using drarira.image;
 using drarira.manager;
+using drarira.script;
 using drarira.shooting_info;
 using Xunit;
 
@@ -17,13 +19,26 @@ namespace ShootingProto.Tests
         public ContentTests(GameHarness h) { this.h = h; }
 
         // The master content loads at start; each stage loads its script, talks and textures
-        // through canvasContent.
+        // through canvasContent. Every line kind, mover, enemy image, pattern and the bomb item
+        // is asked for by the stage it belongs to (its images are loaded only there); the rest
+        // by some stage.
         [Fact]
         public void MasterAndEveryStageContentLoad()
         {
             h.Title();
             Assert.NotNull(GameImageSourceMap.master.get("combo_gage"));
             string[] boss = { "shieldia", "soldia", "chanter", "sandy", "zero" };
+            string[][] wanted = {
+                new[] { "stop", "object", "burstMiddle", "burst", "boss_mode", "curve", "straight_turn", "rotate", "wall", "search", "straight_player",
+                        "zakoSoldier", "zakoGolem", "tama_zako", "tank_zako", "zakoOsa", "Nway", "reverseBullet", "straightAnd3Way", "uzumaki", "bomb" },
+                new[] { "stage1Title", "cameraStage1MiddleBoss", "cameraStage1Boss", "golem_robo", "stage1ZakoGolem", "stage1ZakoOsa", "stage1WayAndBaramaki", "stage1ZurasiAndWay", "stage1MiddleBoss" },
+                new[] { "stage2Title", "cameraStage2MiddleBoss", "cameraStage2Boss", "dekamaru", "stage2NwayAndNway", "stage2MiddleBoss", "stage2LazerAndNway", "stage2Phantom", "stage2Train" },
+                new[] { "stage3Title", "cameraStage3MiddleBoss", "cameraStage3Boss", "golem_robo_powered", "zakoGolemBlack", "stage3ZakoGolem", "stage3ZakoGolemBlack", "stage3ZakoOsa", "stage3TamaZako", "stage3MiddleBoss" },
+                new[] { "stage4Title", "bossSandy", "sandyZako" },
+                new[] { "stage5Title", "cameraStage5MiddleBoss", "cameraStage5Boss", "hartoman", "dekamaru", "zakoOsaBlack", "yami_cross", "stage5YamiZako", "stage5YamiZakoPow", "stage5SoldZako",
+                        "stage5TamaZako", "stage5TankZako", "stage5ZakoOsa", "stage5YamiOsa", "stage5Dekamaru", "stage5KaitenBaramaki", "stage5Zurasi3way", "stage5MiddleBoss" },
+            };
+            var all = new HashSet<string>();
             for (int s = 1; s <= 5; s++)
             {
                 h.Run(() =>
@@ -37,7 +52,13 @@ namespace ShootingProto.Tests
                 Assert.Contains(GameObjectManager.script.list, i => i.div == "boss" && i.id == boss[s - 1] && GameImageSourceMap.sub.get(i.imageId) != null);
                 Assert.Contains(GameObjectManager.script.list, i => i.div == "sound" && i.id == "stage" + s);
                 Assert.Equal("end", ShootingInfo.bossTalkScripts2.Last());
+                var asked = new HashSet<string>();
+                foreach (ScriptInfo i in GameObjectManager.script.list)
+                    asked.UnionWith(new[] { i.div, i.id, i.imageId, i.danmakuDiv, i.itemDiv, i.soundMode });
+                Assert.Subset(asked, new HashSet<string>(wanted[s]));
+                all.UnionWith(asked);
             }
+            Assert.Subset(all, new HashSet<string>(wanted[0]));
             // One set of each effect data type fires, steps and draws through its effect class.
             h.Run(() =>
             {
