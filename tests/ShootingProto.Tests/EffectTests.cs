@@ -74,11 +74,14 @@ namespace ShootingProto.Tests
         {
             Texture2D wave = new Texture2D(gd, 1, 1);
             wave.SetData(new[] { new Color(255, 128, 0) }); // +0.5 in x: the screen moves by 0.1
-            typeof(WaveEffect).GetField("waveTexture", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, wave);
+            FieldInfo game = typeof(WaveEffect).GetField("waveTexture", BindingFlags.NonPublic | BindingFlags.Static);
+            object map = game.GetValue(null); // the game's wave map, put back after
+            game.SetValue(null, wave);
             Color[] ramp = new Color[800 * 600];
             for (int i = 0; i < ramp.Length; i++) ramp[i] = new Color(i % 800 * 255 / 799, 0, 0);
             rt.SetData(ramp);
             WaveEffect.paint(rt, 1, 2);
+            game.SetValue(null, map);
             Assert.InRange(At(400, 300).R, 148, 158); // 0.5 + 0.1 of the ramp; 127 unrefracted
         });
 

@@ -72,6 +72,7 @@ namespace ShootingProto.Tests
                 finally
                 {
                     GameManager.useTweet = false;
+                    GameManager.twetterAccessToken = GameManager.twetterAccessTokenSecret = "";
                     Environment.SetEnvironmentVariable("TWETTER_API_BASE", null);
                     h.Run(() => GameManager.next(new TitleGameCanvas(), ""));
                 }
