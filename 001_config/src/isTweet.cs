@@ -389,6 +389,23 @@ namespace config
                         }
 
                     }
+
+                    if (!writeLines.Exists(l => l.StartsWith("use_tweet=")))
+                    {
+                        writeLines.Add("use_tweet=" + ((useTweet.Checked) ? "1" : "0"));
+                    }
+                    if (!writeLines.Exists(l => l.StartsWith("twetter_access_token=")))
+                    {
+                        writeLines.Add("twetter_access_token=" + this.twetterAccessToken);
+                    }
+                    if (!writeLines.Exists(l => l.StartsWith("twetter_access_token_secret=")))
+                    {
+                        writeLines.Add("twetter_access_token_secret=" + this.twetterAccessTokenSecret);
+                    }
+                    if (!writeLines.Exists(l => l.StartsWith("twetter_screen_name=")))
+                    {
+                        writeLines.Add("twetter_screen_name=" + this.twetterScreenName);
+                    }
                 }
                 else
                 {
