@@ -46,11 +46,13 @@ namespace drarira.effect {
       // except releaseSub.
       BallEffect ret = cache.Pop();
       ret.ballEffectData = (BallEffectData)data;
+      ret.deleted = false;
       return ret;
     }
     private BallEffectData ballEffectData;
     public const int BALL_CHACE_SIZE = 500;
     public const int CHACE_SIZE = 100;
+    private bool deleted;
     private static Stack<BallEffect> cache = new Stack<BallEffect>();
     /// <summary>
     /// Advances every animated value by one frame, moves the particle, and retires expired
@@ -98,8 +100,8 @@ namespace drarira.effect {
           ballData.z += v.Z;
         }
         // A life of 0 or less means the particle never expires on its own. It then stays until
-        // deleteSub pushes nowFrame past the end and life is positive.
-        if (ballData.nowFrame >= ballEffectData.fadeIn + ballEffectData.life + ballEffectData.fadeOut && ballEffectData.life > 0) {
+        // deleteSub, after which reaching the end removes it.
+        if (ballData.nowFrame >= ballEffectData.fadeIn + ballEffectData.life + ballEffectData.fadeOut && (ballEffectData.life > 0 || deleted)) {
           releaseParticle(ballData);
           // Removal shifts later items down, so i is stepped back to visit the item that moved
           // into this slot.
@@ -167,7 +169,7 @@ namespace drarira.effect {
         // past the fadeIn + life boundary, and nowFrame never exceeds the end by more than one.
         if (ballData.nowFrame < ballEffectData.fadeIn) {
           fade = (float)ballData.nowFrame / (float)ballEffectData.fadeIn;
-        } else if (ballData.nowFrame > ballEffectData.fadeIn + ballEffectData.life) {
+        } else if (ballData.nowFrame > ballEffectData.fadeIn + ballEffectData.life && (ballEffectData.life > 0 || deleted)) {
           fade = 1 - (float)(ballData.nowFrame - (ballEffectData.fadeIn + ballEffectData.life)) / (float)ballEffectData.fadeOut;
         }
         // tDis is the negative angular step between vertices around a ring, in radians. For
@@ -296,9 +298,10 @@ namespace drarira.effect {
     /// <summary>
     /// With fadeoutFlag, frames jump forward to the start of fade-out, but a particle already
     /// fading keeps its progress. Without it, frames jump to the end so the next action removes the
-    /// particle, provided life is positive.
+    /// particle, whatever its life.
     /// </summary>
     public override void deleteSub(bool fadeoutFlag) {
+      deleted = true;
       foreach (BallData bullet in ballList) {
         if (fadeoutFlag) {
           if (bullet.nowFrame < ballEffectData.fadeIn + ballEffectData.life) {
