@@ -176,7 +176,7 @@ namespace drarira.effect {
 					// divides by zero. For float values that gives an infinite or NaN speed, not
 					// an exception.
 					speed1 = (runMiddleVal - runStartVal) / (frame / 2);
-					speed2 = (runEndVal - runMiddleVal) / (frame / 2);
+					speed2 = (runEndVal - runMiddleVal) / (frame - frame / 2);
 				} else {
 					// Linear ramp, for example 0 to 100 over frame = 50 gives 2 per frame.
 					speed1 = (runEndVal - runStartVal) / frame;
