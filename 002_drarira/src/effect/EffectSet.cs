@@ -174,7 +174,7 @@ namespace drarira.effect
                 }
                 else if (fieldType == "Single")
                 {
-                    value = Single.Parse(node.ChildNodes.Item(0).Value);
+                    value = XmlConvert.ToSingle(node.ChildNodes.Item(0).Value);
                 }
 
                 classType.InvokeMember(fieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.SetField,

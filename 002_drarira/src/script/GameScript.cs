@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 using drarira.script;
@@ -229,7 +230,7 @@ namespace drarira.script
         }
         private static float toFloat(string s) {
             float ret;
-            float.TryParse(s, out ret);
+            float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
             return ret;
         }
         /// <summary>
@@ -257,16 +258,16 @@ namespace drarira.script
             float ret;
             if (s.StartsWith("a")) {
                 //足す
-                float.TryParse(s.Substring(1), out ret);
+                float.TryParse(s.Substring(1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
                 ret = ret + bf;
             } else if (s.StartsWith("m")) {
                 //引く
-                float.TryParse(s.Substring(1), out ret);
+                float.TryParse(s.Substring(1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
                 ret = bf - ret;
             } else if (s.StartsWith("s")) {
                 ret = bf;
             } else {
-                float.TryParse(s, out ret);
+                float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
             }
             return ret;
         }
