@@ -16,6 +16,7 @@ namespace drarira.effect {
 
 		public static ParticleEffect instance = new ParticleEffect();
 		private static Stack<ParticleData> particleCache = new Stack<ParticleData>();
+		private bool deleted;
 		private static Stack<ParticleEffect> cache = new Stack<ParticleEffect>();
 
 		public override GameEffect createSub(EffectData data) {
@@ -23,6 +24,7 @@ namespace drarira.effect {
 			// CHACE_SIZE instances are out, Pop throws InvalidOperationException.
 			ParticleEffect instance = cache.Pop();
 			instance.particleEffectData = (ParticleEffectData)data;
+			instance.deleted = false;
 			return instance;
 		}
 
@@ -82,9 +84,9 @@ namespace drarira.effect {
 				d.rotateR.action();
 				d.rotateRSpeed.action();
 
-				// Only a positive life lets a particle expire; with life of zero or less it stays
-				// in the list forever and the effect never reports finished.
-				if(d.nowFrame >= particleEffectData.fadeIn + particleEffectData.life + particleEffectData.fadeOut && particleEffectData.life > 0) {
+				// Only a positive life lets a particle expire on its own; with life of zero or less it
+				// stays in the list until deleteSub, and the effect does not report finished before then.
+				if(d.nowFrame >= particleEffectData.fadeIn + particleEffectData.life + particleEffectData.fadeOut && (particleEffectData.life > 0 || deleted)) {
 					releaseParticle(d);
 					// Removing by index and stepping i back keeps the next particle from being
 					// skipped, but nowFrame++ below still runs on the particle just returned to
@@ -171,7 +173,7 @@ namespace drarira.effect {
 					// alpha is halved. It also leaves alpha unchanged when fadeIn is 0, because
 					// the branch is never entered.
 					alpha *= (float)d.nowFrame / particleEffectData.fadeIn;
-				} else if(d.nowFrame > particleEffectData.fadeIn + particleEffectData.life) {
+				} else if(d.nowFrame > particleEffectData.fadeIn + particleEffectData.life && (particleEffectData.life > 0 || deleted)) {
 					// Fade-out scales alpha linearly from 1 down to 0 over fadeOut frames after
 					// fadeIn + life.
 					alpha *= 1 - ((float)(d.nowFrame - (particleEffectData.fadeIn + particleEffectData.life)) / particleEffectData.fadeOut);
@@ -280,6 +282,7 @@ namespace drarira.effect {
 		}
 
 		public override void deleteSub(bool fadeoutFlag) {
+			deleted = true;
 			foreach(ParticleData d in particleList) {
 				if(fadeoutFlag) {
 					if(d.nowFrame < particleEffectData.fadeIn + particleEffectData.life) {
