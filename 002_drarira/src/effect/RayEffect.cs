@@ -30,6 +30,7 @@ namespace drarira.effect
 		{
 			RayEffect effect = cache.Pop();
 			effect.rayEffectData = (RayEffectData)data;
+			effect.deleted = false;
 			return effect;
 		}
 
@@ -128,10 +129,10 @@ namespace drarira.effect
 					d.count++;
 				}
 
-				// Only finite rays expire; with life <= 0 a ray stays until deleteSub is called.
+				// Only finite rays expire on their own; with life <= 0 a ray stays until deleteSub is called.
 				// RemoveAt shifts the list, so i is stepped back to avoid skipping the next ray,
 				// and the ray goes back to the shared pool.
-				if (d.nowFrame >= rayEffectData.fadeIn + rayEffectData.life + rayEffectData.fadeOut && rayEffectData.life > 0)
+				if (d.nowFrame >= rayEffectData.fadeIn + rayEffectData.life + rayEffectData.fadeOut && (rayEffectData.life > 0 || deleted))
 				{
 					releaseParticle(d);
 					rayList.RemoveAt(i);
@@ -249,7 +250,7 @@ namespace drarira.effect
 					{
 						alpha = (float)d.nowFrame / rayEffectData.fadeIn;
 					}
-					else if (d.nowFrame > rayEffectData.fadeIn + rayEffectData.life)
+					else if (d.nowFrame > rayEffectData.fadeIn + rayEffectData.life && (rayEffectData.life > 0 || deleted))
 					{
 						alpha = 1 - (float)(d.nowFrame - (rayEffectData.fadeIn + rayEffectData.life)) / rayEffectData.fadeOut;
 					}
@@ -422,6 +423,7 @@ namespace drarira.effect
 
 		public override void deleteSub(bool fadeoutFlag)
 		{
+			deleted = true;
 			foreach (RayData d in rayList)
 			{
 				if (fadeoutFlag)
@@ -436,7 +438,7 @@ namespace drarira.effect
 				else
 				{
 					// An immediate delete puts the ray at its end frame, so the next actionSub
-					// releases it, provided life > 0.
+					// releases it.
 					d.nowFrame = rayEffectData.fadeIn + rayEffectData.life + rayEffectData.fadeOut;
 				}
 			}
@@ -447,6 +449,7 @@ namespace drarira.effect
 			rayCache.Push(d);
 		}
 
+		private bool deleted;
 		private static Stack<RayEffect> cache = new Stack<RayEffect>();
 
 
