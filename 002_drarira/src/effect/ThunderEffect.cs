@@ -40,9 +40,11 @@ namespace drarira.effect {
       // Pop throws if all CHACE_SIZE instances are active.
       ThunderEffect ret = cache.Pop();
       ret.thunderEffectData = (ThunderEffectData)data;
+      ret.deleted = false;
       return ret;
     }
     private ThunderEffectData thunderEffectData;
+    private bool deleted;
     private static Stack<ThunderEffect> cache = new Stack<ThunderEffect>();
     public override bool actionSub() {
       for (int i = 0; i < thunderList.Count; i++) {
@@ -63,9 +65,9 @@ namespace drarira.effect {
         thunderData.lastColorA.action();
         thunderData.uScroll.action();
         thunderData.vScroll.action();
-        // Expiry works as in BallEffect: a life of 0 or less keeps the bolt until deleteSub and a
-        // positive life together end it.
-        if (thunderData.nowFrame >= thunderEffectData.fadeIn + thunderEffectData.life + thunderEffectData.fadeOut && thunderEffectData.life > 0) {
+        // Expiry works as in BallEffect: a life of 0 or less keeps the bolt until deleteSub, and
+        // after deleteSub or with a positive life, reaching the end removes it.
+        if (thunderData.nowFrame >= thunderEffectData.fadeIn + thunderEffectData.life + thunderEffectData.fadeOut && (thunderEffectData.life > 0 || deleted)) {
           releaseParticle(thunderData);
           thunderList.RemoveAt(i);
           i--;
@@ -116,7 +118,7 @@ namespace drarira.effect {
         float fade = 1;
         if (thunderData.nowFrame < thunderEffectData.fadeIn) {
           fade = (float)thunderData.nowFrame / (float)thunderEffectData.fadeIn;
-        } else if (thunderData.nowFrame > thunderEffectData.fadeIn + thunderEffectData.life) {
+        } else if (thunderData.nowFrame > thunderEffectData.fadeIn + thunderEffectData.life && (thunderEffectData.life > 0 || deleted)) {
           fade = 1 - (float)(thunderData.nowFrame - (thunderEffectData.fadeIn + thunderEffectData.life)) / (float)thunderEffectData.fadeOut;
         }
         Vector3 pos = new Vector3(thunderData.x - 400f, -(thunderData.y - 300f), thunderData.z);
@@ -124,9 +126,9 @@ namespace drarira.effect {
           Vector2 f = fireTarget.getPos();
           f -= thunderData.targetOriginPos;
           pos.X += f.X;
-          // Unlike BallEffect, Y is added here, so the bolt follows target movement with the
-          // opposite vertical sign.
-          pos.Y += f.Y;
+          // World Y is flipped against screen Y, so Y is subtracted here and the bolt follows
+          // target movement vertically.
+          pos.Y -= f.Y;
         }
         if (thunderEffectData.billboardFlag) {
           // The inverse view matrix, with its translation and projective parts cleared, keeps only
@@ -248,10 +250,11 @@ namespace drarira.effect {
       }
     }
     /// <summary>
-    /// Same truncation rules as BallEffect: fade-out keeps existing progress, and immediate removal
-    /// relies on life being positive.
+    /// Same truncation rules as BallEffect: fade-out keeps existing progress, and removal also
+    /// applies to bolts whose life is not positive.
     /// </summary>
     public override void deleteSub(bool fadeoutFlag) {
+      deleted = true;
       foreach (ThunderData thunder in thunderList) {
         if (fadeoutFlag) {
           if (thunder.nowFrame < thunderEffectData.fadeIn + thunderEffectData.life) {
