@@ -609,8 +609,8 @@ namespace drarira.effect {
                     nextY = centerC.Y;
 
                     //こっちが外側の
-                    manager.addVertex(image, new Vector3(nextX, nextY, middleHeightState.val), outerColor, new Vector2(u * (j * 2 + 1) + uScrollState.val, v2));
-                    manager.addVertex(image, new Vector3(middlePx, middlePy, innerHeightState.val), innerColor, new Vector2(u2 * (j + 1) + uScrollState.val, v));
+                    manager.addVertex(image, new Vector3(nextX, nextY, middleHeightState.val), outerColor, new Vector2(u * (j * 2 - 1) + uScrollState.val, v2));
+                    manager.addVertex(image, new Vector3(middlePx, middlePy, innerHeightState.val), innerColor, new Vector2(u2 * (j - 1) + uScrollState.val, v));
                 }
 
                 //最後の点を収穫
