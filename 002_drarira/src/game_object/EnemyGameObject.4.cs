@@ -146,10 +146,10 @@ namespace drarira.game_object
                 info.children.Add(NewLazerBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y + 15f, 90f, 10f, 1f, 0x2cd, info.children[1], 0, 0, 0xff));
                 info.oVal[0] = EffectManager.effect("golem_lazer2", GameManager.x + info.children[0].pos.X, GameManager.y + info.children[0].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), info.children[0]);
                 info.oVal[1] = EffectManager.effect("golem_lazer2", GameManager.x + info.children[1].pos.X, GameManager.y + info.children[1].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), info.children[1]);
-                // The option uids are stored in iVal[8] and iVal[9]. The final routine compares
+                // The laser uids are stored in iVal[8] and iVal[9]. The final routine compares
                 // them with the uids at indices 6 and 7 before it kills anything there.
-                info.iVal[8] = info.children[2].uid;
-                info.iVal[9] = info.children[3].uid;
+                info.iVal[8] = info.children[6].uid;
+                info.iVal[9] = info.children[7].uid;
                 MoverInfo.dispose(info.moverInfo);
                 info.moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.pos.X, info.pos.Y, 240f, 100f), 8f, -0.185f, 0.5f, 2, Util.length(info.pos.X, info.pos.Y, 240f, 100f)), info);
                 info.movingFlag = true;
