@@ -479,9 +479,8 @@ namespace drarira.game_object
 						++info.iVal[4];
 						if (info.iVal[4] > 120)
 						{
-							// Rate rises with charge: bair 0 fires every 8 frames, 7 every frame;
-							// a value of 8 would divide by zero, but shieldVal clamps at 8 only
-							// when shieldCount is at least 2000.
+							// Rate rises with charge: bair 0 fires every 8 frames, 7 or 8 every
+							// frame; shieldVal reaches 8 only when shieldCount is at least 2000.
 							int bair = (int) shieldVal(0, 8, ShootingInfo.shieldCount);	
 							float speed = shieldVal(5.0f, 15, ShootingInfo.shieldCount);
 							float added = shieldVal(0.01f, 0.05f, ShootingInfo.shieldCount);
@@ -489,7 +488,7 @@ namespace drarira.game_object
 							float width = shieldVal(0.05f, 0.1f, ShootingInfo.shieldCount);
 							float senkaku = shieldVal(4.25f, 12.5f, ShootingInfo.shieldCount);
 							
-							if (info.iVal[4] % (8 - bair) == 0)
+							if (info.iVal[4] % System.Math.Max(8 - bair, 1) == 0)
 							{
 								GameObjectInfo go = null;
 								go = LazerBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, info.fVal[2], speed, added, len, "vb1_red", width);
