@@ -178,7 +178,10 @@ namespace drarira.game_object.mover
                 if (mi.indexSet >= index)
                 {
                     mi.indexSet++;
-                    mi.list[mi.indexSet].handler.reset(mi.list[mi.indexSet]);
+                    if (mi.indexSet < mi.list.Count)
+                    {
+                        mi.list[mi.indexSet].handler.reset(mi.list[mi.indexSet]);
+                    }
                 }
             }
         }
@@ -199,7 +202,10 @@ namespace drarira.game_object.mover
                 if (mi.indexSet > index)
                 {
                     mi.indexSet--;
-                    mi.list[mi.indexSet].handler.reset(mi.list[mi.indexSet]);
+                    if (mi.indexSet < mi.list.Count)
+                    {
+                        mi.list[mi.indexSet].handler.reset(mi.list[mi.indexSet]);
+                    }
                 }
             }
         }
