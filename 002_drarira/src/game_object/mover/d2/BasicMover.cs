@@ -75,8 +75,8 @@ namespace drarira.game_object.mover.d2
             // also shortens the X/Y part.
             if (xd != 0)
             {
-                Matrix mx = Matrix.CreateRotationZ(MathHelper.ToRadians(xd));
-                v.Z = Vector3.Transform(new Vector3(1.0f, 0.0f, 0.0f), mx).Z;
+                Matrix mx = Matrix.CreateRotationX(MathHelper.ToRadians(xd));
+                v.Z = Vector3.Transform(new Vector3(0.0f, 1.0f, 0.0f), mx).Z;
             }
             v.Normalize();
             mi.nd = v; // ノルマルベクトル
