@@ -113,7 +113,7 @@ namespace drarira.game_object.mover.d2
                             // the turn limit below then caps.
                             tmp = theta - mi.fVal[1];
                             tmp = (tmp < -180) ? 360 + tmp : tmp;
-                            tmp = (tmp > 180) ? Math.Abs(tmp - 360) : tmp;
+                            tmp = (tmp > 180) ? tmp - 360 : tmp;
 
                             if (!(tmp < 90 && tmp > -90))
                             {
@@ -131,6 +131,7 @@ namespace drarira.game_object.mover.d2
                         {
                             tmp = theta - mi.fVal[1];
                             tmp = (tmp < -180) ? 360 + tmp : tmp;
+                            tmp = (tmp > 180) ? tmp - 360 : tmp;
                         }
 
                         // リミットがかからない場合の旋回制限適用
@@ -140,8 +141,9 @@ namespace drarira.game_object.mover.d2
                         }
 
                         mi.fVal[1] += tmp;
-                        // Only a negative result is wrapped, so the stored angle can exceed 360.
-                        // Only the difference from it is used, so this is tolerated.
+                        // The stored angle is kept within [0, 360).
+                        // Only the difference from it is used.
+                        mi.fVal[1] = mi.fVal[1] % 360;
                         mi.fVal[1] = (mi.fVal[1] < 0) ? 360 + mi.fVal[1] : mi.fVal[1];
                         // Rotating both d and nd keeps the acceleration direction aligned with the
                         // velocity.
