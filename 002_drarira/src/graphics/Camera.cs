@@ -211,9 +211,9 @@ namespace drarira.graphics
     /// <param name="z"></param>
     public void walk(float x, float y, float z)
     {
-      // Here cameraDest is treated as a point, while elsewhere it is a direction; the forward
-      // vector therefore depends on the camera position.
-      Xna.Vector3 d = Xna.Vector3.Normalize(cameraDest - cameraPos);
+      // cameraDest is a direction relative to cameraPos, as elsewhere; the forward
+      // vector is that direction normalized.
+      Xna.Vector3 d = Xna.Vector3.Normalize(cameraDest);
       cameraPos += d * z;
       // Positive y moves opposite to cameraUp.
       cameraPos += -cameraUp * y;
