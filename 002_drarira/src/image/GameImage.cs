@@ -123,7 +123,9 @@ namespace drarira.image
       image.msg = msg;
       image.msgDiv = 0;
       image.addMode = false;
-      // Unlike create, x and y are not reset here, so a reused instance keeps its old offset.
+      // As in create, x and y are reset so a reused instance does not keep its old offset.
+      image.x = 0;
+      image.y = 0;
       return image;
     }
 
