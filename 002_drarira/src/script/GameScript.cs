@@ -191,6 +191,7 @@ namespace drarira.script
                     }
                 }
             }
+            counter = (list.Count <= this.pointer ? -1 : list[this.pointer].counter);
 
         }
 
