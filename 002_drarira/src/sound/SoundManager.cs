@@ -280,6 +280,7 @@ namespace drarira.sound
 
             playingSEList.Clear();
             soundCue = null;
+            fadeOutingFlag = false;
         }
 
         /**
