@@ -1555,9 +1555,9 @@ namespace drarira.stage
 								for (int j = 0; j < info.emitterCount; j++)
 								{
 
-									// A full 360-degree turn added to the circle's Z angle leaves
-									// the rotation unchanged.
-									float r = 360;
+									// Each particle gets a random angle around the circle, as in
+									// GameEffect's circle emitter.
+									float r = (float)(random.NextDouble() * 360);
 
 									float cdr = info.emitterCircleR.val;
 									// When emitterOutside is set, particles sit on the rim at
@@ -2505,6 +2505,7 @@ namespace drarira.stage
 
 			stageInfoList.Clear();
 			modelList.Clear();
+			modelInfoList.Clear();
 		}
 
 		/// <summary>
