@@ -166,6 +166,7 @@ namespace drarira.effect
         {
             RingEffect e = cache.Pop();
             e.ringEffectData = (RingEffectData)data;
+            e.deleted = false;
 
             return e;
         }
@@ -238,10 +239,10 @@ namespace drarira.effect
                 }
 
                 // A ring is released only after fade-in, life and fade-out have all passed, and
-                // only when life is above zero. A ring with life 0 or less is never removed here,
-                // even after deleteSub moves its frame.
+                // only when life is above zero or deleteSub has run. A ring with life 0 or less
+                // otherwise stays.
                 if (particle.nowFrame >= ringEffectData.fadeIn + ringEffectData.life + ringEffectData.fadeOut
-                    && ringEffectData.life > 0)
+                    && (ringEffectData.life > 0 || deleted))
                 {
                     releaseParticle(particle);
                     ringList.RemoveAt(i);
@@ -441,7 +442,7 @@ namespace drarira.effect
                     {
                         centerColorA2 *= (float)particle.nowFrame / ringEffectData.fadeIn;
                     }
-                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life)
+                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life && (ringEffectData.life > 0 || deleted))
                     {
                         centerColorA2 *= (1.0f - ((float)(particle.nowFrame - (ringEffectData.fadeIn + ringEffectData.life)) / (float)ringEffectData.fadeOut));
                     }
@@ -460,7 +461,7 @@ namespace drarira.effect
                     {
                         outerColorA2 *= (float)particle.nowFrame / ringEffectData.fadeIn;
                     }
-                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life)
+                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life && (ringEffectData.life > 0 || deleted))
                     {
                         outerColorA2 *= (1.0f - ((float)(particle.nowFrame - (ringEffectData.fadeIn + ringEffectData.life)) / (float)ringEffectData.fadeOut));
                     }
@@ -478,7 +479,7 @@ namespace drarira.effect
                     {
                         innerColorA2 *= (float)particle.nowFrame / ringEffectData.fadeIn;
                     }
-                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life)
+                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life && (ringEffectData.life > 0 || deleted))
                     {
                         innerColorA2 *= (1.0f - ((float)(particle.nowFrame - (ringEffectData.fadeIn + ringEffectData.life)) / ringEffectData.fadeOut));
                     }
@@ -494,7 +495,7 @@ namespace drarira.effect
                     {
                         outerColorA2 *= (float)particle.nowFrame / ringEffectData.fadeIn;
                     }
-                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life)
+                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life && (ringEffectData.life > 0 || deleted))
                     {
                         outerColorA2 *= (1.0f - ((float)(particle.nowFrame - (ringEffectData.fadeIn + ringEffectData.life)) / ringEffectData.fadeOut));
                     }
@@ -583,7 +584,7 @@ namespace drarira.effect
                     {
                         centerColorA2 *= (float)particle.nowFrame / ringEffectData.fadeIn;
                     }
-                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life)
+                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life && (ringEffectData.life > 0 || deleted))
                     {
                         centerColorA2 *= (1.0f - ((float)(particle.nowFrame - (ringEffectData.fadeIn + ringEffectData.life)) / (float)ringEffectData.fadeOut));
                     }
@@ -600,7 +601,7 @@ namespace drarira.effect
                     {
                         outerColorA2 *= (float)particle.nowFrame / ringEffectData.fadeIn;
                     }
-                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life)
+                    else if (particle.nowFrame > ringEffectData.fadeIn + ringEffectData.life && (ringEffectData.life > 0 || deleted))
                     {
                         outerColorA2 *= (1.0f - ((float)(particle.nowFrame - (ringEffectData.fadeIn + ringEffectData.life)) / (float)ringEffectData.fadeOut));
                     }
@@ -649,6 +650,7 @@ namespace drarira.effect
 
         public override void deleteSub(Boolean fadeoutFlag)
         {
+            deleted = true;
             foreach (RingData particle in ringList)
             {
                 if (fadeoutFlag)
@@ -663,7 +665,7 @@ namespace drarira.effect
                 else
                 {
                     // Without fade-out, the frame jumps to the end, so the next actionSub releases
-                    // the ring when life is above zero.
+                    // the ring.
                     particle.nowFrame = ringEffectData.fadeIn + ringEffectData.life +
                         ringEffectData.fadeOut;
                 }
@@ -702,6 +704,7 @@ namespace drarira.effect
 
         public const int CHACE_SIZE = 1000;
 
+        private bool deleted;
         private static Stack<RingEffect> cache = new Stack<RingEffect>();
 
         /// <summary>
