@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using drarira.canvas;
@@ -68,6 +69,30 @@ namespace ShootingProto.Tests
             h.Step(100);
             h.Run(() => GameManager.next(new TitleGameCanvas(), ""));
             h.WaitCanvas<TitleGameCanvas>();
+        }
+
+        // Stage scripts and effect sets are written with "." decimals; a machine whose culture
+        // writes "," reads them alike.
+        [Fact]
+        public void ScriptAndEffectSetReadAlikeUnderACommaCulture()
+        {
+            string[] lines = null;
+            h.Run(() => lines = h.game.Content.Load<string[]>("stage1"));
+            float speed = new GameScript(lines).list.First(i => i.speed != 0).speed;
+            EffectSet set = EffectSet.load("Content/effect/boss_death.xml");
+            ((RayEffectData)set.effectSetDataList[0].data).speed.startVal = 1.5f;
+            EffectSet.save(set, "comma_culture.xml");
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(speed, new GameScript(lines).list.First(i => i.speed != 0).speed);
+                Assert.Equal(1.5f, ((RayEffectData)EffectSet.load("comma_culture.xml").effectSetDataList[0].data).speed.startVal);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

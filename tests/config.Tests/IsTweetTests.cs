@@ -175,6 +175,24 @@ namespace config.Tests
             }
         }
 
+        // A config.txt from before the microblog settings gets them, use_tweet too, on the first save after authorising.
+        [Fact]
+        public void SaveAddsMicroblogLinesAnOlderConfigLacks()
+        {
+            using (Stub())
+            {
+                Open("use_bloom=0\r\n");
+                C<TextBox>("twtterPasscode").Text = Passcode();
+                Click("twtterAuthButton");
+                Click("button1");
+                Assert.True(Flag(Saved(), "use_tweet", "1"));
+                Assert.Equal("stub_user", Value(Saved(), "twetter_screen_name"));
+                Open();
+                Click("twetterTestPostButton");
+                Assert.True(File.Exists("statuses.txt"));
+            }
+        }
+
         [Fact]
         public void WrongPasscodeIsRefused()
         {
