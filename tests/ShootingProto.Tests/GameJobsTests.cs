@@ -215,6 +215,49 @@ namespace ShootingProto.Tests
             Keys("uu1", 13);
         }
 
+        // A normal run started at the given stage, its script jumped to frame skip as the game's own skipFrame does.
+        void PlayStageFrom(int stage, int skip)
+        {
+            h.Title();
+            h.Run(() => { ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0); ShootingInfo.stage = stage - 1; GameManager.next(new ShootingGameCanvas(), ""); });
+            h.WaitCanvas<ShootingGameCanvas>();
+            h.Run(() => GameObjectManager.skipFrame = skip);
+        }
+
+        [Fact]
+        public void Stage3MidBossKilledAfterItsLasersTakesThemWithIt()
+        {
+            PlayStageFrom(3, 1001); // stage3.xml spawns the mid-boss at 1001
+            h.Until(() => ShootingInfo.middleBossFlag, 10);
+            GameObjectInfo boss = ShootingInfo.middleBoss;
+            h.Until(() => boss.count > 783, 900); // its lasers fire at 783
+            int[] lasers = { boss.children[6].uid, boss.children[7].uid };
+            Assert.Equal(2, GameObjectManager.enemyBList.FindAll(b => System.Array.IndexOf(lasers, b.uid) >= 0).Count);
+            h.Run(() => boss.hp = 0);
+            h.Step(2);
+            Assert.False(ShootingInfo.middleBossFlag); // its final routine ran
+            Assert.DoesNotContain(GameObjectManager.enemyBList, b => System.Array.IndexOf(lasers, b.uid) >= 0);
+        }
+
+        [Fact]
+        public void ShieldiaLeftAloneFiresItsFinalLasersAtAFullShieldCharge()
+        {
+            int charge = ShootingInfo.shieldCount;
+            PlayStageFrom(5, 2560); // stage5.xml starts the hartoman event at 2560
+            h.Until(() => ShootingInfo.hartomanFlag && !ShootingInfo.hartomanDemoFlag, 700); // the fight starts
+            h.Step(5); // both take their hitboxes
+            GameObjectInfo soldia = (GameObjectInfo)ShootingInfo.middleBoss.oVal[0], shieldia = (GameObjectInfo)ShootingInfo.middleBoss.oVal[1];
+            File.Delete("game_err.log");
+            try
+            {
+                h.Run(() => { soldia.hp = 90000; ShootingInfo.shieldCount = 2000; }); // Soldia falls first, the charge is full
+                h.Until(() => shieldia.iVal[0] == HartomanShieldia.STATE_END && shieldia.count > 1 && shieldia.iVal[4] > 122, 400); // iVal[4] restarts at count 1
+                Assert.False(File.Exists("game_err.log"));
+                Assert.Contains(GameObjectManager.enemyBList, b => b.handler is LazerBullet);
+            }
+            finally { h.Run(() => ShootingInfo.shieldCount = charge); }
+        }
+
         [Fact]
         public void CrashInPlayWritesTheErrorLogAndErrReplay()
         {
