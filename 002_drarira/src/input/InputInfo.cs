@@ -186,7 +186,7 @@ namespace drarira.input
         }
 
         // Menu key repeat: every 4th frame once held past 40, as the replay speed keys do
-        // (ShootingGameCanvas.4.cs).
+        // (ShootingGameCanvas.Action.cs).
         private static bool repeat(int c)
         {
             return c > 40 && (c - 40) % 4 == 0;
