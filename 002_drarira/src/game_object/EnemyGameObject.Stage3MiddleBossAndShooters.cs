@@ -82,16 +82,16 @@ namespace drarira.game_object
                     {
                         SoundManager.playSE("bullet1", true);
                     }
-                    GameObjectInfo info2 = null;
+                    GameObjectInfo bullet = null;
                     // Eight bullets 45 degrees apart come from each arm. The right arm uses the
                     // negated start angle, so the two spirals turn in mirror image. With iVal[6] =
                     // 125 the left fires at 125, 170 ... 440, and the right at -125, -80 ... 190.
                     for (int i = 0; i < 8; i++)
                     {
-                        info2 = BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create((float)(info.iVal[6] + (45 * i)), 1f, 0.08f, 6f), "vb1_blue");
-                        info2.image.addMode = true;
-                        info2 = BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create((float)(-info.iVal[6] + (45 * i)), 1f, 0.08f, 6f), "vb1_blue");
-                        info2.image.addMode = true;
+                        bullet = BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y, BasicMover.create((float)(info.iVal[6] + (45 * i)), 1f, 0.08f, 6f), "vb1_blue");
+                        bullet.image.addMode = true;
+                        bullet = BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y, BasicMover.create((float)(-info.iVal[6] + (45 * i)), 1f, 0.08f, 6f), "vb1_blue");
+                        bullet.image.addMode = true;
                     }
                     info.iVal[6]++;
                 }
@@ -113,22 +113,22 @@ namespace drarira.game_object
                 info.children.Add(GolemOptionEffect.create(info.pos.X, info.pos.Y));
                 info.children.Add(GolemOptionEffect.create(info.pos.X, info.pos.Y));
                 info.children.Add(GolemOptionEffect.create(info.pos.X, info.pos.Y));
-                int num2 = 2;
-                float num3 = 10f;
-                float num4 = 120f;
-                info.children[num2].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4), 6f, -0.02f, 2f, 2, Util.length(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4)), info.children[num2]);
-                num2 = 3;
-                num3 = 470f;
-                num4 = 120f;
-                info.children[num2].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4), 6f, -0.02f, 2f, 2, Util.length(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4)), info.children[num2]);
-                num2 = 4;
-                num3 = 440f;
-                num4 = 350f;
-                info.children[num2].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4), 6f, -0.02f, 2f, 2, Util.length(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4)), info.children[num2]);
-                num2 = 5;
-                num3 = 40f;
-                num4 = 350f;
-                info.children[num2].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4), 6f, -0.02f, 2f, 2, Util.length(info.children[num2].pos.X, info.children[num2].pos.Y, num3, num4)), info.children[num2]);
+                int optionIndex = 2;
+                float targetX = 10f;
+                float targetY = 120f;
+                info.children[optionIndex].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY), 6f, -0.02f, 2f, 2, Util.length(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY)), info.children[optionIndex]);
+                optionIndex = 3;
+                targetX = 470f;
+                targetY = 120f;
+                info.children[optionIndex].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY), 6f, -0.02f, 2f, 2, Util.length(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY)), info.children[optionIndex]);
+                optionIndex = 4;
+                targetX = 440f;
+                targetY = 350f;
+                info.children[optionIndex].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY), 6f, -0.02f, 2f, 2, Util.length(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY)), info.children[optionIndex]);
+                optionIndex = 5;
+                targetX = 40f;
+                targetY = 350f;
+                info.children[optionIndex].moverInfo = MoverInfo.setMoverInfo(BasicMover.create(Util.toDegrees(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY), 6f, -0.02f, 2f, 2, Util.length(info.children[optionIndex].pos.X, info.children[optionIndex].pos.Y, targetX, targetY)), info.children[optionIndex]);
             }
             // At count 683, charge effects start on both arms, 100 frames before the lasers fire
             // at 783.
@@ -159,14 +159,14 @@ namespace drarira.game_object
             // at ±90.
             if ((((info.count >= 0x30f) && (info.count <= 0x640)) && ((info.count % 20) == 0)))
             {
-                float num6 = 180f;
-                int num7 = 0x10;
+                float fanWidth = 180f;
+                int fanCount = 0x10;
                 // The start angle is half the spread to one side of the aim, so the middle of the
                 // fan points at the player.
-                float num5 = Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y) - (num6 / 2f);
-                for (int j = 0; j < num7; j++)
+                float fanStart = Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y) - (fanWidth / 2f);
+                for (int j = 0; j < fanCount; j++)
                 {
-                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(num5 + ((num6 / ((float)(num7 - 1))) * j), 2f, 0, 0f), "mb1_blue");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X, info.pos.Y, BasicMover.create(fanStart + ((fanWidth / ((float)(fanCount - 1))) * j), 2f, 0, 0f), "mb1_blue");
                 }
                 SoundManager.playSE("bullet2", true);
             }
@@ -175,42 +175,42 @@ namespace drarira.game_object
             // odd, children 4 and 5 fire. Each fires one red bullet aimed at the player.
             if ((((info.count >= 820) && (info.count <= 0x640)) && ((info.count % 15) == 0)))
             {
-                int num9;
+                int firstOption;
                 if (((info.count / 15) % 2) == 0)
                 {
-                    num9 = 2;
+                    firstOption = 2;
                 }
                 else
                 {
-                    num9 = 4;
+                    firstOption = 4;
                 }
-                for (int k = num9; k < (num9 + 2); k++)
+                for (int k = firstOption; k < (firstOption + 2); k++)
                 {
-                    GameObjectInfo info3 = BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[k].pos.X, info.children[k].pos.Y, BasicMover.create(Util.toDegrees(info.children[k].pos.X, info.children[k].pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 2.5f, 0, 0f), "mb1_red");
+                    BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.children[k].pos.X, info.children[k].pos.Y, BasicMover.create(Util.toDegrees(info.children[k].pos.X, info.children[k].pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y), 2.5f, 0, 0f), "mb1_red");
                 }
             }
             // At count 1500 all four effect slots are cleared. By this point every slot has been
             // filled at 683 or 783, so the cast does not meet null.
             if (info.count == 0x5dc)
             {
-                for (int num11 = 0; num11 < 4; num11++)
+                for (int slot = 0; slot < 4; slot++)
                 {
-                    foreach (GameEffect effect in (GameEffect[])info.oVal[num11])
+                    foreach (GameEffect effect in (GameEffect[])info.oVal[slot])
                     {
                         EffectManager.deleteEffect(effect, true);
                     }
-                    info.oVal[num11] = null;
+                    info.oVal[slot] = null;
                 }
             }
             // At count 1650 the options are removed. Their slots are set to null instead of being
             // taken out of the list, so the lasers keep indices 6 and 7.
             if (info.count == 0x672)
             {
-                for (int num12 = 2; num12 < 6; num12++)
+                for (int option = 2; option < 6; option++)
                 {
-                    EffectManager.effect("soldier_option_del", GameManager.x + info.children[num12].pos.X, GameManager.y + info.children[num12].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), null);
-                    info.children[num12].hp = 0;
-                    info.children[num12] = null;
+                    EffectManager.effect("soldier_option_del", GameManager.x + info.children[option].pos.X, GameManager.y + info.children[option].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), null);
+                    info.children[option].hp = 0;
+                    info.children[option] = null;
                 }
             }
             return false;
