@@ -423,14 +423,14 @@ namespace drarira.game_object
             int fireworkWait = 56;
             for (int i = 0; i < 4; i++) {
                 if (info.iVal[4] >= fireworkStart + fireworkInterval * i && info.iVal[4] <= (fireworkStart + fireworkInterval * i) + fireworkWait) {
-                    int ttt = info.iVal[4] - (fireworkStart + fireworkInterval * i);
-                    int num = i % 2;
+                    int burstFrame = info.iVal[4] - (fireworkStart + fireworkInterval * i);
+                    int cannon = i % 2;
 
                     // At the start of a burst, two position holders are made in oVal[7] and
                     // oVal[8]; the charge effect and the target effect follow these holders.
-                    if (ttt == 0) {
-                        float tmp1 = 70 * (float)Math.Cos(MathHelper.ToRadians((float)info.dVal[num] + 90)) + info.children[num].pos.X;
-                        float tmp2 = 70 * (float)Math.Sin(MathHelper.ToRadians((float)info.dVal[num] + 90)) + info.children[num].pos.Y;
+                    if (burstFrame == 0) {
+                        float tmp1 = 70 * (float)Math.Cos(MathHelper.ToRadians((float)info.dVal[cannon] + 90)) + info.children[cannon].pos.X;
+                        float tmp2 = 70 * (float)Math.Sin(MathHelper.ToRadians((float)info.dVal[cannon] + 90)) + info.children[cannon].pos.Y;
 
                         info.oVal[7] = new EasyGamePosition();
                         ((EasyGamePosition)info.oVal[7]).pos = new Vector2(tmp1, tmp2);
@@ -445,26 +445,26 @@ namespace drarira.game_object
 
                         SoundManager.playSE("dekamaru_canon_target");
                     }
-                    if (ttt >= 1 && ttt <= 56) {
-                        float tmp1 = 70 * (float)Math.Cos(MathHelper.ToRadians((float)info.dVal[num] + 90)) + info.children[num].pos.X;
-                        float tmp2 = 70 * (float)Math.Sin(MathHelper.ToRadians((float)info.dVal[num] + 90)) + info.children[num].pos.Y;
+                    if (burstFrame >= 1 && burstFrame <= 56) {
+                        float tmp1 = 70 * (float)Math.Cos(MathHelper.ToRadians((float)info.dVal[cannon] + 90)) + info.children[cannon].pos.X;
+                        float tmp2 = 70 * (float)Math.Sin(MathHelper.ToRadians((float)info.dVal[cannon] + 90)) + info.children[cannon].pos.Y;
 
                         ((EasyGamePosition)info.oVal[7]).pos = new Vector2(tmp1, tmp2);
 
                         // The target marker moves out from 70 units by 3 units per frame, so it is
                         // 238 units from the cannon when the burst fires.
-                        tmp1 = (70 + ttt * 3) * (float)Math.Cos(MathHelper.ToRadians((float)info.dVal[num] + 90)) + info.children[num].pos.X;
-                        tmp2 = (70 + ttt * 3) * (float)Math.Sin(MathHelper.ToRadians((float)info.dVal[num] + 90)) + info.children[num].pos.Y;
+                        tmp1 = (70 + burstFrame * 3) * (float)Math.Cos(MathHelper.ToRadians((float)info.dVal[cannon] + 90)) + info.children[cannon].pos.X;
+                        tmp2 = (70 + burstFrame * 3) * (float)Math.Sin(MathHelper.ToRadians((float)info.dVal[cannon] + 90)) + info.children[cannon].pos.Y;
 
                         ((EasyGamePosition)info.oVal[8]).pos = new Vector2(tmp1, tmp2);
                     }
                     // When the burst fires, 16 pink bullets (22.5 degrees apart) move outward,
                     // slow down, and then come back. Between them, 16 blue bullets spread out
                     // slowly, offset by 11.25 degrees.
-                    if (ttt == 56) {
+                    if (burstFrame == 56) {
                         SoundManager.playSE("dekamaru_canon");
 
-                        float degrees = (float)info.dVal[num] + 90 + 270;
+                        float degrees = (float)info.dVal[cannon] + 90 + 270;
                         Vector2 pos = ((EasyGamePosition)info.oVal[8]).pos;
 
                         EffectManager.effect("dekamaru_burst_fire", GameManager.x + ((EasyGamePosition)info.oVal[7]).pos.X, GameManager.y + ((EasyGamePosition)info.oVal[7]).pos.Y, 0, new Vector3(0), new Vector3(0, degrees, 0), null);
