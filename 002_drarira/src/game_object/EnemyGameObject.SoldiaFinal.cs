@@ -357,7 +357,7 @@ namespace drarira.game_object
 
 				// Set when the explosions end with no dialogue, or when the dialogue finishes; it
 				// triggers the final blast and starts the clear timer.
-				bool euis = false;
+				bool finalBlast = false;
 				//死亡時のエフェクト
 				if (info.deathCount == 0)
 				{
@@ -456,7 +456,7 @@ namespace drarira.game_object
 					// false.
 					if (!bossTalk())
 					{
-						euis = true;
+						finalBlast = true;
 					}
 				}
 
@@ -566,7 +566,7 @@ namespace drarira.game_object
 					}
 					else
 					{
-						euis = true;
+						finalBlast = true;
 					}
 				}
 				else if(info.deathCount != -1)
@@ -578,7 +578,7 @@ namespace drarira.game_object
 
 
 
-				if (euis)
+				if (finalBlast)
 				{
 					//放射型エフェクト破棄
 					foreach (GameEffect effect in (GameEffect[])info.oVal[1])

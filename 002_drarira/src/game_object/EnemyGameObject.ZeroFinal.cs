@@ -407,7 +407,7 @@ namespace drarira.game_object
 
 				// 出口カウント
 
-				bool hege = false;
+				bool finalBlast = false;
 
 				// deathCount 0 marks the first frame of the death sequence: setup runs only once
 				// here.
@@ -464,7 +464,7 @@ namespace drarira.game_object
 				// returns false.
 				if (info.deathCount == -1 && !bossTalk())
 				{
-					hege = true;
+					finalBlast = true;
 				}
 
 				// 敵キャラ演出
@@ -516,14 +516,14 @@ namespace drarira.game_object
 				// 180, the sequence ends after 180 steps (90 bursts).
 				if (info.deathCount != -1 && info.deathCount / 10 == 18)
 				{
-					hege = true;
+					finalBlast = true;
 				}
 				else if(info.deathCount != -1)
 				{
 					++info.deathCount;
 				}
 
-				if (hege)
+				if (finalBlast)
 				{
 					foreach(effect.GameEffect ge in (effect.GameEffect[])info.oVal[1])
 					{
