@@ -586,9 +586,9 @@ namespace drarira.game_object {
                             float cx = 0;
                             float cy = 0;
                             float calpha = 0;
-                            // isTue is false for side entries moving at 0 or 180 degrees. It is
+                            // isVertical is false for side entries moving at 0 or 180 degrees. It is
                             // true for top and bottom entries moving at 90 or 270 degrees.
-                            bool isTue = true;
+                            bool isVertical = true;
                             int random = Util.randInt(7);
 
                             if (random == 0)
@@ -596,41 +596,41 @@ namespace drarira.game_object {
                                 cx = -80;
                                 cy = info.fVal[1];
                                 calpha = 0;
-                                isTue = false;
+                                isVertical = false;
                             }
                             else if (random == 1)
                             {
                                 cx = -80;
                                 cy = 560 - info.fVal[1];
                                 calpha = 0;
-                                isTue = false;
+                                isVertical = false;
                             }
                             else if (random == 2)
                             {
                                 cx = 560;
                                 cy = info.fVal[1];
                                 calpha = 180;
-                                isTue = false;
+                                isVertical = false;
                             }
                             else if (random == 3)
                             {
                                 cx = 560;
                                 cy = 560 - info.fVal[1];
                                 calpha = 180;
-                                isTue = false;
+                                isVertical = false;
                             } else if (random == 4)
                             {
                                 cx = info.fVal[1];
                                 cy = -80;
                                 calpha = 90;
-                                isTue = true;
+                                isVertical = true;
                             }
                             else if (random == 5)
                             {
                                 cx = 480 - info.fVal[1];
                                 cy = -80;
                                 calpha = 90;
-                                isTue = true;
+                                isVertical = true;
 
                             }
                             else if (random == 6)
@@ -638,17 +638,17 @@ namespace drarira.game_object {
                                 cx = info.fVal[1];
                                 cy = 640;
                                 calpha = 270;
-                                isTue = true;
+                                isVertical = true;
                             }
                             else if (random == 7)
                             {
                                 cx = 480 - info.fVal[1];
                                 cy = 640;
                                 calpha = 270;
-                                isTue = true;
+                                isVertical = true;
                             }
                             NeoCrossOnpuBullet.create(cx, cy, calpha
-                                , 2.2f, isTue, info);
+                                , 2.2f, isVertical, info);
 
                             info.fVal[1] += 0.46f; 
                         }
