@@ -126,26 +126,26 @@ namespace drarira.game_object {
             int BACK2 = 14;
             int LEFT = 14;
             int RIGHT = 15;
-            int ONE = info.iVal[7];
-            int RLFLAG = info.iVal[8];
-            // COUNT is -1 on the first frame of a pattern. Every pattern initialises at -1 and
+            int pattern = info.iVal[7];
+            int side = info.iVal[8];
+            // patternFrame is -1 on the first frame of a pattern. Every pattern initialises at -1 and
             // then steps once per frame.
-            int COUNT = info.iVal[9];
+            int patternFrame = info.iVal[9];
             // This pattern enters from one screen edge at height 250 and crosses toward the other
             // side. The side flips each time it runs.
-            if (ONE == NORMAL2) {
-                if (COUNT == -1) {
+            if (pattern == NORMAL2) {
+                if (patternFrame == -1) {
                     MoverInfo.dispose(info.moverInfo);
                     // The boss spawns at x = -40 or 520, which is off screen, so the hitbox check
                     // below turns collision off until it enters.
-                    if (RLFLAG == LEFT) {
+                    if (side == LEFT) {
                         info.pos.X = -40;
                         info.pos.Y = 250;
                         info.moverInfo = MoverInfo.setMoverInfo(
                             mover.d2.BasicMover.create(340, 10, 0.05f, 16), info);
                         info.iVal[1] = -9999;
                         info.iVal[0] = -100;
-                        RLFLAG = RIGHT;
+                        side = RIGHT;
                     } else {
                         info.pos.X = 520;
                         info.pos.Y = 250;
@@ -153,15 +153,15 @@ namespace drarira.game_object {
                             mover.d2.BasicMover.create(200, 10, 0.05f, 16), info);
                         info.iVal[1] = 9999;
                         info.iVal[0] = 100;
-                        RLFLAG = LEFT;
+                        side = LEFT;
                     }
                     info.movingFlag = true;
                 }
-                COUNT++;
-            } else if (ONE == TAME) {
+                patternFrame++;
+            } else if (pattern == TAME) {
                 int TIME = 530;
-                if (COUNT == -1) {
-                    if (RLFLAG == LEFT) {
+                if (patternFrame == -1) {
+                    if (side == LEFT) {
                         info.pos.X = 180;
                         info.pos.Y = -40;
                         MoverInfo.dispose(info.moverInfo);
@@ -183,25 +183,25 @@ namespace drarira.game_object {
                 }
                 // Frame 25 switches from the entry drop to the looping motion. The sign of the
                 // last argument follows the side flag, and the next side is then picked at random.
-                if (COUNT == 25) {
-                    if (RLFLAG == LEFT) {
+                if (patternFrame == 25) {
+                    if (side == LEFT) {
                         MoverInfo.dispose(info.moverInfo);
                         info.moverInfo = MoverInfo.setMoverInfo(
                             mover.d2.MugenMover.create(info.pos.X, info.pos.Y, 350, 80, 300), info);
                         info.movingFlag = true;
-                        RLFLAG = Util.randInt(1) == 0 ? RIGHT : LEFT;
+                        side = Util.randInt(1) == 0 ? RIGHT : LEFT;
                     } else {
                         MoverInfo.dispose(info.moverInfo);
                         info.moverInfo = MoverInfo.setMoverInfo(
                             mover.d2.MugenMover.create(info.pos.X, info.pos.Y, 350, 80, -300), info);
                         info.movingFlag = true;
-                        RLFLAG = Util.randInt(1) == 0 ? RIGHT : LEFT;
+                        side = Util.randInt(1) == 0 ? RIGHT : LEFT;
                     }
                 }
                 // The TIME and TIME + 18 steps have to match the attack timers: attack 5 fires
                 // until frame 520 and ends at 570. The dash out therefore starts after firing
                 // stops.
-                if (COUNT == TIME) {
+                if (patternFrame == TIME) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(90, 1, -0.03f, 0.04f), info);
@@ -210,7 +210,7 @@ namespace drarira.game_object {
                     // before the dash.
                     info.iVal[1] = -50;
                 }
-                if (COUNT == TIME + 18) {
+                if (patternFrame == TIME + 18) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(270, 16, 0.12f, 30), info);
@@ -225,11 +225,11 @@ namespace drarira.game_object {
                          new Vector3(0,0,0), new Vector3(0, 0, 0), null);
                     sound.SoundManager.playSE("mikado_out", true);
                 }
-                COUNT++;
-            } else if (ONE == DASH) {
+                patternFrame++;
+            } else if (pattern == DASH) {
                 int TIME = 230;
-                if (COUNT == -1) {
-                    if (RLFLAG == LEFT) {
+                if (patternFrame == -1) {
+                    if (side == LEFT) {
                         info.pos.X = 180;
                         info.pos.Y = -40;
                         MoverInfo.dispose(info.moverInfo);
@@ -249,8 +249,8 @@ namespace drarira.game_object {
                         info.iVal[1] = 0;
                     }
                 }
-                if (COUNT == 25) {
-                    if (RLFLAG == LEFT) {
+                if (patternFrame == 25) {
+                    if (side == LEFT) {
                         MoverInfo.dispose(info.moverInfo);
                         info.moverInfo = MoverInfo.setMoverInfo(
                             mover.d2.MugenMover.create(info.pos.X, info.pos.Y, 350, 80, 300), info);
@@ -262,23 +262,23 @@ namespace drarira.game_object {
                         info.movingFlag = true;
                     }
                 }
-                if (COUNT == TIME) {
+                if (patternFrame == TIME) {
                      info.movingFlag = false;
                 }
-                COUNT++;
-            } else if (ONE == STOP) {
+                patternFrame++;
+            } else if (pattern == STOP) {
                 int TIME = 230;
-                if (COUNT == -1) {
+                if (patternFrame == -1) {
                     info.movingFlag = true;
                 }
-                if (COUNT == TIME) {
+                if (patternFrame == TIME) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(90, 1, -0.03f, 0.04f), info);
                     info.movingFlag = true;
                     info.iVal[1] = -50;
                 }
-                if (COUNT == TIME + 18) {
+                if (patternFrame == TIME + 18) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(270, 16, 0.12f, 30), info);
@@ -293,15 +293,15 @@ namespace drarira.game_object {
                          new Vector3(0, 0, 0), new Vector3(0, 0, 0), null);
                     sound.SoundManager.playSE("mikado_out", true);
                 }
-                COUNT++;
-            } else if (ONE == PUDDLE) {
+                patternFrame++;
+            } else if (pattern == PUDDLE) {
                 //右左から入場２ １つジャンプ
-                int EINiVal = info.iVal[6];
-                float EINVal1 = info.fVal[2];
-                float EINVal2 = info.fVal[3];
-                float EINVal3 = info.fVal[4];
-                if (COUNT == -1) {
-                    if (RLFLAG == LEFT) {
+                int jumpPhase = info.iVal[6];
+                float jumpProgress = info.fVal[2];
+                float jumpSpeed = info.fVal[3];
+                float peakY = info.fVal[4];
+                if (patternFrame == -1) {
+                    if (side == LEFT) {
                         info.pos.X = -40;
                         info.pos.Y = 420;
                         info.iVal[1] = -9999;
@@ -313,49 +313,49 @@ namespace drarira.game_object {
                     // Progress starts at 10 and falls toward 0 while rising. Both x and y are
                     // linear in (10 - progress), so the path is a straight diagonal. Over the full
                     // rise, x moves 370 and y rises 280.
-                    EINVal1 = 10;
-                    EINVal2 = 0.3f;
-                    EINVal3 = 0;
-                    EINiVal = 0;
+                    jumpProgress = 10;
+                    jumpSpeed = 0.3f;
+                    peakY = 0;
+                    jumpPhase = 0;
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = null;
                     info.movingFlag = false;
-                } else if (EINiVal == 0) {
+                } else if (jumpPhase == 0) {
                     // The rise slows by 0.0045 per frame, but each step stays at least 0.01, so
                     // the rise always ends. From 0.3, the speed reaches that floor after about 64
                     // frames.
-                    EINVal1 -= Math.Max(EINVal2,0.01f);
-                    EINVal2 -= 0.0045f;
-                    if (EINVal1 <= 0) {
-                        EINiVal = 1;
-                        EINVal2 = 0.01f;
+                    jumpProgress -= Math.Max(jumpSpeed,0.01f);
+                    jumpSpeed -= 0.0045f;
+                    if (jumpProgress <= 0) {
+                        jumpPhase = 1;
+                        jumpSpeed = 0.01f;
                         // The y reached at the top is stored, so the fall can continue from that
                         // height.
-                        EINVal3 = 420 - (10 - EINVal1) * 28;
+                        peakY = 420 - (10 - jumpProgress) * 28;
                     }
-                    if (RLFLAG == LEFT) {
-                        info.pos.X = -40 + (10 - EINVal1) * 37;
+                    if (side == LEFT) {
+                        info.pos.X = -40 + (10 - jumpProgress) * 37;
                     } else {
                         info.pos.X = 520 - (10 - info.fVal[2]) * 37;
                     }
-                    info.pos.Y = 420 - (10 - EINVal1) * 28;
+                    info.pos.Y = 420 - (10 - jumpProgress) * 28;
                 } else {
                     // In the falling phase, progress grows again, with the speed increasing by
                     // 0.0025 per frame. y falls by 8 per unit of progress from the stored top.
-                    EINVal1 += EINVal2;
-                    EINVal2 += 0.0025f;
-                    if (RLFLAG == LEFT) {
-                        info.pos.X = -40 + (10 - EINVal1) * 37;
+                    jumpProgress += jumpSpeed;
+                    jumpSpeed += 0.0025f;
+                    if (side == LEFT) {
+                        info.pos.X = -40 + (10 - jumpProgress) * 37;
                     } else {
                         info.pos.X = 520 - (10 - info.fVal[2]) * 37;
                     }
-                    info.pos.Y = EINVal3 - EINVal1 * 8;
+                    info.pos.Y = peakY - jumpProgress * 8;
                 }
                 // At frame 45 the lean reverses toward the travel direction. Its sign is the
                 // opposite of the side flag.
-                if (COUNT == 45) {
+                if (patternFrame == 45) {
 
-                    if (RLFLAG == LEFT) {
+                    if (side == LEFT) {
                         info.iVal[1] = 40;
                     } else {
                         info.iVal[1] = -40;
@@ -363,19 +363,19 @@ namespace drarira.game_object {
                 }
                 // The locals are written back every frame because the jump state has to survive
                 // between frames.
-                info.iVal[6] = EINiVal;
-                info.fVal[2] = EINVal1;
-                info.fVal[3] = EINVal2;
-                info.fVal[4] = EINVal3;
-                COUNT++;
-            } else if (ONE == PUDDLE2) {
+                info.iVal[6] = jumpPhase;
+                info.fVal[2] = jumpProgress;
+                info.fVal[3] = jumpSpeed;
+                info.fVal[4] = peakY;
+                patternFrame++;
+            } else if (pattern == PUDDLE2) {
                 //右左から入場
-                int EINiVal = info.iVal[6];
-                float EINVal1 = info.fVal[2];
-                float EINVal2 = info.fVal[3];
-                float EINVal3 = info.fVal[4];
-                if (COUNT == -1) {
-                    if (RLFLAG == LEFT) {
+                int jumpPhase = info.iVal[6];
+                float jumpProgress = info.fVal[2];
+                float jumpSpeed = info.fVal[3];
+                float peakY = info.fVal[4];
+                if (patternFrame == -1) {
+                    if (side == LEFT) {
                         info.pos.X = -40;
                         info.pos.Y = 420;
                         info.iVal[1] = -9999;
@@ -384,52 +384,52 @@ namespace drarira.game_object {
                         info.pos.Y = 480;
                         info.iVal[1] = 9999;
                     }
-                    EINVal1 = 10;
-                    EINVal2 = 0.3f;
-                    EINVal3 = 0;
-                    EINiVal = 0;
+                    jumpProgress = 10;
+                    jumpSpeed = 0.3f;
+                    peakY = 0;
+                    jumpPhase = 0;
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = null;
                     info.movingFlag = false;
-                } else if (COUNT <= 50) {
+                } else if (patternFrame <= 50) {
                     int x;
-                    if (RLFLAG == LEFT) {
+                    if (side == LEFT) {
                         x = -40;
                     } else {
                         x = 520;
                     }
-                    if (EINiVal == 0) {
-                        EINVal1 -= Math.Max(EINVal2, 0.01f);
-                        EINVal2 -= 0.0045f;
-                        if (EINVal1 <= 0) {
-                            EINiVal = 1;
-                            EINVal2 = 0.01f;
-                            EINVal3 = 420 - (10 - EINVal1) * 28;
+                    if (jumpPhase == 0) {
+                        jumpProgress -= Math.Max(jumpSpeed, 0.01f);
+                        jumpSpeed -= 0.0045f;
+                        if (jumpProgress <= 0) {
+                            jumpPhase = 1;
+                            jumpSpeed = 0.01f;
+                            peakY = 420 - (10 - jumpProgress) * 28;
                         }
-                        info.pos.X = x + (10 - EINVal1) * 37;
-                        info.pos.Y = 420 - (10 - EINVal1) * 28;
+                        info.pos.X = x + (10 - jumpProgress) * 37;
+                        info.pos.Y = 420 - (10 - jumpProgress) * 28;
                     } else {
-                        EINVal1 += EINVal2;
-                        EINVal2 += 0.0025f;
-                        info.pos.X = x + (10 - EINVal1) * 37;
-                        info.pos.Y = EINVal3 - EINVal1 * 8;
+                        jumpProgress += jumpSpeed;
+                        jumpSpeed += 0.0025f;
+                        info.pos.X = x + (10 - jumpProgress) * 37;
+                        info.pos.Y = peakY - jumpProgress * 8;
                     }
                 }
-                if (COUNT == 45) {
+                if (patternFrame == 45) {
 
-                    if (RLFLAG == LEFT) {
+                    if (side == LEFT) {
                         info.iVal[1] = 40;
                     } else {
                         info.iVal[1] = -40;
                     }
                 }
-                info.iVal[6] = EINiVal;
-                info.fVal[2] = EINVal1;
-                info.fVal[3] = EINVal2;
-                info.fVal[4] = EINVal3;
-                COUNT++;
-            } else if (ONE == APPROACH) {
-                if (COUNT == -1) {
+                info.iVal[6] = jumpPhase;
+                info.fVal[2] = jumpProgress;
+                info.fVal[3] = jumpSpeed;
+                info.fVal[4] = peakY;
+                patternFrame++;
+            } else if (pattern == APPROACH) {
+                if (patternFrame == -1) {
                     float x2 = GameObjectManager.player.pos.X;
                     if (x2 < 40) x2 = 40;
                     else if (x2 > 440) x2 = 440;
@@ -443,7 +443,7 @@ namespace drarira.game_object {
                     sound.SoundManager.playSE("mikado_out", true);
                 }
                 // The shock-ring effects are timed to the fast start of the drop.
-                if (COUNT == 2 || COUNT == 10) {
+                if (patternFrame == 2 || patternFrame == 10) {
                     EffectManager.effect("sandy_dash_wakka",
                         manager.GameManager.x + info.pos.X,
                          manager.GameManager.y + info.pos.Y + 100, 0,
@@ -451,22 +451,22 @@ namespace drarira.game_object {
                 }
                 // From frame 20 the lean rises toward the target but is capped at 60 once it
                 // passes it.
-                if (COUNT >= 20) {
+                if (patternFrame >= 20) {
                     info.iVal[1] = 70;
                     if (info.iVal[0] > 60) {
                         info.iVal[0] = 60;
                         info.iVal[1] = 0;
                     }
                 }
-                if (COUNT == 65) {
+                if (patternFrame == 65) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(270, 0.1f, 0.005f, 1.5f), info);
                     info.movingFlag = true;
                 }
-                COUNT++;
-            } else if (ONE == WAIT) {
-                if (COUNT == -1) {
+                patternFrame++;
+            } else if (pattern == WAIT) {
+                if (patternFrame == -1) {
                     
                     info.pos.X = GameObjectManager.player.pos.X;
                     info.pos.Y = -40;
@@ -476,20 +476,20 @@ namespace drarira.game_object {
                         mover.d2.BasicMover.create(90, 30, -0.12f, 0.1f), info);
                     info.movingFlag = true;
                 }
-                if (COUNT == 5 || COUNT == 12) {
+                if (patternFrame == 5 || patternFrame == 12) {
                     EffectManager.effect("sandy_dash_wakka",
                         manager.GameManager.x + info.pos.X,
                          manager.GameManager.y + info.pos.Y + 100, 0,
                          new Vector3(0, 0, 0), new Vector3(0, 0, 0), null);
                 }
-                if (COUNT >= 20) {
+                if (patternFrame >= 20) {
                     info.iVal[1] = 70;
                     if (info.iVal[0] > 60) {
                         info.iVal[0] = 60;
                         info.iVal[1] = 0;
                     }
                 }
-                if (COUNT == 25) {
+                if (patternFrame == 25) {
                     MoverInfo.dispose(info.moverInfo);
                     if (info.pos.X > 240) {
                         info.moverInfo = MoverInfo.setMoverInfo(
@@ -500,31 +500,31 @@ namespace drarira.game_object {
                     }
                     info.movingFlag = true;
                 }
-                COUNT++;
-            } else if (ONE == STOP2) {
-                if (COUNT == -1) {
+                patternFrame++;
+            } else if (pattern == STOP2) {
+                if (patternFrame == -1) {
                     if (info.movingFlag) {
                         info.movingFlag = false;
                     }
                 }
-                COUNT++;
-            } else if (ONE == BACK) {
-                if (COUNT == -1) {
+                patternFrame++;
+            } else if (pattern == BACK) {
+                if (patternFrame == -1) {
                     if (info.iVal[0] > 0) {
                         info.iVal[1] = -80;
                     } else {
                         info.iVal[1] = 80;
                     }
-                    RLFLAG = Util.randInt(1) == 0 ? RIGHT : LEFT;
+                    side = Util.randInt(1) == 0 ? RIGHT : LEFT;
                 }
-                if (COUNT == 1) {
+                if (patternFrame == 1) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(90, 1, -0.03f, 0.04f), info);
                     info.movingFlag = true;
                     info.iVal[1] = 50;
                 }
-                if (COUNT == 19) {
+                if (patternFrame == 19) {
                     MoverInfo.dispose(info.moverInfo);
                     info.moverInfo = MoverInfo.setMoverInfo(
                         mover.d2.BasicMover.create(270, 16, 0.12f, 30), info);
@@ -539,27 +539,27 @@ namespace drarira.game_object {
                          new Vector3(0, 0, 0), new Vector3(0, 0, 0), null);
                     sound.SoundManager.playSE("mikado_out", true);
                 }
-                COUNT++;
-            } else if (ONE == BACK2) {
-                if (COUNT == -1) {
+                patternFrame++;
+            } else if (pattern == BACK2) {
+                if (patternFrame == -1) {
                     if (info.pos.X > 240) {
                         info.moverInfo = MoverInfo.setMoverInfo(
                             mover.d2.BasicMover.create(200, 1, 0.2f, 25), info);
-                        RLFLAG = LEFT;
+                        side = LEFT;
                         info.iVal[1] = 80;
                     } else {
                         info.moverInfo = MoverInfo.setMoverInfo(
                             mover.d2.BasicMover.create(340, 1, 0.2f, 25), info);
-                        RLFLAG = RIGHT;
+                        side = RIGHT;
                         info.iVal[1] = -80;
                     }
                 }
-                COUNT++;
+                patternFrame++;
             }
             // The step counter and side flag are written back so the pattern continues on the next
             // frame.
-            info.iVal[9] = COUNT;
-            info.iVal[8] = RLFLAG;
+            info.iVal[9] = patternFrame;
+            info.iVal[8] = side;
             
 
 
@@ -720,7 +720,7 @@ namespace drarira.game_object {
                             // fVal[5] keeps the ring's base angle between frames.
                             if (info.count == 60) info.fVal[5] = Util.toDegrees(info.pos.X, info.pos.Y,
                                 GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y);
-                            else if (RLFLAG == LEFT) info.fVal[5] += 2.5f;
+                            else if (side == LEFT) info.fVal[5] += 2.5f;
                             else info.fVal[5] -= 2.5f;
 
                             // The spread step is range / (num - 1). For 360 degrees and 24
@@ -1004,7 +1004,7 @@ namespace drarira.game_object {
                             int num1 = 24;
                             if (info.count == 56) info.fVal[5] = Util.toDegrees(info.pos.X, info.pos.Y,
                                 GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y);
-                            else if (RLFLAG == LEFT) info.fVal[5] -= 2.5f;
+                            else if (side == LEFT) info.fVal[5] -= 2.5f;
                             else info.fVal[5] += 2.5f;
                             sound.SoundManager.playSE("bullet2", true);
 
@@ -1022,9 +1022,9 @@ namespace drarira.game_object {
                             if (info.count == 84) {
                                 // The second wave starts from the first wave's last angle, so the
                                 // two spirals interleave.
-                                if (RLFLAG == LEFT) info.fVal[6] = info.fVal[5] + 6.5f;
+                                if (side == LEFT) info.fVal[6] = info.fVal[5] + 6.5f;
                                 else info.fVal[6] = info.fVal[5] - 6.5f;
-                            } else if (RLFLAG == LEFT) info.fVal[6] += 2.5f;
+                            } else if (side == LEFT) info.fVal[6] += 2.5f;
                             else info.fVal[6] -= 2.5f;
                             sound.SoundManager.playSE("bullet2", true);
 
@@ -1405,9 +1405,9 @@ namespace drarira.game_object {
                                 if (info.count == 56) info.fVal[5] = Util.toDegrees(info.pos.X, info.pos.Y,
                                     GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y);
                                 else if (info.count == 106) {
-                                    if (RLFLAG == LEFT) info.fVal[5] = info.fVal[6] - 5.5f;
+                                    if (side == LEFT) info.fVal[5] = info.fVal[6] - 5.5f;
                                     else info.fVal[5] = info.fVal[6] + 5.5f;
-                                } else if (RLFLAG == LEFT) info.fVal[5] -= 1.75f;
+                                } else if (side == LEFT) info.fVal[5] -= 1.75f;
                                 else info.fVal[5] += 1.75f;
                                 sound.SoundManager.playSE("bullet2", true);
 
@@ -1424,9 +1424,9 @@ namespace drarira.game_object {
                             float range1 = 360;
                             int num1 = 24;
                             if (info.count == 80) {
-                                if (RLFLAG == LEFT) info.fVal[6] = info.fVal[5] + 5.5f;
+                                if (side == LEFT) info.fVal[6] = info.fVal[5] + 5.5f;
                                 else info.fVal[6] = info.fVal[5] - 5.5f;
-                            } else if (RLFLAG == LEFT) info.fVal[6] += 1.75f;
+                            } else if (side == LEFT) info.fVal[6] += 1.75f;
                             else info.fVal[6] -= 1.75f;
                             sound.SoundManager.playSE("bullet2", true);
 
@@ -1868,9 +1868,9 @@ namespace drarira.game_object {
                                 if (info.count == 55) info.fVal[5] = Util.toDegrees(info.pos.X, info.pos.Y,
                                     GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y);
                                 else if(info.count == 85) {
-                                    if (RLFLAG == LEFT) info.fVal[5] = info.fVal[6] + 6.5f;
+                                    if (side == LEFT) info.fVal[5] = info.fVal[6] + 6.5f;
                                     else info.fVal[5] = info.fVal[6] - 6.5f;
-                                } else if (RLFLAG == LEFT) info.fVal[5] -= 1.75f;
+                                } else if (side == LEFT) info.fVal[5] -= 1.75f;
                                 else info.fVal[5] += 1.75f;
                                 if (info.count % 2 == 0) {
                                     sound.SoundManager.playSE("bullet2", true);
@@ -1893,9 +1893,9 @@ namespace drarira.game_object {
                                 float range1 = 360;
                                 int num1 = 24;
                                 if (info.count == 70 || info.count == 100) {
-                                    if (RLFLAG == LEFT) info.fVal[6] = info.fVal[5] -  6.5f;
+                                    if (side == LEFT) info.fVal[6] = info.fVal[5] -  6.5f;
                                     else info.fVal[6] = info.fVal[5] + 6.5f;
-                                }else if (RLFLAG == LEFT) info.fVal[6] += 1.75f;
+                                }else if (side == LEFT) info.fVal[6] += 1.75f;
                                 else info.fVal[6] -= 1.75f;
                                 
 
@@ -2360,7 +2360,7 @@ namespace drarira.game_object {
                                 int num1 = 24;
                                 if (info.count == 57) info.fVal[5] = Util.toDegrees(info.pos.X, info.pos.Y,
                                     GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y);
-                                else if (RLFLAG == LEFT) info.fVal[5] += 2.9f;
+                                else if (side == LEFT) info.fVal[5] += 2.9f;
                                 else info.fVal[5] -= 2.9f;
                                 sound.SoundManager.playSE("bullet2", true);
                                 float deg1 = info.fVal[5] - range1 / 2;
@@ -2379,9 +2379,9 @@ namespace drarira.game_object {
                                 float range1 = 360;
                                 int num1 = 24;
                                 if (info.count == 76) {
-                                    if (RLFLAG == LEFT) info.fVal[6] = info.fVal[5] + 16.5f;
+                                    if (side == LEFT) info.fVal[6] = info.fVal[5] + 16.5f;
                                     else info.fVal[6] = info.fVal[5] - 16.5f;
-                                }else if (RLFLAG == LEFT) info.fVal[6] -= 2.9f;
+                                }else if (side == LEFT) info.fVal[6] -= 2.9f;
                                 else info.fVal[6] += 2.9f;
                                 sound.SoundManager.playSE("bullet2", true);
 
