@@ -66,10 +66,10 @@ namespace drarira.game_object {
 					info.fVal [9] = 0;
 				}
 			} else if (info.iVal[0] == 1) { // 通常時
-				bool mvflag = false;
-				bool mvf = false;
-				bool mvm = false;
-				bool dirf = false;
+				bool moveFlag = false;
+				bool fastMove = false;
+				bool dashMove = false;
+				bool turnFlag = false;
 				
 				if (info.count == 1) {
 					info.bounding.div = 2;
@@ -183,16 +183,16 @@ namespace drarira.game_object {
 					}else if (info.iVal [9] == 1) { // ブレ移動
 						if (info.iVal [10] == 0) {
 							SoundManager.playSE ("soldia_step", true);
-							mvflag = true;
-							// The first side-step (iVal[11]==0) uses the faster mvm speed; later
-							// ones use mvf.
+							moveFlag = true;
+							// The first side-step (iVal[11]==0) uses the faster dashMove speed; later
+							// ones use fastMove.
 							if (info.iVal [11] == 0) {
-								mvm = true;
+								dashMove = true;
 							} else {
-								mvf = true;
+								fastMove = true;
 							}
 							info.iVal [10]++;
-							dirf = true;
+							turnFlag = true;
 
 						} else if (info.iVal [10] == 1) {
 							if (info.movingFlag == false) {
@@ -307,8 +307,8 @@ namespace drarira.game_object {
 								info.fVal [0] = 40;
 								info.iVal [7] = 0;
 								EffectManager.effect ("sword1", GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 0, new Vector3(0, 0, 0), new Vector3(0, 0, 0), info);
-								mvflag = true;
-								dirf = true;
+								moveFlag = true;
+								turnFlag = true;
 								SoundManager.playSE ("katana_dai", true);
 							}
 							if (count == 7) {
@@ -376,9 +376,9 @@ namespace drarira.game_object {
 						}
 
 						if (info.iVal [7] == 0) {
-							mvflag = true;
-							mvf = true;
-							dirf = true;
+							moveFlag = true;
+							fastMove = true;
+							turnFlag = true;
 							info.iVal [7]++;
 							SoundManager.playSE ("soldia_step", true);
 						} else if (info.iVal [7] == 1) {
@@ -478,10 +478,10 @@ namespace drarira.game_object {
 					info.fVal [9] = 100;
 					info.count = 0;
 				}
-				// Movement is applied after the phase logic, so any step that sets mvflag in this
+				// Movement is applied after the phase logic, so any step that sets moveFlag in this
 				// tick gets a new mover. The target depends on the boss's current screen region:
 				// left of 150, right of 350, or the middle.
-				if (mvflag) {
+				if (moveFlag) {
 					MoverInfo.dispose (info.moverInfo);
 					info.movingFlag = true;
 					float tx = 0;
@@ -497,9 +497,9 @@ namespace drarira.game_object {
 							ty = 160;
 							spd = 5;
 						}
-						// Facing changes only when a step asks for it through dirf. A move without
-						// dirf keeps the current frame.
-						if (dirf) {
+						// Facing changes only when a step asks for it through turnFlag. A move without
+						// turnFlag keeps the current frame.
+						if (turnFlag) {
 							info.iVal [15] = 1;
 						}
 					}else if (info.pos.X > 350) {
@@ -512,7 +512,7 @@ namespace drarira.game_object {
 							ty = 200;
 							spd = 7;
 						}
-						if (dirf) {
+						if (turnFlag) {
 							info.iVal [15] = 2;
 						}
 					} else {
@@ -520,21 +520,21 @@ namespace drarira.game_object {
 							tx = 370;
 							ty = 190;
 							spd = 5;
-							if (dirf) {
+							if (turnFlag) {
 								info.iVal [15] = 1;
 							}
 						} else {
 							tx = 80;
 							ty = 100;
 							spd = 5;
-							if (dirf) {
+							if (turnFlag) {
 								info.iVal [15] = 2;
 							}
 						}
 					}
-					// Speed variants: mvf adds 2 and mvm adds 6 to the base speed, both with a
+					// Speed variants: fastMove adds 2 and dashMove adds 6 to the base speed, both with a
 					// speed cap of 3. The plain move keeps the base speed with a cap of 1.
-					if (mvf) {
+					if (fastMove) {
 						info.moverInfo = MoverInfo.setMoverInfo (
 							BasicMover.create (Util.toDegrees (
 								info.pos.X, info.pos.Y, tx, ty),
@@ -545,7 +545,7 @@ namespace drarira.game_object {
 								Util.length (info.pos.X, info.pos.Y, tx, ty)
 							),
 							info);
-					} else if (mvm){
+					} else if (dashMove){
 						info.moverInfo = MoverInfo.setMoverInfo (
 							BasicMover.create (Util.toDegrees (
 								info.pos.X, info.pos.Y, tx, ty),
