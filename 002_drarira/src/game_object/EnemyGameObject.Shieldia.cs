@@ -663,25 +663,25 @@ namespace drarira.game_object
                             // The fan width and bullet count grow with each completed dive. On the
                             // first dive they are 60 degrees and 3 bullets at 185, 205 and 225.
                             // From the third dive on there are 5 bullets over 70 degrees.
-                            float kanaku = 60 + info.iVal[5] * 5;
+                            float fanWidth = 60 + info.iVal[5] * 5;
                             int bulNum = 4 + ((info.iVal[5] / 2) * 2);
                             float degree = 205 + rndDeg;
                             float spd = 3;
                             // Half a step is added so the bulNum − 1 bullets sit centred on the
                             // base angle.
-                            float startDegree = degree - kanaku / 2 + kanaku / (bulNum - 1) / 2;
+                            float startDegree = degree - fanWidth / 2 + fanWidth / (bulNum - 1) / 2;
                             for (int i = 0; i < bulNum - 1; i++)
                             {
-                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X + 30, info.pos.Y, BasicMover.create(startDegree + kanaku / (bulNum - 1) * i, spd, 0, 0), "mb1_blue");
+                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X + 30, info.pos.Y, BasicMover.create(startDegree + fanWidth / (bulNum - 1) * i, spd, 0, 0), "mb1_blue");
                             }
                             // The second fan is the first one mirrored across the vertical axis,
                             // fired from the other side of the boss.
                             float degree2 = 155 + 180 - rndDeg;
                             float spd2 = 3;
-                            float startDegree2 = degree2 - kanaku / 2 + kanaku / (bulNum - 1) / 2;
+                            float startDegree2 = degree2 - fanWidth / 2 + fanWidth / (bulNum - 1) / 2;
                             for (int i = 0; i < bulNum - 1; i++)
                             {
-                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X - 30, info.pos.Y, BasicMover.create(startDegree2 + kanaku / (bulNum - 1) * i, spd2, 0, 0), "mb1_blue");
+                                BasicBullet.create(GameObjectManager.createEnemyBInfo(), info.pos.X - 30, info.pos.Y, BasicMover.create(startDegree2 + fanWidth / (bulNum - 1) * i, spd2, 0, 0), "mb1_blue");
                             }
                             // The five rain bullets spread randomly over 247.5 to 292.5 degrees,
                             // which is ±22.5 degrees around 270.
