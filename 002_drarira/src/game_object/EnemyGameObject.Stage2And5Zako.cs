@@ -495,15 +495,15 @@ namespace drarira.game_object
                 {
                     // Half the summed crystal combo counts, with a floor of 1. For example 7 + 4 =
                     // 11 gives 5, and 0 + 1 gives 1.
-                    long col = Math.Max(1, (int)((ShootingInfo.nowCrystalComobCount + ShootingInfo.subCrystalComobCount) * 0.5f));
+                    long stonePow = Math.Max(1, (int)((ShootingInfo.nowCrystalComobCount + ShootingInfo.subCrystalComobCount) * 0.5f));
                     
 
 
 
                     if (GameObjectManager.enemyBList[n].bombClearFlag)
                     {
-                        ElementStoneEffect.create(GameObjectManager.enemyBList[n].pos.X, GameObjectManager.enemyBList[n].pos.Y, col, true);
-                        ElementStoneCounterEffect.create(GameObjectManager.enemyBList[n].pos.X, GameObjectManager.enemyBList[n].pos.Y, col);
+                        ElementStoneEffect.create(GameObjectManager.enemyBList[n].pos.X, GameObjectManager.enemyBList[n].pos.Y, stonePow, true);
+                        ElementStoneCounterEffect.create(GameObjectManager.enemyBList[n].pos.X, GameObjectManager.enemyBList[n].pos.Y, stonePow);
 
                         GameObjectManager.death(GameObjectManager.enemyBList[n]);
                     }

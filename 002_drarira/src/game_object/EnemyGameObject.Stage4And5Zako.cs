@@ -139,14 +139,14 @@ namespace drarira.game_object
                                 // Crystal value is half the combined combo count, truncated, never
                                 // below 1. For example, 7 + 4 gives 5, and 0 + 1 gives 0, which is
                                 // raised to 1.
-                                long subblasterVal = Math.Max(1, (int)((ShootingInfo.nowCrystalComobCount + ShootingInfo.subCrystalComobCount) * 0.5f));
+                                long stonePow = Math.Max(1, (int)((ShootingInfo.nowCrystalComobCount + ShootingInfo.subCrystalComobCount) * 0.5f));
 
                                 // Only bullets marked bombClearFlag turn into crystals. The others
                                 // are stepped over and stay alive.
                                 if (GameObjectManager.enemyBList[j].bombClearFlag)
                                 {
-                                    ElementStoneEffect.create(GameObjectManager.enemyBList[j].pos.X, GameObjectManager.enemyBList[j].pos.Y, subblasterVal, true);
-                                    ElementStoneCounterEffect.create(GameObjectManager.enemyBList[j].pos.X, GameObjectManager.enemyBList[j].pos.Y, subblasterVal);
+                                    ElementStoneEffect.create(GameObjectManager.enemyBList[j].pos.X, GameObjectManager.enemyBList[j].pos.Y, stonePow, true);
+                                    ElementStoneCounterEffect.create(GameObjectManager.enemyBList[j].pos.X, GameObjectManager.enemyBList[j].pos.Y, stonePow);
                                     GameObjectManager.death(GameObjectManager.enemyBList[j]);
                                 }
                                 else
