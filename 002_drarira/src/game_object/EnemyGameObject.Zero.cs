@@ -149,7 +149,7 @@ namespace drarira.game_object
 							// Keeps the zero_wing2 effect in oVal[0].
 							info.oVal[0] = drarira.effect.EffectManager.effect("zero_wing2", drarira.manager.GameManager.x + info.pos.X, drarira.manager.GameManager.y + info.pos.Y, 0, new Microsoft.Xna.Framework.Vector3(0, 0, 0), new Microsoft.Xna.Framework.Vector3(0, 0, 0), info);
 
-							GameObjectManager.stageManager.fook("zeroBackChange");
+							GameObjectManager.stageManager.hook("zeroBackChange");
 						}
 
 					}else if (info.iVal[6] == 1)

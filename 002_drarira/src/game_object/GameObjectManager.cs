@@ -968,7 +968,7 @@ namespace drarira.game_object {
                 // The combo is frozen when boss mode starts; the counters reset to 0.
                 ShootingInfo.bossComboCounterStopFlag = true;
             } else if (si.div == "background") {
-                stageManager.fook(si.id);
+                stageManager.hook(si.id);
             } else if (si.div == "hartoman") {
                 ShootingInfo.hartomanFlag = true;
                 ShootingInfo.hartomanDemoFlag = true;

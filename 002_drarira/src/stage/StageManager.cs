@@ -96,9 +96,6 @@ namespace drarira.stage
 		//ブルーム
 		public BloomSettings bloomSetting;
 
-		private float s;
-		private float s2;
-
 		public void init(int stage, ContentManager content)
 		{
 			this.stage = stage;
@@ -530,7 +527,7 @@ namespace drarira.stage
 					{
 						if (sl[p].div == "background")
 						{
-							fook(sl[p].id);
+							hook(sl[p].id);
 						}
 					}
 					else if (sl[p].counter > i)
@@ -555,14 +552,14 @@ namespace drarira.stage
 		}
 
 		//フック
-		public void fook(string fookID)
+		public void hook(string hookId)
 		{
 
 
-			this.fookID = fookID;
+			this.hookId = hookId;
 
 		}
-		private string fookID = null;
+		private string hookId = null;
 
 		//更新処理
 		public void update(int frame)
@@ -570,19 +567,19 @@ namespace drarira.stage
 
 			if (stage == 1)
 			{
-				// A hook applies only in the frame it was set, because fookID is reset to null at
+				// A hook applies only in the frame it was set, because hookId is reset to null at
 				// the end of update. cameraInit makes the newly chosen camera move reset its
 				// values on its first call.
-				if (fookID != null)
+				if (hookId != null)
 				{
 					cameraInit = true;
 
-					if (fookID == ("cameraStage1MiddleBoss"))
+					if (hookId == ("cameraStage1MiddleBoss"))
 					{
 						cameraFunc = cameraStage1MiddleBoss;
 						stageMode = 1;
 					}
-					else if (fookID == ("cameraStage1Boss"))
+					else if (hookId == ("cameraStage1Boss"))
 					{
 						cameraFunc = cameraStage1Boss;
 						stageMode = 2;
@@ -728,16 +725,16 @@ namespace drarira.stage
 			else if (stage == 2)
 			{
 
-				if (fookID != null)
+				if (hookId != null)
 				{
 					cameraInit = true;
 
-					if (fookID == ("cameraStage2MiddleBoss"))
+					if (hookId == ("cameraStage2MiddleBoss"))
 					{
 						cameraFunc = cameraStage2MiddleBoss;
 						stageMode = 1;
 					}
-					else if (fookID == ("cameraStage2Boss"))
+					else if (hookId == ("cameraStage2Boss"))
 					{
 						cameraFunc = cameraStage2Boss;
 						stageMode = 2;
@@ -910,15 +907,15 @@ namespace drarira.stage
 			else if (stage == 3)
 			{
 
-				if (fookID != null)
+				if (hookId != null)
 				{
 					cameraInit = true;
 
-					if (fookID == ("cameraStage3MiddleBoss"))
+					if (hookId == ("cameraStage3MiddleBoss"))
 					{
 						cameraFunc = cameraStage3MiddleBoss;
 					}
-					else if (fookID == ("cameraStage3Boss"))
+					else if (hookId == ("cameraStage3Boss"))
 					{
 						cameraFunc = cameraStage3Boss;
 						stageMode = 1;
@@ -1047,16 +1044,16 @@ namespace drarira.stage
 			else if (stage == 4)
 			{
 
-				if (fookID != null)
+				if (hookId != null)
 				{
 					cameraInit = true;
 
-					if (fookID == ("cameraStage2MiddleBoss"))
+					if (hookId == ("cameraStage2MiddleBoss"))
 					{
 						cameraFunc = cameraStage2MiddleBoss;
 						stageMode = 1;
 					}
-					else if (fookID == ("cameraStage2Boss"))
+					else if (hookId == ("cameraStage2Boss"))
 					{
 						cameraFunc = cameraStage2Boss;
 						stageMode = 2;
@@ -1192,21 +1189,21 @@ namespace drarira.stage
 			else if (stage == 5)
 			{
 
-				if (fookID != null)
+				if (hookId != null)
 				{
 					cameraInit = true;
 
-					if (fookID == ("cameraStage5MiddleBoss"))
+					if (hookId == ("cameraStage5MiddleBoss"))
 					{
 						cameraFunc = cameraStage5MiddleBoss;
 						stageMode = 1;
 					}
-					else if (fookID == ("cameraStage5Boss"))
+					else if (hookId == ("cameraStage5Boss"))
 					{
 						cameraFunc = cameraStage5Boss;
 						stageMode = 2;
 					}
-					else if (fookID == ("zeroBackChange"))
+					else if (hookId == ("zeroBackChange"))
 					{
 						// This hook only starts a background effect. It does not change the camera
 						// or stageMode.
@@ -1697,7 +1694,7 @@ namespace drarira.stage
 			camera.update();
 
 			// The hook is consumed here, after every stage's branch has read it.
-			fookID = null;
+			hookId = null;
 		}
 
 		//板ポリ更新
