@@ -13,12 +13,12 @@ namespace drarira.game_object
     /// <summary>
     /// ボムアイテムエフェクトクラス
     /// </summary>
-    public class BobmItemEffect : GameObject
+    public class BombItemEffect : GameObject
     {
         /// <summary>
         /// ハンドラインスタンスクラス
         /// </summary>
-        private static BobmItemEffect handler = new BobmItemEffect();
+        private static BombItemEffect handler = new BombItemEffect();
 
         /// <summary>
         /// GameObjectInfo作成
@@ -28,7 +28,7 @@ namespace drarira.game_object
         {
             GameObjectInfo info = GameObjectManager.createEffectInfo();
 
-            info.handler = BobmItemEffect.handler;
+            info.handler = BombItemEffect.handler;
 
             info.hp = 1;
 
@@ -49,7 +49,7 @@ namespace drarira.game_object
 
             // The bomb item is drawn by a companion trace object that follows this one; both are
             // killed together on pickup.
-            info.target = BobmItemTraceEffect.create(info);
+            info.target = BombItemTraceEffect.create(info);
 
             return info;
         }
@@ -188,12 +188,12 @@ namespace drarira.game_object
     /// <summary>
     /// ボムアイテムトレースエフェクトクラス
     /// </summary>
-    public class BobmItemTraceEffect : GameObject
+    public class BombItemTraceEffect : GameObject
     {
         /// <summary>
         /// ハンドラインスタンスクラス
         /// </summary>
-        private static BobmItemTraceEffect handler = new BobmItemTraceEffect();
+        private static BombItemTraceEffect handler = new BombItemTraceEffect();
 
         /// <summary>
         /// GameObjectInfo作成
@@ -203,7 +203,7 @@ namespace drarira.game_object
         {
             GameObjectInfo info = GameObjectManager.createEffect2Info();
 
-            info.handler = BobmItemTraceEffect.handler;
+            info.handler = BombItemTraceEffect.handler;
 
             info.hp = 1;
 

@@ -558,7 +558,7 @@ namespace drarira.game_object
                 deathScore(info);
                 if (info.itemDiv == "bomb")
                 {
-                    BobmItemEffect.create(info.pos.X, info.pos.Y);
+                    BombItemEffect.create(info.pos.X, info.pos.Y);
                 }
             }
             return true;

@@ -228,7 +228,7 @@ namespace drarira.game_object
                 ShootingInfo.stoneChangeTime = 800;
 
                 //ボム取るための処理
-                BobmItemEffect.create(info.pos.X, info.pos.Y);
+                BombItemEffect.create(info.pos.X, info.pos.Y);
 
                 //ブロック破壊
                 deathScore(info);
@@ -567,7 +567,7 @@ namespace drarira.game_object
                 deathScore(info);
 
                 //ボム取るための処理
-                BobmItemEffect.create(info.pos.X, info.pos.Y);
+                BombItemEffect.create(info.pos.X, info.pos.Y);
 
                 ShootingInfo.middleBossBusterInterval = 120;
                 int total = GameObjectManager.enemyBList.Count, cur = 0;

@@ -484,7 +484,7 @@ namespace drarira.game_object
 
                 deathScore(info);
 
-                BobmItemEffect.create(info.pos.X, info.pos.Y);
+                BombItemEffect.create(info.pos.X, info.pos.Y);
 
                 // The bullet count is read once, so the loop runs once per bullet present at the
                 // start. n moves on only past a kept bullet, so after a cleared bullet the same

@@ -294,7 +294,7 @@ namespace drarira.game_object
                 SoundManager.playSE("element_field_end2", true);
                 ShootingInfo.stoneChangeTime = 800;
                 deathScore(info);
-                BobmItemEffect.create(info.pos.X, info.pos.Y);
+                BombItemEffect.create(info.pos.X, info.pos.Y);
                 ShootingInfo.middleBossBusterInterval = 120;
                 int count = GameObjectManager.enemyBList.Count;
                 int index = 0;

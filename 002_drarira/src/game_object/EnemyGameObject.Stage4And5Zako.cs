@@ -126,7 +126,7 @@ namespace drarira.game_object
                             SoundManager.playSE("zako_death");
                             SoundManager.playSE("element_field_end2");
 
-                            BobmItemEffect.create(info.pos.X, info.pos.Y);
+                            BombItemEffect.create(info.pos.X, info.pos.Y);
 
                             // c fixes the pass count to the list size at the start. j stays on the
                             // same slot after death(), and moves on only past kept bullets, so

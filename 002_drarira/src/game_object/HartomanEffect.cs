@@ -241,7 +241,7 @@ namespace drarira.game_object{
 
 						if (info.iVal [4] == 1) {
 							//アイテムを追加（焦らせるなら
-							BobmItemEffect.create (info.pos.X, info.pos.Y);
+							BombItemEffect.create (info.pos.X, info.pos.Y);
 						}
 
 					}
