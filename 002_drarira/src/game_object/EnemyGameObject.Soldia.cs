@@ -74,7 +74,7 @@ namespace drarira.game_object
                             // can be referred to later.
                             info.bounding.div = 2;
                             info.count = 0;
-                            info.oVal[0] = EffectManager.effect("boss_field", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            info.oVal[0] = EffectManager.effect("boss_field", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             ShootingInfo.bossComboCounterStopFlag = false;
                         }
                         else
@@ -131,7 +131,7 @@ namespace drarira.game_object
                     {
                         if (info.count == 1)
                         {
-                            EffectManager.effect("tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("power_tame", true);
                             info.iVal[15] = 0;
                         }
@@ -149,7 +149,7 @@ namespace drarira.game_object
                             // per frame, so over 16 frames it sweeps 40, 60 … 340.
                             info.fVal[0] = 40.0f;
                             info.iVal[7] = 0;
-                            EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("katana_dai", true);
                             isChangeFace = true;
                             moveStart = true;
@@ -225,7 +225,7 @@ namespace drarira.game_object
                         // indexed from 0 here, so it must be empty when this step starts; step 3
                         // always clears it at frame 480.
                         if(info.count==1){
-                            EffectManager.effect("small_tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("small_tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("power_tame", true);
                             info.children.Add(SoldierOptionEffect.create(info.pos.X, info.pos.Y));
                             // The mover made by SoldierOptionEffect.create is disposed before
@@ -248,7 +248,7 @@ namespace drarira.game_object
                         }else if(info.count==480){
                             // The removal effect is given a null owner so it outlives the helper
                             // that is killed on the next line.
-                            EffectManager.effect("soldier_option_del", ((float)GameManager.x + info.children[0].pos.X), ((float)GameManager.y + info.children[0].pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                            EffectManager.effect("soldier_option_del", ((float)GameManager.x + info.children[0].pos.X), ((float)GameManager.y + info.children[0].pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                             GameObjectManager.death(info.children[0]);
                             // Clearing the list after death keeps index 0 free for the next time
                             // the helper is spawned.
@@ -356,7 +356,7 @@ namespace drarira.game_object
                             // frame.
                             info.iVal[7] = 5;
                             info.iVal[8] = 0;
-                            info.oVal[0]=EffectManager.effect("boss_field", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)),info);
+                            info.oVal[0]=EffectManager.effect("boss_field", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f),info);
                         }
                     }
                 }
@@ -370,7 +370,7 @@ namespace drarira.game_object
                     {
                         if (info.count == 1)
                         {
-                            EffectManager.effect("tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("power_tame", true);
                             info.iVal[15] = 0;
                         }
@@ -386,7 +386,7 @@ namespace drarira.game_object
                         {
                             info.fVal[0] = 40.0f;
                             info.iVal[7] = 0;
-                            EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             isChangeFace = true;
                             moveStart = true;
                             SoundManager.playSE("katana_dai", true);
@@ -396,7 +396,7 @@ namespace drarira.game_object
                         // bullet ring is not changed by it.
                         if (info.count == 15)
                         {
-                            EffectManager.effect("sword3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("sword3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("katana_dai", true);
                         }
                         if (info.count % 1 == 0)
@@ -495,7 +495,7 @@ namespace drarira.game_object
                             if (!info.movingFlag)
                             {
                                 info.iVal[15] = 0;
-                                EffectManager.effect("small_tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                                EffectManager.effect("small_tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                                 SoundManager.playSE("power_tame", true);
                                 info.children.Add(SoldierOptionEffect.create(info.pos.X, info.pos.Y));
                                 info.children.Add(SoldierOptionEffect.create(info.pos.X, info.pos.Y));
@@ -567,7 +567,7 @@ namespace drarira.game_object
                             // index 0.
                             if (info.iVal[8] == 390)
                             {
-                                EffectManager.effect("soldier_option_del", ((float)GameManager.x + info.children[0].pos.X), ((float)GameManager.y + info.children[0].pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                EffectManager.effect("soldier_option_del", ((float)GameManager.x + info.children[0].pos.X), ((float)GameManager.y + info.children[0].pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                 GameObjectManager.death(info.children[0]);
                                 info.children.RemoveAt(0);
                                 SoundManager.playSE("soldia_option_death", true);
@@ -588,7 +588,7 @@ namespace drarira.game_object
                             // list is cleared.
                             if (info.iVal[8] == 450)
                             {
-                                EffectManager.effect("soldier_option_del", ((float)GameManager.x + info.children[0].pos.X), ((float)GameManager.y + info.children[0].pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                EffectManager.effect("soldier_option_del", ((float)GameManager.x + info.children[0].pos.X), ((float)GameManager.y + info.children[0].pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                 GameObjectManager.death(info.children[0]);
                                 info.children.Clear();
                                 SoundManager.playSE("soldia_option_death", true);
@@ -741,7 +741,7 @@ namespace drarira.game_object
                             info.iVal[6] = 0;
                             info.iVal[7] = 5;
                             info.iVal[8] = 0;
-                            info.oVal[0]=EffectManager.effect("boss_field", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            info.oVal[0]=EffectManager.effect("boss_field", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                         }
                     }
                 }
@@ -756,7 +756,7 @@ namespace drarira.game_object
                     {
                         if (info.count == 1)
                         {
-                            EffectManager.effect("tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("power_tame", true);
                             info.iVal[15] = 0;
                         }
@@ -772,7 +772,7 @@ namespace drarira.game_object
                         {
                             info.fVal[0] = 40.0f;
                             info.iVal[7] = 0;
-                            EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             isChangeFace = true;
                             moveStart = true;
                             info.iVal[15] = 0;
@@ -781,12 +781,12 @@ namespace drarira.game_object
                         // The sword effects on frames 1, 7 and 15 play in turn over the ring.
                         if (info.count == 7)
                         {
-                            EffectManager.effect("sword2", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("sword2", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("katana_dai", true);
                         }
                         if (info.count == 15)
                         {
-                            EffectManager.effect("sword3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                            EffectManager.effect("sword3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                             SoundManager.playSE("katana_dai", true);
                         }
                         if (info.count % 1 == 0)
@@ -895,7 +895,7 @@ namespace drarira.game_object
                         {
                             if (!info.movingFlag)
                             {
-                                EffectManager.effect("small_tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                                EffectManager.effect("small_tame", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                                 SoundManager.playSE("power_tame", true);
                                 // Four helpers are spawned together, so indexes 0 to 3 are valid
                                 // until the clear at 520.
@@ -953,7 +953,7 @@ namespace drarira.game_object
                             {
                                 foreach (var obj in info.children)
                                 {
-                                    EffectManager.effect("soldier_option_del", ((float)GameManager.x + obj.pos.X), ((float)GameManager.y + obj.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                    EffectManager.effect("soldier_option_del", ((float)GameManager.x + obj.pos.X), ((float)GameManager.y + obj.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     GameObjectManager.death(obj);
                                 }
                                 SoundManager.playSE("soldia_option_death", true);
@@ -977,17 +977,17 @@ namespace drarira.game_object
                                     if (rnd < 2)
                                     {
                                         info.iVal[14] = 2;
-                                        EffectManager.effect("soldia_dash_tame1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y + 40), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        EffectManager.effect("soldia_dash_tame1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y + 40), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     }
                                     else if (rnd < 7)
                                     {
                                         info.iVal[14] = 3;
-                                        EffectManager.effect("soldia_dash_tame2", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y + 40), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        EffectManager.effect("soldia_dash_tame2", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y + 40), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     }
                                     else
                                     {
                                         info.iVal[14] = 4;
-                                        EffectManager.effect("soldia_dash_tame3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y + 40), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        EffectManager.effect("soldia_dash_tame3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y + 40), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     }
                                 }
                                 // The number of charge pulses matches the number of slashes,
@@ -998,7 +998,7 @@ namespace drarira.game_object
                                     if (info.iVal[10] == 10 || info.iVal[10] == 45)
                                     {
                                         SoundManager.playSE("soldia_slash_charge", true);
-                                        EffectManager.effect("soldia_slash_charge", ((float)GameManager.x + info.pos.X + 8), ((float)GameManager.y + info.pos.Y - 38), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        EffectManager.effect("soldia_slash_charge", ((float)GameManager.x + info.pos.X + 8), ((float)GameManager.y + info.pos.Y - 38), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     }
                                 }
                                 else if (info.iVal[14] == 3)
@@ -1006,7 +1006,7 @@ namespace drarira.game_object
                                     if (info.iVal[10] == 10 || info.iVal[10] == 40 || info.iVal[10] == 70)
                                     {
                                         SoundManager.playSE("soldia_slash_charge", true);
-                                        EffectManager.effect("soldia_slash_charge", ((float)GameManager.x + info.pos.X + 8), ((float)GameManager.y + info.pos.Y - 38), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        EffectManager.effect("soldia_slash_charge", ((float)GameManager.x + info.pos.X + 8), ((float)GameManager.y + info.pos.Y - 38), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     }
                                 }
                                 else if (info.iVal[14] == 4)
@@ -1014,7 +1014,7 @@ namespace drarira.game_object
                                     if (info.iVal[10] == 10 || info.iVal[10] == 35 || info.iVal[10] == 60 || info.iVal[10] == 85)
                                     {
                                         SoundManager.playSE("soldia_slash_charge", true);
-                                        EffectManager.effect("soldia_slash_charge", ((float)GameManager.x + info.pos.X + 8), ((float)GameManager.y + info.pos.Y - 38), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        EffectManager.effect("soldia_slash_charge", ((float)GameManager.x + info.pos.X + 8), ((float)GameManager.y + info.pos.Y - 38), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                     }
                                 }
                                 // The charge sound plays at 0, 30, 60 and 90.
@@ -1060,7 +1060,7 @@ namespace drarira.game_object
                                     // line. Its rotation is the dash angle plus 270.
                                     float x = 100.0f * (float)Math.Cos(MathHelper.ToRadians(deg)) + info.pos.X;
                                     float y = 100.0f * (float)Math.Sin(MathHelper.ToRadians(deg)) + info.pos.Y;
-                                    EffectManager.effect("soldia_dash", ((float)GameManager.x + x), ((float)GameManager.y + y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)deg + 270, (float)(0.0f)),null);
+                                    EffectManager.effect("soldia_dash", ((float)GameManager.x + x), ((float)GameManager.y + y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, (float)deg + 270, 0.0f),null);
                                     SoundManager.playSE("mikado_out", true);
                                     info.iVal[10]++;
                                 }
@@ -1075,15 +1075,15 @@ namespace drarira.game_object
                                             SoundManager.playSE("katana", true);
                                             if (info.iVal[12] == 0)
                                             {
-                                                EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                                                EffectManager.effect("sword1", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                                             }
                                             else if (info.iVal[12] == 1)
                                             {
-                                                EffectManager.effect("sword2", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                                                EffectManager.effect("sword2", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                                             }
                                             else if (info.iVal[12] == 2)
                                             {
-                                                EffectManager.effect("sword3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), info);
+                                                EffectManager.effect("sword3", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), info);
                                             }
                                             // The three sword effects play in turn over the
                                             // slashes: 0, 1, 2, then back to 0.
@@ -1106,7 +1106,7 @@ namespace drarira.game_object
                                     info.iVal[13]++;
                                     if (info.iVal[13] == 6)
                                     {
-                                        object obj = EffectManager.effect("sword", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), new Microsoft.Xna.Framework.Vector3((float)0.0f, (float)0.0f, (float)(0.0f)), null);
+                                        object obj = EffectManager.effect("sword", ((float)GameManager.x + info.pos.X), ((float)GameManager.y + info.pos.Y), 0.0f, new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), new Microsoft.Xna.Framework.Vector3(0.0f, 0.0f, 0.0f), null);
                                         // The sword effect is created first, with a null owner,
                                         // and passed to SwordBullet2.
                                         SwordBullet2.create(info.pos.X, info.pos.Y, obj);
