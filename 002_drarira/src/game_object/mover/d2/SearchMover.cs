@@ -63,13 +63,13 @@ namespace drarira.game_object.mover.d2
         /// <param name="s">初期速度S</param>
         /// <param name="a">初期加速S</param>
         /// <param name="limit">スピードリミット</param>
-        /// <param name="b1">変化開始時の向きです</param>
-        /// <param name="b2">変化方向の向き</param>
-        public static MoverInfo create(GameObjectInfo target, float d, float changeMaxD, int changeMargin, int changeCount, float s, float a, float limit, bool b1, bool b2)
+        /// <param name="turnWhenBehind">変化開始時の向きです</param>
+        /// <param name="turnNegative">変化方向の向き</param>
+        public static MoverInfo create(GameObjectInfo target, float d, float changeMaxD, int changeMargin, int changeCount, float s, float a, float limit, bool turnWhenBehind, bool turnNegative)
         {
             MoverInfo mi = SearchMover.create(target, d, changeMaxD, changeMargin, changeCount, s, a, limit);
-            mi.bVal[0] = b1;
-            mi.bVal[1] = b2;
+            mi.bVal[0] = turnWhenBehind;
+            mi.bVal[1] = turnNegative;
 
             return mi;
         }
@@ -104,50 +104,50 @@ namespace drarira.game_object.mover.d2
                     {
                         // 目標までのアングルを取得
                         float theta = Util.toDegrees(mi.goInfo.pos.X, mi.goInfo.pos.Y, mi.goTarget.pos.X, mi.goTarget.pos.Y);
-                        float tmp = 0;
+                        float angleDiff = 0;
 
                         if (mi.bVal[0])
                         {
                             // The difference is normalised into (-180, 180]. A target behind
-                            // (outside ±90) makes a half turn in the direction chosen by b2, which
+                            // (outside ±90) makes a half turn in the direction chosen by turnNegative, which
                             // the turn limit below then caps.
-                            tmp = theta - mi.fVal[1];
-                            tmp = (tmp < -180) ? 360 + tmp : tmp;
-                            tmp = (tmp > 180) ? tmp - 360 : tmp;
+                            angleDiff = theta - mi.fVal[1];
+                            angleDiff = (angleDiff < -180) ? 360 + angleDiff : angleDiff;
+                            angleDiff = (angleDiff > 180) ? angleDiff - 360 : angleDiff;
 
-                            if (!(tmp < 90 && tmp > -90))
+                            if (!(angleDiff < 90 && angleDiff > -90))
                             {
                                 if (mi.bVal[1])
                                 {
-                                    tmp = -180;
+                                    angleDiff = -180;
                                 }
                                 else
                                 {
-                                    tmp = 180;
+                                    angleDiff = 180;
                                 }
                             }
                         }
                         else
                         {
-                            tmp = theta - mi.fVal[1];
-                            tmp = (tmp < -180) ? 360 + tmp : tmp;
-                            tmp = (tmp > 180) ? tmp - 360 : tmp;
+                            angleDiff = theta - mi.fVal[1];
+                            angleDiff = (angleDiff < -180) ? 360 + angleDiff : angleDiff;
+                            angleDiff = (angleDiff > 180) ? angleDiff - 360 : angleDiff;
                         }
 
                         // リミットがかからない場合の旋回制限適用
-                        if (mi.fVal[0] > 0 && Math.Abs(tmp) > mi.fVal[0])
+                        if (mi.fVal[0] > 0 && Math.Abs(angleDiff) > mi.fVal[0])
                         {
-                            tmp = (tmp > 0) ? mi.fVal[0] : -mi.fVal[0];
+                            angleDiff = (angleDiff > 0) ? mi.fVal[0] : -mi.fVal[0];
                         }
 
-                        mi.fVal[1] += tmp;
+                        mi.fVal[1] += angleDiff;
                         // The stored angle is kept within [0, 360).
                         // Only the difference from it is used.
                         mi.fVal[1] = mi.fVal[1] % 360;
                         mi.fVal[1] = (mi.fVal[1] < 0) ? 360 + mi.fVal[1] : mi.fVal[1];
                         // Rotating both d and nd keeps the acceleration direction aligned with the
                         // velocity.
-                        Matrix m = Matrix.CreateRotationZ(MathHelper.ToRadians(tmp));
+                        Matrix m = Matrix.CreateRotationZ(MathHelper.ToRadians(angleDiff));
                         mi.d = Vector3.Transform(mi.d, m);
                         mi.nd = Vector3.Transform(mi.nd, m);
 
