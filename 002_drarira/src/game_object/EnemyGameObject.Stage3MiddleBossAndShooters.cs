@@ -46,8 +46,8 @@ namespace drarira.game_object
                 info.iVal[5] = 0;
                 // iVal[6] is the start angle of the arm spirals. It grows by one degree per
                 // volley, and iVal[7] is not read again in this routine.
-                info.iVal[6] = 0x7d;
-                info.iVal[7] = 0x23;
+                info.iVal[6] = 125;
+                info.iVal[7] = 35;
                 // iVal[10] stays zero while the boss is alive and becomes nonzero once
                 // stage3MiddleBossFinal starts counting.
                 info.iVal[10] = 0;
@@ -75,7 +75,7 @@ namespace drarira.game_object
             {
                 // iVal[5] runs 1..50 and then wraps. Volleys fire on the even values 2 to 26,
                 // which gives 13 volleys in each 50-frame cycle.
-                if (((info.iVal[5] >= 1) && (info.iVal[5] <= 0x1a)) && ((info.iVal[5] % 2) == 0))
+                if (((info.iVal[5] >= 1) && (info.iVal[5] <= 26)) && ((info.iVal[5] % 2) == 0))
                 {
                     // The sound plays once per cycle, not once per volley.
                     if (info.iVal[5] == 2)
@@ -132,18 +132,18 @@ namespace drarira.game_object
             }
             // At count 683, charge effects start on both arms, 100 frames before the lasers fire
             // at 783.
-            if (info.count == 0x2ab)
+            if (info.count == 683)
             {
                 info.oVal[2] = EffectManager.effect("golem_lazer_tame", GameManager.x + info.children[0].pos.X, GameManager.y + info.children[0].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), info.children[0]);
                 info.oVal[3] = EffectManager.effect("golem_lazer_tame", GameManager.x + info.children[1].pos.X, GameManager.y + info.children[1].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), info.children[1]);
                 SoundManager.playSE("power_tame", true);
             }
-            if (info.count == 0x30f)
+            if (info.count == 783)
             {
                 SoundManager.playSE("bullet1", true);
                 // The lasers are appended after the four options, so they sit at indices 6 and 7.
-                info.children.Add(NewLazerBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y + 15f, 90f, 10f, 1f, 0x2cd, info.children[0], 0, 0, 0xff));
-                info.children.Add(NewLazerBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y + 15f, 90f, 10f, 1f, 0x2cd, info.children[1], 0, 0, 0xff));
+                info.children.Add(NewLazerBullet.create(GameObjectManager.createEnemyBInfo(), info.children[0].pos.X, info.children[0].pos.Y + 15f, 90f, 10f, 1f, 717, info.children[0], 0, 0, 255));
+                info.children.Add(NewLazerBullet.create(GameObjectManager.createEnemyBInfo(), info.children[1].pos.X, info.children[1].pos.Y + 15f, 90f, 10f, 1f, 717, info.children[1], 0, 0, 255));
                 info.oVal[0] = EffectManager.effect("golem_lazer2", GameManager.x + info.children[0].pos.X, GameManager.y + info.children[0].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), info.children[0]);
                 info.oVal[1] = EffectManager.effect("golem_lazer2", GameManager.x + info.children[1].pos.X, GameManager.y + info.children[1].pos.Y, 0f, new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f), info.children[1]);
                 // The laser uids are stored in iVal[8] and iVal[9]. The final routine compares
@@ -157,10 +157,10 @@ namespace drarira.game_object
             // From count 783 to 1600, every 20 frames, a 16-bullet fan covers 180 degrees and is
             // centred on the player. The step is 180 / 15 = 12 degrees, so the outer bullets sit
             // at ±90.
-            if ((((info.count >= 0x30f) && (info.count <= 0x640)) && ((info.count % 20) == 0)))
+            if ((((info.count >= 783) && (info.count <= 1600)) && ((info.count % 20) == 0)))
             {
                 float fanWidth = 180f;
-                int fanCount = 0x10;
+                int fanCount = 16;
                 // The start angle is half the spread to one side of the aim, so the middle of the
                 // fan points at the player.
                 float fanStart = Util.toDegrees(info.pos.X, info.pos.Y, GameObjectManager.player.pos.X, GameObjectManager.player.pos.Y) - (fanWidth / 2f);
@@ -173,7 +173,7 @@ namespace drarira.game_object
             // From count 820, after the options exist, volleys fire every 15 frames and alternate
             // between option pairs. When count / 15 is even, children 2 and 3 fire; when it is
             // odd, children 4 and 5 fire. Each fires one red bullet aimed at the player.
-            if ((((info.count >= 820) && (info.count <= 0x640)) && ((info.count % 15) == 0)))
+            if ((((info.count >= 820) && (info.count <= 1600)) && ((info.count % 15) == 0)))
             {
                 int firstOption;
                 if (((info.count / 15) % 2) == 0)
@@ -191,7 +191,7 @@ namespace drarira.game_object
             }
             // At count 1500 all four effect slots are cleared. By this point every slot has been
             // filled at 683 or 783, so the cast does not meet null.
-            if (info.count == 0x5dc)
+            if (info.count == 1500)
             {
                 for (int slot = 0; slot < 4; slot++)
                 {
@@ -204,7 +204,7 @@ namespace drarira.game_object
             }
             // At count 1650 the options are removed. Their slots are set to null instead of being
             // taken out of the list, so the lasers keep indices 6 and 7.
-            if (info.count == 0x672)
+            if (info.count == 1650)
             {
                 for (int option = 2; option < 6; option++)
                 {
@@ -411,7 +411,7 @@ namespace drarira.game_object
             }
             if (info.hp <= 0)
             {
-                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 0xff, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
+                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 255, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
                 SoundManager.playSE("zako_death", true);
                 deathScore(info);
                 if (info.scriptEnemyFlag)
@@ -453,7 +453,7 @@ namespace drarira.game_object
             // gives 9 volleys, each of 8 bullets 45 degrees apart.
             if (((((info.iVal[7] == 0) || (info.iVal[7] == 1)) || (((info.iVal[7] == 2) || (info.iVal[7] == 3)) || (info.iVal[7] == 5))) || (info.iVal[7] == 6)) || ((info.iVal[7] == 7) || (info.iVal[7] == 8)))
             {
-                if (((info.iVal[5] >= 10) && (info.iVal[5] <= 0x1a)) && ((info.iVal[5] % 2) == 0))
+                if (((info.iVal[5] >= 10) && (info.iVal[5] <= 26)) && ((info.iVal[5] % 2) == 0))
                 {
                     SoundManager.playSE("bullet1_mini", true);
                     for (int i = 0; i < 8; i++)
@@ -488,7 +488,7 @@ namespace drarira.game_object
             }
             if (info.hp <= 0)
             {
-                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 0xff, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
+                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 255, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
                 SoundManager.playSE("zako_death", true);
                 deathScore(info);
                 if (info.scriptEnemyFlag)
@@ -507,17 +507,17 @@ namespace drarira.game_object
         {
             if (info.danmakuActionFirst)
             {
-                GameObjectInfo item = create("rotate", "pBullet_hi", info.pos.X, info.pos.Y, 90, 0, 200f, 0f, 0f, 4.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 0xff, 0xff, 0xff, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
+                GameObjectInfo item = create("rotate", "pBullet_hi", info.pos.X, info.pos.Y, 90, 0, 200f, 0f, 0f, 4.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 255, 255, 255, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
                 info.children.Add(item);
-                item = create("rotate", "pBullet_hi", info.pos.X, info.pos.Y, 210, 0, 200f, 0f, 0f, 4.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 0xff, 0xff, 0xff, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
+                item = create("rotate", "pBullet_hi", info.pos.X, info.pos.Y, 210, 0, 200f, 0f, 0f, 4.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 255, 255, 255, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
                 info.children.Add(item);
-                item = create("rotate", "pBullet_hi", info.pos.X, info.pos.Y, 330, 0, 200f, 0f, 0f, 4.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 0xff, 0xff, 0xff, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
+                item = create("rotate", "pBullet_hi", info.pos.X, info.pos.Y, 330, 0, 200f, 0f, 0f, 4.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 255, 255, 255, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
                 info.children.Add(item);
-                item = create("rotate", "pBullet_mizu", info.pos.X, info.pos.Y, 270, 0, 100f, 0f, 0f, -3.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 0xff, 0xff, 0xff, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
+                item = create("rotate", "pBullet_mizu", info.pos.X, info.pos.Y, 270, 0, 100f, 0f, 0f, -3.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 255, 255, 255, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
                 info.children.Add(item);
-                item = create("rotate", "pBullet_mizu", info.pos.X, info.pos.Y, 150, 0, 100f, 0f, 0f, -3.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 0xff, 0xff, 0xff, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
+                item = create("rotate", "pBullet_mizu", info.pos.X, info.pos.Y, 150, 0, 100f, 0f, 0f, -3.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 255, 255, 255, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
                 info.children.Add(item);
-                item = create("rotate", "pBullet_mizu", info.pos.X, info.pos.Y, 30, 0, 100f, 0f, 0f, -3.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 0xff, 0xff, 0xff, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
+                item = create("rotate", "pBullet_mizu", info.pos.X, info.pos.Y, 30, 0, 100f, 0f, 0f, -3.5f, 0, 0, 0.08f, 6f, 0.1f, 100, "", "", 255, 255, 255, 0, 0, 0f, 0f, 0f, 1, "", 0, 0f, null, true, info, false);
                 info.children.Add(item);
                 info.iVal[4] = 0;
                 info.iVal[5] = 0;
@@ -562,7 +562,7 @@ namespace drarira.game_object
             }
             if (info.hp <= 0)
             {
-                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 0xff, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
+                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 255, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
                 SoundManager.playSE("zako_death", true);
                 deathScore(info);
                 if (info.scriptEnemyFlag)
@@ -588,7 +588,7 @@ namespace drarira.game_object
                 info.danmakuActionFirst = false;
             }
             info.iVal[4]++;
-            if ((((info.iVal[4] == 1) || (info.iVal[4] == 5)) || ((info.iVal[4] == 9) || (info.iVal[4] == 13))) || (info.iVal[4] == 0x11))
+            if ((((info.iVal[4] == 1) || (info.iVal[4] == 5)) || ((info.iVal[4] == 9) || (info.iVal[4] == 13))) || (info.iVal[4] == 17))
             {
                 if (info.iVal[4] == 1)
                 {
@@ -638,7 +638,7 @@ namespace drarira.game_object
         {
             if (info.hp <= 0)
             {
-                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 0xff, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
+                OldParticleEffect.setParticle(GameImageSourceMap.master.get("masterParticleBlood").image, 255, 200, 200, GameManager.x + info.pos.X, GameManager.y + info.pos.Y, 270f, 360f, 100f, 20f, 1f, 0.1f, 10f, 3f, 30, 1, 1);
                 SoundManager.playSE("zako_death", true);
                 deathScore(info);
                 if (info.scriptEnemyFlag)
