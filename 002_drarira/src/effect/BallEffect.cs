@@ -46,13 +46,11 @@ namespace drarira.effect {
       // except releaseSub.
       BallEffect ret = cache.Pop();
       ret.ballEffectData = (BallEffectData)data;
-      ret.deleted = false;
       return ret;
     }
     private BallEffectData ballEffectData;
     public const int BALL_CHACE_SIZE = 500;
     public const int CHACE_SIZE = 100;
-    private bool deleted;
     private static Stack<BallEffect> cache = new Stack<BallEffect>();
     /// <summary>
     /// Advances every animated value by one frame, moves the particle, and retires expired
@@ -301,7 +299,6 @@ namespace drarira.effect {
     /// particle, whatever its life.
     /// </summary>
     public override void deleteSub(bool fadeoutFlag) {
-      deleted = true;
       foreach (BallData bullet in ballList) {
         if (fadeoutFlag) {
           if (bullet.nowFrame < ballEffectData.fadeIn + ballEffectData.life) {

@@ -52,6 +52,9 @@ namespace drarira.effect
 
         private int state;
 
+        // Set by delete; a particle with life 0 or less expires only after it.
+        protected bool deleted;
+
         public abstract GameEffect createSub(EffectData effectData);
 
         public abstract void releaseSub();
@@ -73,6 +76,7 @@ namespace drarira.effect
             //child
             GameEffect e = createSub(setData.data);
             e.emitterEffectData = setData.data;
+            e.deleted = false;
             e.delay = setData.data.delay;
             // A life of zero or less means the emitter runs without limit, and the counter starts
             // at 0 and rises.
@@ -613,6 +617,7 @@ namespace drarira.effect
         {
             delay = 0;
             nowEmitterLife = 0;
+            deleted = true;
             deleteSub(fadeoutFlag);
         }
 

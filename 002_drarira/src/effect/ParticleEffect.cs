@@ -16,7 +16,6 @@ namespace drarira.effect {
 
 		public static ParticleEffect instance = new ParticleEffect();
 		private static Stack<ParticleData> particleCache = new Stack<ParticleData>();
-		private bool deleted;
 		private static Stack<ParticleEffect> cache = new Stack<ParticleEffect>();
 
 		public override GameEffect createSub(EffectData data) {
@@ -24,7 +23,6 @@ namespace drarira.effect {
 			// CHACE_SIZE instances are out, Pop throws InvalidOperationException.
 			ParticleEffect instance = cache.Pop();
 			instance.particleEffectData = (ParticleEffectData)data;
-			instance.deleted = false;
 			return instance;
 		}
 
@@ -282,7 +280,6 @@ namespace drarira.effect {
 		}
 
 		public override void deleteSub(bool fadeoutFlag) {
-			deleted = true;
 			foreach(ParticleData d in particleList) {
 				if(fadeoutFlag) {
 					if(d.nowFrame < particleEffectData.fadeIn + particleEffectData.life) {

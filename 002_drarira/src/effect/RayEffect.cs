@@ -30,7 +30,6 @@ namespace drarira.effect
 		{
 			RayEffect effect = cache.Pop();
 			effect.rayEffectData = (RayEffectData)data;
-			effect.deleted = false;
 			return effect;
 		}
 
@@ -423,7 +422,6 @@ namespace drarira.effect
 
 		public override void deleteSub(bool fadeoutFlag)
 		{
-			deleted = true;
 			foreach (RayData d in rayList)
 			{
 				if (fadeoutFlag)
@@ -449,7 +447,6 @@ namespace drarira.effect
 			rayCache.Push(d);
 		}
 
-		private bool deleted;
 		private static Stack<RayEffect> cache = new Stack<RayEffect>();
 
 

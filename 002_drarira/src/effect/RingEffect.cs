@@ -166,7 +166,6 @@ namespace drarira.effect
         {
             RingEffect e = cache.Pop();
             e.ringEffectData = (RingEffectData)data;
-            e.deleted = false;
 
             return e;
         }
@@ -650,7 +649,6 @@ namespace drarira.effect
 
         public override void deleteSub(Boolean fadeoutFlag)
         {
-            deleted = true;
             foreach (RingData particle in ringList)
             {
                 if (fadeoutFlag)
@@ -704,7 +702,6 @@ namespace drarira.effect
 
         public const int CHACE_SIZE = 1000;
 
-        private bool deleted;
         private static Stack<RingEffect> cache = new Stack<RingEffect>();
 
         /// <summary>

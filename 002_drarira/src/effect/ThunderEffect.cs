@@ -40,11 +40,9 @@ namespace drarira.effect {
       // Pop throws if all CHACE_SIZE instances are active.
       ThunderEffect ret = cache.Pop();
       ret.thunderEffectData = (ThunderEffectData)data;
-      ret.deleted = false;
       return ret;
     }
     private ThunderEffectData thunderEffectData;
-    private bool deleted;
     private static Stack<ThunderEffect> cache = new Stack<ThunderEffect>();
     public override bool actionSub() {
       for (int i = 0; i < thunderList.Count; i++) {
@@ -254,7 +252,6 @@ namespace drarira.effect {
     /// applies to bolts whose life is not positive.
     /// </summary>
     public override void deleteSub(bool fadeoutFlag) {
-      deleted = true;
       foreach (ThunderData thunder in thunderList) {
         if (fadeoutFlag) {
           if (thunder.nowFrame < thunderEffectData.fadeIn + thunderEffectData.life) {
