@@ -259,16 +259,14 @@ namespace drarira.script
             float ret;
             if (s.StartsWith("a")) {
                 //足す
-                float.TryParse(s.Substring(1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
-                ret = ret + bf;
+                ret = toFloat(s.Substring(1)) + bf;
             } else if (s.StartsWith("m")) {
                 //引く
-                float.TryParse(s.Substring(1), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
-                ret = bf - ret;
+                ret = bf - toFloat(s.Substring(1));
             } else if (s.StartsWith("s")) {
                 ret = bf;
             } else {
-                float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
+                ret = toFloat(s);
             }
             return ret;
         }
