@@ -42,13 +42,7 @@ namespace ShootingProto.Tests
             var all = new HashSet<string>();
             for (int s = 1; s <= 5; s++)
             {
-                h.Run(() =>
-                {
-                    ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0);
-                    ShootingInfo.stage = s - 1;
-                    GameManager.next(new ShootingGameCanvas(), "");
-                });
-                h.WaitCanvas<ShootingGameCanvas>();
+                h.PlayStage(s);
                 Assert.Equal(s, ShootingInfo.stage);
                 Assert.Contains(GameObjectManager.script.list, i => i.div == "boss" && i.id == boss[s - 1] && GameImageSourceMap.sub.get(i.imageId) != null);
                 Assert.Contains(GameObjectManager.script.list, i => i.div == "sound" && i.id == "stage" + s);

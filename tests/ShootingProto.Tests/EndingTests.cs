@@ -17,13 +17,7 @@ namespace ShootingProto.Tests
         void StartEnding(long score)
         {
             h.Title();
-            h.Run(() =>
-            {
-                ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0);
-                ShootingInfo.stage = 4;
-                GameManager.next(new ShootingGameCanvas(), "");
-            });
-            h.WaitCanvas<ShootingGameCanvas>();
+            h.PlayStage(5);
             h.Run(() => { ShootingInfo.score = score; ShootingInfo.enemyCount = 1; ShootingInfo.clearCount = 2; }); // as the boss's death sets 650, past its bonuses
             h.WaitCanvas<EndingGameCanvas>();
         }

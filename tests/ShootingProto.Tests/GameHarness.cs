@@ -7,6 +7,7 @@ using System.Threading;
 using drarira.canvas;
 using drarira.input;
 using drarira.manager;
+using drarira.shooting_info;
 using ShootingProto;
 using Xunit;
 
@@ -98,6 +99,13 @@ namespace ShootingProto.Tests
         {
             Until(() => GameManager.canvas is T && GameManager.changeEffectFlag == GameManager.CHANGE_EFFECT_NONE, max);
             return (T)GameManager.canvas;
+        }
+
+        /// <summary>Starts the given stage (1-5) of a normal type-A run and waits for it.</summary>
+        public void PlayStage(int stage)
+        {
+            Run(() => { ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0); ShootingInfo.stage = stage - 1; GameManager.next(new ShootingGameCanvas(), ""); });
+            WaitCanvas<ShootingGameCanvas>();
         }
 
         /// <summary>Holds a button for one frame, then releases it for one.</summary>

@@ -219,8 +219,7 @@ namespace ShootingProto.Tests
         void PlayStageFrom(int stage, int skip)
         {
             h.Title();
-            h.Run(() => { ShootingInfo.initStageData(ShootingInfo.TYPE_A, ShootingInfo.MODE_NORMAL, 0, 0); ShootingInfo.stage = stage - 1; GameManager.next(new ShootingGameCanvas(), ""); });
-            h.WaitCanvas<ShootingGameCanvas>();
+            h.PlayStage(stage);
             h.Run(() => GameObjectManager.skipFrame = skip);
         }
 
