@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using drarira.canvas;
 using drarira.game_object;
@@ -170,6 +171,21 @@ namespace ShootingProto.Tests
             h.Run(() => ShootingInfo.clearCount = 2);
             t = h.WaitCanvas<TitleGameCanvas>();
             Assert.Equal(4, Mode(t)); // at 2x the clear ends the replay once
+        }
+
+        [Serializable] public class OtherReplayData : ReplayData { }
+
+        [Fact]
+        public void ReplayFileHoldingAnUnlistedTypeIsRefusedLikeABrokenOne()
+        {
+            using (FileStream fs = File.Create("replay/replay_05"))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, new OtherReplayData());
+            TitleGameCanvas t = h.Title();
+            Keys("dd1", 13);
+            Keys("ddddd1", 20);
+            File.Delete("replay/replay_05");
+            Assert.NotEqual(4, Mode(t)); // not REPLAY_STAGE
+            Assert.IsNotType<OtherReplayData>(ShootingInfo.replayData);
         }
 
         [Fact]

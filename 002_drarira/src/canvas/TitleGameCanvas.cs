@@ -1222,6 +1222,7 @@ namespace drarira.canvas
 										{
 											System.IO.FileStream stream = new System.IO.FileStream( "replay/replay_" + string.Format( "{0:D2}" , this.replayNo ) , System.IO.FileMode.Open , System.IO.FileAccess.Read );
 											System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+											bf.Binder = new ShootingInfo.SaveDataBinder();
 											ReplayData rd = (ReplayData)bf.Deserialize( stream );
 											stream.Close();
 											ShootingInfo.replayData = rd;
@@ -1405,6 +1406,7 @@ namespace drarira.canvas
 						{
 							System.IO.FileStream stream = new System.IO.FileStream( "replay/demo_" + string.Format( "{0:D2}" , this.replayNo ) , System.IO.FileMode.Open , System.IO.FileAccess.Read );
 							System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+							bf.Binder = new ShootingInfo.SaveDataBinder();
 							ReplayData rd = (ReplayData)bf.Deserialize( stream );
 							stream.Close();
 							ShootingInfo.replayData = rd;

@@ -846,12 +846,12 @@ namespace drarira.shooting_info
         /// <summary>
         /// 保存データの読込時に許可する型を制限する
         /// </summary>
-        private sealed class SaveDataBinder : SerializationBinder
+        internal sealed class SaveDataBinder : SerializationBinder
         {
             /// <summary>
             /// Any type not listed throws SerializationException, which the loaders in initGameData
-            /// catch. If ShootingSaveInfo or ReplayData gains a field of a new type, add it here or
-            /// those files stop loading.
+            /// and TitleGameCanvas catch. If ShootingSaveInfo or ReplayData gains a field of a new
+            /// type, add it here or those files stop loading.
             /// </summary>
             public override Type BindToType(string assemblyName, string typeName)
             {
